@@ -1,4 +1,3 @@
-using ProtocolSDK;
 using System.Numerics;
 using System.Windows.Forms;
 

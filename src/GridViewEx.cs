@@ -1,5 +1,4 @@
 using DevExpress.Utils.Drawing;
-using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using System;
 using System.Diagnostics;

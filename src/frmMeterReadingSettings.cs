@@ -1,8 +1,6 @@
 using System;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using DevExpress.XtraBars.Docking.Helpers;
-using DevExpress.XtraEditors.Filtering;
 
 namespace MeterReading
 {

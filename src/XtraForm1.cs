@@ -81,6 +81,8 @@ namespace MeterReading
             Controls.Add(param);
             Controls.Add(top);
 
+            btnConnect.Click += btnConnect_Click;
+            InitTooling();
             FormClosed += (s, e) => { LogManage.IsStop = true; };
         }
 

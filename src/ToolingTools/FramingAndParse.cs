@@ -1526,6 +1526,7 @@ namespace MeterReading.ToolingTools
                 Array.Copy(dataId1, 0, dataIdAndAll1, 0, dataId1.Length);
                 Array.Copy(ChipIdArr1, 0, dataIdAndAll1, dataId1.Length, ChipIdArr1.Length);
                 frameFormat.Data = dataIdAndAll1;
+                Array.Reverse(frameFormat.addr); // Framings已将地址原地翻转, 翻回后再组第二段
                 byte[] arr2 = Framings(frameFormat);
                 form1.SendData(arr1,"设置芯片ID第一段");
                 form1.SendData(arr2,"设置芯片ID第二段");

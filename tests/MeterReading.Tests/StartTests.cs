@@ -15,6 +15,13 @@ namespace MeterReading.Tests
         {
             XtraForm1 form = MainForm;
             Assert.Same(form, XtraForm1.GetFormMainInstance());
+            Ui(() =>
+            {
+                if (form.serialPort.IsOpen)
+                {
+                    form.btnConnect.PerformClick();
+                }
+            });
             Assert.True(Ui(() => form.Visible && !form.xtraTabControl1.Enabled && form.xtraTabControl1.TabPages.Count == 5));
             Assert.True(Ui(() => form.comboBaudrate.Items.Count > 0 && form.comboProtocol.Items.Contains("工装")));
 

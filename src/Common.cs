@@ -1,5 +1,5 @@
 using System;
-using ProtocolSDK;
+using static MeterReading.ProtocolSDK;
 
 namespace MeterReading
 {

@@ -10,7 +10,6 @@ using NPOI.XSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using MeterReading.帧格式;
-using EasyMeterTool;
 
 namespace MeterReading
 {
@@ -1958,7 +1957,7 @@ namespace MeterReading
                 else
                 {
                     protocol3762.StuAFN00F2Down = new ProtocolDll.AFN00F2();
-                    protocol3762.StuAFN00F2Up.ErrorStatus = errorStatus;
+                    protocol3762.StuAFN00F2Down.ErrorStatusWord = Convert.ToInt32(errorStatus);
                     buff = protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, 0x00, 0x02, protocol3762, 0, 0, pro.Pid).ToArray();
                 }
                 pro.Data = (buff.ToArray());
@@ -3699,7 +3698,7 @@ namespace MeterReading
         public class P3762_AFN14F4_down : P3762_base
         {
             /// <summary>
-            /// Builds the F4 body but sends it with Fn 0x3.
+            /// Builds the F4 body and sends it with Fn 0x4.
             /// </summary>
             public static P3762_AFN14F4_down Create(byte dataItemType, int dataItemIdentify, byte[] byteArrayDataItemContent)
             {
@@ -3714,7 +3713,7 @@ namespace MeterReading
                         ByteArrayDataItemContent = byteArrayDataItemContent
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x3, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x4, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }

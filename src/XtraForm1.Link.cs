@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
+using System.Linq;
 using System.Threading;
 using MeterReading.ToolingTools;
+using MeterReading.帧格式;
 
 namespace MeterReading
 {
@@ -19,6 +21,24 @@ namespace MeterReading
         private List<byte> receiveBuffer = new List<byte>();
 
         private FramingAndParse framingAndParse;
+        private ProtocolDll protocol376;
+        private ClassProtocolInSouthSC protocolCsg;
+
+        /// <summary>
+        /// 376.2 的分帧与解析（窗体构造完成后才创建，整个程序一个）
+        /// </summary>
+        public ProtocolDll Protocol376
+        {
+            get { return protocol376 ?? (protocol376 = new ProtocolDll()); }
+        }
+
+        /// <summary>
+        /// 南网的分帧
+        /// </summary>
+        public ClassProtocolInSouthSC ProtocolCsg
+        {
+            get { return protocolCsg ?? (protocolCsg = new ClassProtocolInSouthSC()); }
+        }
 
         /// <summary>
         /// 打开串口时所选的规约
@@ -69,7 +89,7 @@ namespace MeterReading
         }
 
         /// <summary>
-        /// 打开串口后按规约握手；工装无握手，打开即可用
+        /// 打开串口后按规约握手（读主节点地址，应答使能各页）；工装无握手，打开即可用
         /// </summary>
         private void StartConnect()
         {
@@ -77,6 +97,16 @@ namespace MeterReading
             {
                 xtraTabControl1.Enabled = true;
                 ShowOrHideTab(true);
+                return;
+            }
+            Connect = true;
+            if (ProtocolInUse == "376.2")
+            {
+                SendData(ProtocolSDK.P3762_AFN03F4_down.Create().GetData(), "查询主节点地址");
+            }
+            else
+            {
+                SendData(ProtocolSDK.PcsgGetMainAddressDown.Create().GetData(), "查询主节点地址");
             }
         }
 
@@ -147,6 +177,20 @@ namespace MeterReading
                     {
                         ParseToolingFrames();
                     }
+                    else if (ProtocolInUse == "376.2")
+                    {
+                        foreach (byte[] frame in TakeFrames((ref byte[] all, ref List<byte[]> frames, ref int pos, ref string error) => Protocol376.Check376_2FrameOnMultiplePacket(ref all, ref frames, ref pos, ref error)))
+                        {
+                            Protocol376.Analysis376_2(frame, Protocol376);
+                        }
+                    }
+                    else
+                    {
+                        foreach (byte[] frame in TakeFrames((ref byte[] all, ref List<byte[]> frames, ref int pos, ref string error) => ProtocolCsg.CheckCsgFrameOnMultiplePacket(ref all, ref frames, ref pos, ref error)))
+                        {
+                            ParseCsgFrame(frame);
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -154,6 +198,61 @@ namespace MeterReading
                     LogManage.WriteToErrorLogAsLog4Net(ex, "");
                     DoDisplayToRichBox("解析异常: " + ex.Message);
                 }
+            }
+        }
+
+        private delegate int SplitFrames(ref byte[] all, ref List<byte[]> frames, ref int pos, ref string error);
+
+        /// <summary>
+        /// 按规约的分帧函数取出完整的帧，并从缓冲中去掉它们及其前面的字节；其后未完的字节留待下次
+        /// </summary>
+        private List<byte[]> TakeFrames(SplitFrames split)
+        {
+            byte[] all = receiveBuffer.ToArray();
+            List<byte[]> frames = new List<byte[]>();
+            int pos = 0;
+            string error = string.Empty;
+            split(ref all, ref frames, ref pos, ref error);
+            int end = 0;
+            foreach (byte[] frame in frames)
+            {
+                for (int i = end; i + frame.Length <= receiveBuffer.Count; i++)
+                {
+                    if (receiveBuffer.GetRange(i, frame.Length).SequenceEqual(frame))
+                    {
+                        end = i + frame.Length;
+                        break;
+                    }
+                }
+            }
+            receiveBuffer.RemoveRange(0, end);
+            if (receiveBuffer.Count > 4096)
+            {
+                receiveBuffer.Clear();
+            }
+            return frames;
+        }
+
+        /// <summary>
+        /// 南网一帧：解析；CCO 启动的帧（上报、查询集中器时间）用收到的 SEQ 应答
+        /// </summary>
+        private void ParseCsgFrame(byte[] frame)
+        {
+            ClassProtocolInSouthSC csg = new ClassProtocolInSouthSC();
+            csg.ParseData(new List<byte>(frame));
+            ClassBaseFrameInSouthSC received = csg.ClassReceiveFrameInSC;
+            if (received.ClassCtrlCode.EnumPRM != EnumPRM.FromBootStation)
+            {
+                return;
+            }
+            byte seq = received.ClassAppDataArea.Seq;
+            if (received.ClassAppDataArea.DiStr == "E8060601")
+            {
+                SendData(ProtocolSDK.PcsgQueryConcentratorTimeDown.Create(DateTime.Now, seq).GetData(), "集中器时间");
+            }
+            else
+            {
+                SendData(ProtocolSDK.PcsgConfirmDown.Create(0, seq).GetData(), "确认");
             }
         }
 

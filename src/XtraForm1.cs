@@ -83,6 +83,7 @@ namespace MeterReading
 
             btnConnect.Click += btnConnect_Click;
             InitTooling();
+            InitReading();
             FormClosed += (s, e) => { LogManage.IsStop = true; };
         }
 

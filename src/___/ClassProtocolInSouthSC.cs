@@ -600,6 +600,7 @@ namespace MeterReading.帧格式
                             listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileSegmentNum);
                             listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileSize);
                             listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileVerify);
+                            listByte.Add(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileSendTimeOut);
                             break;
                         case "E8020702":
                             listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020702_DnObj.FileSegmentIndex);
@@ -1487,6 +1488,7 @@ namespace MeterReading.帧格式
 
                                     string MessageBody = "版本：" + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VersionDate + " " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.Version + " 厂商 " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VendorCodeStr + " 芯片 " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.ChipCodeStr;
                                     form1.ShowVersionInfo(MessageBody);
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1596,6 +1598,7 @@ namespace MeterReading.帧格式
                                     });
 
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1644,6 +1647,7 @@ namespace MeterReading.帧格式
                                     });
 
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1659,6 +1663,7 @@ namespace MeterReading.帧格式
                                     // reply.
                                     form1.ShowNodeNum("节点总数量:" + NumStu0.ToString() + " 支持最大节点数量:1016");
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1670,6 +1675,7 @@ namespace MeterReading.帧格式
                                         band = tempData[0].ToString();
                                     });
                                     form1.ShowBand(band);
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1727,6 +1733,7 @@ namespace MeterReading.帧格式
                                         }
                                     });
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1768,6 +1775,7 @@ namespace MeterReading.帧格式
                                     }
                                     form1.SearchMeterFileDeskAreaResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj);
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1816,6 +1824,7 @@ namespace MeterReading.帧格式
                                         });
                                     }
                                     form1.SearchNoDeskNodeDeskResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj);
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1841,6 +1850,7 @@ namespace MeterReading.帧格式
                                         form1.DisplayOutPut("剩余时长: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainderTime.ToString());
                                     });
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1933,6 +1943,7 @@ namespace MeterReading.帧格式
                                     }
                                     form1.SearchExcessNodeDeskAreaResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj);
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -1990,6 +2001,7 @@ namespace MeterReading.帧格式
                                         });
                                     }
                                     form1.SearchVendorsCodeAndVersionInfo(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040312_UpObj);
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -2361,6 +2373,7 @@ namespace MeterReading.帧格式
                                         form1.DisplayOutPut("优先级 3 的任务建议超时时间: " + SdkCommon.ParseBytesToInt(tempData, true).ToString() + "秒");
                                     });
 
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -2413,7 +2426,7 @@ namespace MeterReading.帧格式
                                                     break;
                                             }
 
-                                            switch (tempData[0])
+                                            switch (tempData[1])
                                             {
                                                 case 0:
                                                     ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E803030D_UpObj.NodePhaseInfo[i].PhaseInfo.ProtocolType = "未知规约";
@@ -2626,6 +2639,7 @@ namespace MeterReading.帧格式
                                     {
                                         form1.ParseE8050501(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050501_UpObj);
                                     }
+                                    bParseRst = true;
                                     break;
                                 }
 
@@ -2816,6 +2830,7 @@ namespace MeterReading.帧格式
                                         });
                                     }
 
+                                    bParseRst = true;
                                     break;
                                 }
                         }
@@ -2886,6 +2901,7 @@ namespace MeterReading.帧格式
                                     });
 
                                     this.form1.ShowFileInfo(struct_07_E8000703_UpObj);
+                                    bParseRst = true;
                                     break;
                                 }
                             case "E8000704":
@@ -2930,6 +2946,7 @@ namespace MeterReading.帧格式
                                         struct_07_E8000704_UpObj.FailNodeNum = SdkCommon.ParseBytesToInt(tempData, true);
                                     });
                                     this.form1.ShowFileDispose(struct_07_E8000704_UpObj.FileDisposeProgress);
+                                    bParseRst = true;
                                     break;
                                 }
                             case "E8040705":
@@ -2959,6 +2976,7 @@ namespace MeterReading.帧格式
                                         });
                                     }
                                     this.form1.ShowFailNode(struct_07_E8030705_UpObj);
+                                    bParseRst = true;
                                     break;
                                 }
                         }

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ProtocolSDK;
+using static MeterReading.ProtocolSDK;
 
 namespace MeterReading.帧格式
 {

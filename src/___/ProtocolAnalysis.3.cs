@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using MeterReading.uc;
 
 namespace MeterReading.帧格式
 {

@@ -356,10 +356,7 @@ namespace MeterReading.帧格式
 
                         //宽字符
                         Array.Reverse(tempData);
-                        // The reversed bytes are parsed as decimal text, not as hex, so this field
-                        // is taken as BCD: bytes 12 00 give 12. A hex digit A to F here makes
-                        // Convert.ToInt32 throw, and the whole parse fails.
-                        prodll.StuAFN06F1Up.ReportNode[i].NodeNumber = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData));
+                        prodll.StuAFN06F1Up.ReportNode[i].NodeNumber = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData), 16);
                     });
                 }
 

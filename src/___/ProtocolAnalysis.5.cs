@@ -1,4 +1,3 @@
-using DevExpress.Utils.DPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -357,14 +356,9 @@ namespace MeterReading.帧格式
                 #endregion
 
                 #region  "分析每个节点的数据信息"
-                // Unlike the other node lists, SlaveNodeTotalInfo is only allocated when
-                // RespondNodeCount is above 0. With a count of 0 it keeps the value the new
-                // AFN10F101Up object gives it.
+                prodll.StuAFN10F101Up.SlaveNodeTotalInfo = new ProtocolDll.AFN10F101Up1[prodll.StuAFN10F101Up.RespondNodeCount];
                 if (prodll.StuAFN10F101Up.RespondNodeCount > 0)
                 {
-                    #region 根据节点个数，创建对应数量的结构体数组
-                    prodll.StuAFN10F101Up.SlaveNodeTotalInfo = new ProtocolDll.AFN10F101Up1[prodll.StuAFN10F101Up.RespondNodeCount];
-                    #endregion
 
                     #region 开始分析所有节点的数据
                     //开始分析所有节点的数据信息

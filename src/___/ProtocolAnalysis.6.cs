@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
-using static MeterReading.ProtocolDll;
+using static MeterReading.帧格式.ProtocolDll;
 
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraBars;
 
 namespace MeterReading.帧格式
 {
@@ -14,7 +12,6 @@ namespace MeterReading.帧格式
 
 
 
-        public ProtocolDll ClassFather;
 
         #region NEW PROTOCOL
         /// <summary>
@@ -1232,13 +1229,13 @@ namespace MeterReading.帧格式
             try
             {
                 var strOut = string.Empty;
-                // Only 1 and 2 are named; every other value reads "保留".
+                // RouteMode is one bit: 0 and 1 are named; every other value reads "保留".
                 switch (byteInput)
                 {
-                    case 1:
+                    case 0:
                         strOut = "本地通信模块无路由管理功能,仅实现通信的调制解调功能";
                         break;
-                    case 2:
+                    case 1:
                         strOut = "本地通信模块带有路由管理功能";
                         break;
                     default:

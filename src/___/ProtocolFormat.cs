@@ -423,6 +423,7 @@ namespace MeterReading.帧格式
                             case 16 : Format_Data_Afn05F16(frame, pro376); break;
                             //设置无线频段
                             case 17 : Format_Data_Afn05F17(frame, pro376); break;
+                            case 18: frame.Add(pro376.StuAFN05F18Down.DualModeNetManner); break;
 
 
                             //设置场强门限

@@ -11,6 +11,10 @@ namespace MeterReading
     /// </summary>
     public partial class XtraForm1
     {
+        private void InitGw()
+        {
+        }
+
         public void ShowCCOVendorCodeAndVersionInfo(ProtocolDll.AFN03F1Up up) { }
         public void ShowCCOModuleIDInfo(ProtocolDll.AFN03F12Up up) { }
         public void ShowWirelessBand(ProtocolDll.AFN03F17Up up) { }

@@ -84,6 +84,8 @@ namespace MeterReading
             btnConnect.Click += btnConnect_Click;
             InitTooling();
             InitReading();
+            InitGw();
+            InitCsg();
             FormClosed += (s, e) => { LogManage.IsStop = true; };
         }
 

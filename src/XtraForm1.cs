@@ -68,12 +68,12 @@ namespace MeterReading
             FlowLayoutPanel param = NewRow();
             param.Controls.AddRange(new Control[] { NewLabel("起始序号"), txt_Start, NewLabel("数量"), txt_Count, NewLabel("参数"), txt_Value });
 
-            SplitContainer panes = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 600 };
+            SplitContainer panes = new SplitContainer { Dock = DockStyle.Fill };
             panes.Panel1.Controls.Add(richTextBoxOutPut);
             panes.Panel1.Controls.Add(NewLabel("解析结果", DockStyle.Top));
             panes.Panel2.Controls.Add(richTextBoxMsg);
             panes.Panel2.Controls.Add(NewLabel("报文与异常", DockStyle.Top));
-            SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 470 };
+            SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
             main.Panel1.Controls.Add(xtraTabControl1);
             xtraTabControl1.TabPages.AddRange(new XtraTabPage[] { pageGw, pageCsg, pageTooling, pageRead, pageUpdate });
             main.Panel2.Controls.Add(panes);
@@ -86,6 +86,11 @@ namespace MeterReading
             InitReading();
             InitGw();
             InitCsg();
+            Load += (s, e) =>
+            {
+                main.SplitterDistance = main.Height * 3 / 5;
+                panes.SplitterDistance = panes.Width / 2;
+            };
             FormClosed += (s, e) => { LogManage.IsStop = true; };
         }
 

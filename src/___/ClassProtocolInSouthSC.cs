@@ -2522,7 +2522,6 @@ namespace MeterReading.帧格式
                                         //采集起始时间
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 5, () =>
                                         {
-                                            Array.Reverse(tempData);
                                             struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.StartTime = SdkCommon.GetBcdStringFromBuffer_New(tempData, 0, 5, "-");
                                         });
 

@@ -13,6 +13,8 @@ The answer is KEY (or ANSWER, e.g. "AFN00F1:" or "E8010001:") with the data unit
 the wire (tooling: before +0x33). Each "then" frame follows the answer, started by the module
 (DIR up, PRM 1, its own sequence number, no address). A tooling write (C=14) whose DI is listed gets
 a bare C|80 confirmation. Unlisted commands are denied: 376.2 AFN00F2, 南网 E8010002, tooling C|C0.
+In HEX, "{645 V}" stands for a length byte and the meter's 645 reply, with value bytes V (as on the wire),
+to the 645 read that the request carries (e.g. a 南网 E8020201 task: then E8050501 = 01 00 {645 67 45 23 01}).
 """
 import argparse, atexit, os, re, select, signal, sys, time, tty
 
@@ -37,7 +39,19 @@ def item(text):  # "KEY = [ANSWER:] HEX" -> (key, answer, data)
     if not eq:
         raise ValueError('no "="')
     a, _, d = v.rpartition(':')
-    return norm(k), norm(a) if a.strip() else norm(k), bytes.fromhex(d)
+    bytes.fromhex(re.sub(r'\{645([^}]*)\}', lambda m: bytes.fromhex(m.group(1)).hex(), d))  # check now
+    return norm(k), norm(a) if a.strip() else norm(k), d
+
+
+def fill(d, q):  # HEX of a table entry -> bytes, "{645 V}" from the 645 read carried in the request q
+    def meter(m):
+        r = q['data']
+        i = next(i for i in range(len(r) - 11) if r[i] == 0x68 and r[i + 7] == 0x68)
+        v, n = bytes.fromhex(m.group(1)), r[i + 9]
+        f = r[i:i + 8] + bytes([r[i + 8] | 0x80, n + len(v)]) + r[i + 10:i + 10 + n] + bytes((x + 0x33) & 0xFF for x in v)
+        f += bytes([sum(f) & 0xFF, 0x16])
+        return (bytes([len(f)]) + f).hex()
+    return bytes.fromhex(re.sub(r'\{645([^}]*)\}', meter, d))
 
 
 def table():
@@ -185,7 +199,7 @@ def handle(m, kind, f):
         print('   (answer or report from the program: not answered)', flush=True)
         return
     e = table().get(q['key'])
-    out = [ANSWER[kind](q, e[0], e[1])] + [REPORT[kind](q, k, d) for k, d in e[2]] if e else [deny(kind, q)]
+    out = [ANSWER[kind](q, e[0], fill(e[1], q))] + [REPORT[kind](q, k, fill(d, q)) for k, d in e[2]] if e else [deny(kind, q)]
     for n, x in enumerate(out):
         if n:
             time.sleep(0.2)

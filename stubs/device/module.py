@@ -14,7 +14,9 @@ the wire (tooling: before +0x33). Each "then" frame follows the answer, started 
 (DIR up, PRM 1, its own sequence number, no address). A tooling write (C=14) whose DI is listed gets
 a bare C|80 confirmation. Unlisted commands are denied: 376.2 AFN00F2, 南网 E8010002, tooling C|C0.
 In HEX, "{645 V}" stands for a length byte and the meter's 645 reply, with value bytes V (as on the wire),
-to the 645 read that the request carries (e.g. a 南网 E8020201 task: then E8050501 = 01 00 {645 67 45 23 01}).
+to the 645 read that the request carries (e.g. a 南网 E8020201 task: then E8050501 = 01 00 {645 67 45 23 01});
+"{645/2 V}" the same with a 2-byte length (low byte first). "[I+N]" stands for N bytes of the request's data unit
+from byte I (e.g. AFN15F1 = [5+4]: the segment number of a file segment).
 """
 import argparse, atexit, os, re, select, signal, sys, time, tty
 
@@ -39,7 +41,7 @@ def item(text):  # "KEY = [ANSWER:] HEX" -> (key, answer, data)
     if not eq:
         raise ValueError('no "="')
     a, _, d = v.rpartition(':')
-    bytes.fromhex(re.sub(r'\{645([^}]*)\}', lambda m: bytes.fromhex(m.group(1)).hex(), d))  # check now
+    bytes.fromhex(re.sub(r'\[\d+\+\d+\]', '', re.sub(r'\{645(/2)?([^}]*)\}', lambda m: bytes.fromhex(m.group(2)).hex(), d)))  # check now
     return norm(k), norm(a) if a.strip() else norm(k), d
 
 
@@ -47,11 +49,12 @@ def fill(d, q):  # HEX of a table entry -> bytes, "{645 V}" from the 645 read ca
     def meter(m):
         r = q['data']
         i = next(i for i in range(len(r) - 11) if r[i] == 0x68 and r[i + 7] == 0x68)
-        v, n = bytes.fromhex(m.group(1)), r[i + 9]
+        v, n = bytes.fromhex(m.group(2)), r[i + 9]
         f = r[i:i + 8] + bytes([r[i + 8] | 0x80, n + len(v)]) + r[i + 10:i + 10 + n] + bytes((x + 0x33) & 0xFF for x in v)
         f += bytes([sum(f) & 0xFF, 0x16])
-        return (bytes([len(f)]) + f).hex()
-    return bytes.fromhex(re.sub(r'\{645([^}]*)\}', meter, d))
+        return (len(f).to_bytes(2 if m.group(1) else 1, 'little') + f).hex()
+    d = re.sub(r'\[(\d+)\+(\d+)\]', lambda m: q['data'][int(m.group(1)):int(m.group(1)) + int(m.group(2))].hex(), d)
+    return bytes.fromhex(re.sub(r'\{645(/2)?([^}]*)\}', meter, d))
 
 
 def table():

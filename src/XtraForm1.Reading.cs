@@ -156,7 +156,11 @@ namespace MeterReading
             });
         }
 
-        public void ShowVersionInfo(string version) => RunOnUi(() => txt_CCOVersion.Text = version);
+        public void ShowVersionInfo(string version)
+        {
+            DisplayOutPut("版本信息：" + version);
+            RunOnUi(() => txt_CCOVersion.Text = version);
+        }
 
         public void ShowNodeNum(string num) => RunOnUi(() => txt_NodeNum.Text = num);
 

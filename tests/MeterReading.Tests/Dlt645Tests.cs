@@ -85,5 +85,26 @@ namespace MeterReading.Tests
             Assert.Contains("220.1", block.StrValue);
             Assert.Contains("219.9", block.StrValue);
         }
+    
+        [Theory]
+        [InlineData(1, "9010", (byte)0x81)]
+        [InlineData(2, "00010000", (byte)0x91)]
+        public void CommonBuildsTheReadAndDecodesTheMetersReply(int protocol, string di, byte control)
+        {
+            byte[] request = Common.GetReadMeterContent("000000000007", protocol, di);
+            byte[] expected = protocol == 1 ? ProtocolSDK.P645_9010_Down.Create("000000000007").GetData() : ProtocolSDK.P645_00010000_Down.Create("000000000007").GetData();
+            Assert.Equal(expected, request);
+
+            string value = null, mac = null;
+            bool ok = false;
+            Common.ParseReadDataByProtocolType(ref value, ref mac, ref ok, protocol, MeterReply("000000000007", control, di, "01234567"), di, "000000000007", false);
+            Assert.True(ok);
+            Assert.Equal("000000000007", mac);
+            Assert.Contains("012345.67", value);
+
+            ok = false;
+            Common.ParseReadDataByProtocolType(ref value, ref mac, ref ok, protocol, MeterReply("000000000007", 0x91, "02010100", "2201"), di, "000000000007", false);
+            Assert.False(ok);
+        }
     }
 }

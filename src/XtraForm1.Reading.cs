@@ -64,9 +64,12 @@ namespace MeterReading
             Controls.Add(info);
             Controls.SetChildIndex(info, 1);
 
-            SplitContainer grids = new SplitContainer { SplitterDistance = 380 };
-            grids.Panel1.Controls.Add(NewGrid(dataTable));
-            grids.Panel2.Controls.Add(NewGrid(resultTable));
+            TableLayoutPanel grids = new TableLayoutPanel { ColumnCount = 2 };
+            grids.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 35));
+            grids.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 65));
+            grids.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            grids.Controls.Add(NewGrid(dataTable), 0, 0);
+            grids.Controls.Add(NewGrid(resultTable), 1, 0);
             AddCommands(pageRead, grids,
                 ("清空档案", () => ClearArchive()),
                 ("添加节点", () => AddNode(txt_address.Text.Trim().PadLeft(12, '0'), Convert.ToInt32(txt_Value.Text.Trim() == "" ? "2" : txt_Value.Text.Trim()))),

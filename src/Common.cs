@@ -255,6 +255,8 @@ namespace MeterReading
             switch (di)
             {
                 case "00010000":
+                case "04000101":
+                case "04000102":
                     P645_00010000_Up _00010000Up = ProtocolSDK.P645_00010000_Up.Create(content);
                     if (_00010000Up != null && _00010000Up.Stu_Upline_obj.DataDI == di)
                     {

@@ -421,10 +421,10 @@ namespace MeterReading.帧格式
         {
             public byte DeskAreaIdentifyStatus;
             /// <summary>
-            /// A single byte, so the remaining time ranges from 0 to 255 in whatever unit the
-            /// module reports.
+            /// Two bytes, low byte first, so the remaining time ranges from 0 to 65535 in whatever
+            /// unit the module reports.
             /// </summary>
-            public byte RemainderTime;
+            public int RemainderTime;
         }
 
         public Struct_03_E8030311_Dn Struct_03_E8030311_DnObj;

@@ -1846,7 +1846,8 @@ namespace MeterReading.帧格式
 
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                     {
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainderTime = tempData[1];
+                                        Array.Reverse(tempData);
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainderTime = SdkCommon.ParseBytesToInt(tempData, true);
                                         form1.DisplayOutPut("剩余时长: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainderTime.ToString());
                                     });
 
@@ -2714,6 +2715,7 @@ namespace MeterReading.帧格式
                                     {
                                         num2 = tempData[0];
                                         ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050503_UpObj.ReportNodeNum = num2;
+                                        form1.DisplayOutPut("上报从节点数量: " + num2.ToString());
                                     });
 
                                     ClassDTByAFNDI.Struct_05_E8050503_Up1[] struct_05_E8050503_Up1 = new ClassDTByAFNDI.Struct_05_E8050503_Up1[num2];
@@ -2723,6 +2725,7 @@ namespace MeterReading.帧格式
                                         {
                                             Array.Reverse(tempData);
                                             struct_05_E8050503_Up1[i7] = new ClassDTByAFNDI.Struct_05_E8050503_Up1() { NodeAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty) };
+                                            form1.DisplayOutPut("从节点" + (i7 + 1) + "地址: " + struct_05_E8050503_Up1[i7].NodeAddress);
                                         });
 
                                     }

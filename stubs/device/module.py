@@ -220,7 +220,8 @@ def main():
     signal.signal(signal.SIGTERM, lambda *a: sys.exit(0))
     print('module stand-in on %s -> %s, protocol %s, table %s' % (args.port, os.ttyname(s), args.proto, args.table), flush=True)
     buf = bytearray()
-    while True:
+    parent = os.getppid()
+    while os.getppid() == parent:  # ends when the process that started it (a test run, run.sh) is gone
         if select.select([m], [], [], 1.0)[0]:
             buf += os.read(m, 4096)
         elif buf:  # nothing more came: the head is junk

@@ -117,6 +117,15 @@ namespace MeterReading.Tests
         }
 
         [Fact]
+        public void DeskAreaIdentifyStatusShowsTheRemainingTime()
+        {
+            XtraForm1 form = Open(Table + "E8030310 = E8040310: 01 2C 01\n");
+            Press("查询台区识别状态");
+            Assert.True(WaitFor(() => form.richTextBoxOutPut.Text.Contains("剩余时长: ")), Out(form));
+            Assert.Contains("剩余时长: 300\n", Out(form));
+        }
+
+        [Fact]
         public void NodeCountAndNodeListFillTheArchive()
         {
             XtraForm1 form = Open(Table);
@@ -219,6 +228,12 @@ namespace MeterReading.Tests
             Assert.All(new[] { "第1轮 开始", "第2轮 开始", "第3轮 开始", "第3轮 抄读成功 2/2" }, s => Assert.Contains(s, pane));
             Assert.DoesNotContain("第4轮", pane);
             Assert.Equal(6, SentAll(form, "添加抄表任务").Count);
+
+            // 表以645异常应答（C=D1）上报：记为解析失败，不计为成功
+            Open(Table + Tasks.Replace("{645 67 45 23 01}", "0D 68 01 00 00 00 00 00 68 D1 01 35 D8 16"));
+            Press("单轮抄表");
+            Assert.True(WaitFor(() => form.richTextBoxOutPut.Text.Contains("单轮抄表 结束")), Out(form));
+            Assert.Contains("第1轮 抄读成功 0/2", Out(form));
         }
 
         [Fact]
@@ -264,9 +279,12 @@ namespace MeterReading.Tests
         [Fact]
         public void RegistrationStartsPollsAndStops()
         {
-            XtraForm1 form = Open(Table + "E8020405 = E8010001: 00 00\nE8020406 = E8010001: 00 00\nE8000307 = 01\n");
+            XtraForm1 form = Open(Table + "E8020405 = E8010001: 00 00 ; then E8050503 = 02 01 00 00 00 00 C1 02 00 00 00 00 C2\nE8020406 = E8010001: 00 00\nE8000307 = 01\n");
             Press("启动注册");
             Assert.True(WaitFor(() => form.richTextBoxOutPut.Text.Contains("从节点正在主动注册")), Out(form));
+            Assert.True(WaitFor(() => form.richTextBoxOutPut.Text.Contains("从节点2地址: C20000000002")), Out(form));
+            Assert.Contains("上报从节点数量: 2\n", Out(form));
+            Assert.Contains("从节点1地址: C10000000001\n", Out(form));
             Assert.True(form.RegisteredSouthern);
             File.WriteAllText(Port + ".txt", Table + "E8020406 = E8010001: 00 00\nE8000307 = 00\n");
             Press("停止注册");

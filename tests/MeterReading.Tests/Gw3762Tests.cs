@@ -77,6 +77,11 @@ namespace MeterReading.Tests
             Assert.Equal(new[] { "123456789012", "000000000001", "000000000002" }, Ui(() => form.dataTable.Rows.Cast<DataRow>().Select(r => r["ColumnAddress"].ToString()).ToArray()));
             Assert.Equal(2, Ui(() => form.dataTable.Rows[2]["ColumnProtocol"]));
             Assert.Equal(2, Ui(() => form.richTextBoxMsg.Lines.Count(l => l.Contains("发送读取从节点档案"))));
+
+            // 手工添加：非十六进制地址不入档案，小写地址存为大写
+            AddNodes("12345G", "0000000000ab");
+            Assert.Contains("添加节点异常: 节点地址须为12位十六进制数", Ui(() => form.richTextBoxMsg.Text));
+            Assert.Equal(new[] { "123456789012", "0000000000AB" }, Ui(() => form.dataTable.Rows.Cast<DataRow>().Select(r => r["ColumnAddress"].ToString()).ToArray()));
         }
 
         [Fact]
@@ -145,6 +150,11 @@ namespace MeterReading.Tests
             Assert.Equal(new[] { "000000000001", "000000000002", "000000000001", "000000000002" }, rows.Select(r => r["表地址"]));
             Assert.All(rows, r => Assert.Contains("012345.67", (string)r["抄读结果"]));
             Assert.All(rows, r => Assert.InRange(int.Parse(((string)r["抄读用时"]).Replace("ms", "")), 0, 5000));
+
+            Ui(() => form.comboDataItem.Text = "04000101");                   // 日期及星期
+            Press("抄表(AFN13F1)");
+            Assert.True(WaitFor(() => form.resultTable.Rows.Count == 6), Ui(() => form.richTextBoxMsg.Text));
+            Assert.Contains("01234567", Ui(() => (string)form.resultTable.Rows[5]["抄读结果"]));
         }
 
         [Fact]

@@ -161,9 +161,14 @@ namespace MeterReading
         }
 
         /// <summary>
+        /// 收到的字节（任意线程）：解析会改动界面控件，故交界面线程按收到的顺序处理
+        /// </summary>
+        public void OnReceived(byte[] data) => RunOnUi(() => ParseReceived(data));
+
+        /// <summary>
         /// 收到的字节：显示、记日志，按所用规约分帧，未完的帧留待下次
         /// </summary>
-        public void OnReceived(byte[] data)
+        private void ParseReceived(byte[] data)
         {
             string hex = SdkCommon.ByteArrayToString(data, 16, " ");
             DoDisplayToRichBox("接收: " + hex);

@@ -190,18 +190,16 @@ namespace MeterReading.Tests
             Assert.True(WaitFor(() => SentAll(form, "确认").Count >= 2));
             Assert.Equal(reports.Select(Seq).OrderBy(s => s), SentAll(form, "确认").Select(Seq).OrderBy(s => s));
 
-            // 导出：成功提示是模态框，故在另一线程导出，文件写好后关掉提示框
+            // 导出：成功提示是界面线程上的模态框，文件写好后关掉提示框
             string file = Path.Combine(Path.GetTempPath(), "csg" + Guid.NewGuid().ToString("N") + ".xlsx");
-            Thread export = new Thread(() => PurifiedExcelHelper.TableToExcel(form.resultTable, file)) { IsBackground = true };
-            export.SetApartmentState(ApartmentState.STA);
-            export.Start();
-            Assert.True(SpinWait.SpinUntil(() =>
+            form.BeginInvoke(new Action(() => PurifiedExcelHelper.TableToExcel(form.resultTable, file)));
+            Assert.True(WaitFor(() =>
             {
-                Form box = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f.Text == "提示");
-                box?.BeginInvoke(new Action(box.Close));
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "提示");
+                box?.Close();
                 return box != null;
             }, 20000), "导出成功提示未出现");
-            Assert.True(export.Join(10000));
+            Ui(() => { });                                                   // 提示框关后导出才返回、关闭文件
             using (FileStream fs = File.OpenRead(file))
             {
                 var sheet = new XSSFWorkbook(fs).GetSheetAt(0);

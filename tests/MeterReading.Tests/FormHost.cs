@@ -21,6 +21,7 @@ namespace MeterReading.Tests
                     ManualResetEvent shown = new ManualResetEvent(false);
                     Thread ui = new Thread(() =>
                     {
+                        Control.CheckForIllegalCrossThreadCalls = true;     // Mono 的 X11 不容多线程：别的线程改动控件即抛出
                         XtraForm1 f = XtraForm1.GetFormMainInstance();
                         f.Shown += (s, e) => { form = f; shown.Set(); };
                         Application.Run(f);

@@ -222,7 +222,7 @@ def main():
     buf = bytearray()
     parent = os.getppid()
     while os.getppid() == parent:  # ends when the process that started it (a test run, run.sh) is gone
-        if select.select([m], [], [], 1.0)[0]:
+        if select.select([m], [], [], 0.2)[0]:
             buf += os.read(m, 4096)
         elif buf:  # nothing more came: the head is junk
             print('<- junk %s' % hx(buf[:1]), flush=True)

@@ -598,9 +598,13 @@ namespace MeterReading
                         // rejected 0x68 bytes and accepted frames.
                         nMeterCout++;
                     }
+                    else
+                    {
+                        nWholeFramePos = nMeterCout;
+                    }
                 }
-                // nWholeFramePos is updated only when the last attempt produced a frame. Otherwise
-                // the caller's value is left unchanged.
+                // nWholeFramePos ends just after the last frame found; without a frame the
+                // caller's value is left unchanged.
                 if (isbGetRight)
                 {
                     nWholeFramePos = nMeterCout;
@@ -790,6 +794,7 @@ namespace MeterReading
             int nCount = 10;
             StrucRecv.AddressStr = string.Empty;
             StrucRecv.IsSupported = true;
+            StrucRecv.IsAbnormalAcknowlegeFrame = false;
             outStr = string.Empty;
 
             if (byteArrayInputs == null || byteArrayInputs.Length == 0)
@@ -833,9 +838,8 @@ namespace MeterReading
                 bLen = byteRealFrame[9];
                 bFactSumCheck = byteRealFrame[10 + bLen];
                 bTemp = 0;
-                // Sum of bytes 0 .. 9+L modulo 256 (the byte counter wraps along with the sum).
-                // Frames whose length byte is 246 or more make bChkBuf wrap before the loop ends.
-                for (Byte bChkBuf = 0; bChkBuf < bLen + 10; bChkBuf++)
+                // Sum of bytes 0 .. 9+L modulo 256.
+                for (int bChkBuf = 0; bChkBuf < bLen + 10; bChkBuf++)
                 {
                     bTemp += byteRealFrame[bChkBuf];
                 }
@@ -904,13 +908,13 @@ namespace MeterReading
                         {
                             // Fallback when the identifier is not configured: the raw data bytes
                             // (still carrying +0x33) are reversed and shown as hex.
-                            // byteArrayInputs must start at the frame's first 0x68 for offsets 9
-                            // and 10 to be correct.
-                            Byte TotalLength = byteArrayInputs.Skip(9).Take(1).ToArray()[0];
-                            Byte[] SetReturn = byteArrayInputs.Skip(10).Take(TotalLength).ToArray();
+                            // Offsets 9 and 10 are taken in the frame itself, after any wake-up bytes.
+                            Byte TotalLength = byteRealFrame.Skip(9).Take(1).ToArray()[0];
+                            Byte[] SetReturn = byteRealFrame.Skip(10).Take(TotalLength).ToArray();
                             Array.Reverse(SetReturn);
                             outStr = SdkCommon.ByteArrayToString(SetReturn, 16, string.Empty);//否则按照简单数据解析
                         }
+                        strOut = outStr;
                         break;
                     case ControlCode.GetResponse:
                         protocolType = 0;
@@ -923,13 +927,12 @@ namespace MeterReading
                         // outStr keeps whatever the decoder left in it.
                         if (!Get6452007PureDataContent(ref byteArrayInputs, ref outStr, nCount, StrucRecv.DataIdStr, StrucRecv.ByteArrayDataRegion, StrucRecv.AddressStr) && !isShaanXiCurveData)         //规约没有不认识的数据项编码
                         {
-                            // Reversed copy that is not used for the output; the output string is
-                            // built from the unreversed region.
+                            // The decoded region is reversed and shown as hex.
                             Byte[] SetReturn = StrucRecv.ByteArrayDataRegion.ToArray(); //TotalLength
                             if (SetReturn != null && SetReturn.Length != 0)
                             {
                                 Array.Reverse(SetReturn);
-                                outStr = SdkCommon.ByteArrayToHexString(StrucRecv.ByteArrayDataRegion, string.Empty);//否则按照简单数据解析
+                                outStr = SdkCommon.ByteArrayToHexString(SetReturn, string.Empty);//否则按照简单数据解析
                             }
                         }
                         strOut = outStr;
@@ -949,7 +952,6 @@ namespace MeterReading
             }
 
             // The final outStr is strOut, so the address-prefixed text built above is replaced.
-            // For a 1997 reply strOut is never set, so outStr ends up empty.
             strOut = strNLArea + strOut;
             outStr = strOut;
             return bResult;
@@ -1072,15 +1074,15 @@ namespace MeterReading
                             string[] arraySps = dataFormat.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);// 分类
                             int formatLength1 = arraySps[0].Replace(".", string.Empty).Length / 2;//有效数据1未格式化之前的字节长度
                             int formatLength2 = arraySps[1].Replace(".", string.Empty).Length / 2;//有效数据2未格式化之前的字节长度
-                            // Both parts are read one after another from the raw input starting at
-                            // index, and nCountPos advances past the first part.
-                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteArrayInputs, ref nCountPos, Convert.ToInt32(formatLength1), string.Empty).ToString();
-                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteArrayInputs, ref nCountPos, Convert.ToInt32(formatLength2), string.Empty).ToString();
+                            // Both parts are read one after another from the decoded region after
+                            // the 2-byte identifier, and nCountPos advances past the first part.
+                            nCountPos = 2;
+                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength1), string.Empty).ToString();
+                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength2), string.Empty).ToString();
                             temp1 = SdkCommon.GetFormatStr(arraySps[0], temp1);
                             temp2 = SdkCommon.GetFormatStr(arraySps[1], temp2);
-                            // bResult stays false on this branch even though strOut is filled, so
-                            // the caller's raw-hex fallback overwrites it.
                             strOut = temp1 + ";" + temp2;
+                            bResult = true;
                         }
 
                         //第二步格式化数据（由数据单位和数据格式组合而成）
@@ -1092,8 +1094,8 @@ namespace MeterReading
 
                 }
             }
-            // True only for the single-value branch. A missing config entry, zero length or DI
-            // mismatch leave strOut untouched.
+            // A missing config entry, zero length or DI mismatch leave strOut untouched and give
+            // false.
             return bResult;
         }
 
@@ -1242,14 +1244,16 @@ namespace MeterReading
                             string[] arraySps = strFormat.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);// 分类
                             int formatLength1 = arraySps[0].Replace(".", string.Empty).Length / 2;//有效数据1未格式化之前的字节长度
                             int formatLength2 = arraySps[1].Replace(".", string.Empty).Length / 2;//有效数据2未格式化之前的字节长度
-                            // As in the 1997 decoder, both parts are read from the raw input
-                            // starting at index.
-                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteArrayInputs, ref nCountPos, Convert.ToInt32(formatLength1), string.Empty).ToString();
-                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteArrayInputs, ref nCountPos, Convert.ToInt32(formatLength2), string.Empty).ToString();
+                            // As in the 1997 decoder, both parts are read from the decoded region,
+                            // here after the 4-byte identifier.
+                            nCountPos = 4;
+                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength1), string.Empty).ToString();
+                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength2), string.Empty).ToString();
                             temp1 = SdkCommon.GetFormatStr(arraySps[0], temp1);
                             temp2 = SdkCommon.GetFormatStr(arraySps[1], temp2);
                             strOut = temp1 + ";" + temp2;
                             strOut = strItemName + ":" + strOut + " " + strUnit;
+                            bResult = true;
                         }
                     }
 
@@ -1450,6 +1454,7 @@ namespace MeterReading
             }
             catch (Exception exc)
             {
+                LogManage.WriteToErrorLogAsLog4Net(exc);
                 string strSomeThing = exc.ToString();
             }
             finally

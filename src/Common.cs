@@ -257,6 +257,10 @@ namespace MeterReading
                 case "00010000":
                 case "04000101":
                 case "04000102":
+                case "02010200":
+                case "02010300":
+                case "02020200":
+                case "02020300":
                     P645_00010000_Up _00010000Up = ProtocolSDK.P645_00010000_Up.Create(content);
                     if (_00010000Up != null && _00010000Up.Stu_Upline_obj.DataDI == di)
                     {

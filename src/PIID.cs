@@ -24,8 +24,7 @@ namespace MeterReading
         /// <returns>报文数据</returns>
         public byte GetData()
         {
-            // ServerNo is ORed in without a mask. A value above 63 spills into D6 and D7 and
-            // changes the order bit.
+            // ServerNo is ORed in without a mask; ServerNoINC keeps it within 1~63.
             return (byte)((byte)ServerOrder | ServerNo);
         }
 
@@ -35,9 +34,10 @@ namespace MeterReading
         /// <returns>服务序号码</returns>
         public int ServerNoINC()
         {
-            // This returns the value before the increment. It never wraps back to 1, so after 63
-            // the next GetData carries into the upper bits.
-            return ServerNo++;
+            // This returns the value before the increment; after 63 the number wraps back to 1.
+            int serverNo = ServerNo;
+            ServerNo = ServerNo % 63 + 1;
+            return serverNo;
         }
 
         /// <summary>

@@ -139,10 +139,9 @@ namespace MeterReading.帧格式
                                     {
                                         pos645 = nStep_ * nStep;
 
-                                        // This check skips an entry whose start offset is the
-                                        // region's last byte. With nCount as computed, every start
-                                        // offset already lies within the region.
-                                        if (pos645 < byteDataRegion.Length - 1)
+                                        // With nCount as computed, every start offset lies
+                                        // within the region.
+                                        if (pos645 < byteDataRegion.Length)
                                         {
                                             String strTemp_ = SdkCommon.GetBcdStringFromBuffer_New(byteDataRegion, pos645,
                                                      Convert.ToInt32(nStep), string.Empty);//转化
@@ -210,6 +209,7 @@ namespace MeterReading.帧格式
 
                                 strOutValue = strName + "：" + strOutValue + " " + strUnit;
 
+                                bSuccess = true;
                             }
 
                         }
@@ -294,7 +294,7 @@ namespace MeterReading.帧格式
                                     {
                                         nPos = nIndex * nStep;
 
-                                        if (nPos < bytePureDataRegion.Length - 1)
+                                        if (nPos < bytePureDataRegion.Length)
                                         {
                                             String strTemp = SdkCommon.GetBcdStringFromBuffer_New(bytePureDataRegion, nPos,
                                                      Convert.ToInt32(nStep), string.Empty);//转化
@@ -347,6 +347,7 @@ namespace MeterReading.帧格式
                                 strTime = SdkCommon.GetFormatStr(strFormatParts[1], strTime);
 
                                 strOutValue = strName + "：" + strData + ";" + strTime + " " + strUnit;
+                                bSuccess = true;
                             }
                         }
 
@@ -566,16 +567,15 @@ namespace MeterReading.帧格式
         /// </summary>
         public static ObjInfo645 Get645ObjFromXML(string itemDI)
         {
-            // Returns null when no element matches. If an attribute is missing or not a number,
-            // the exception is logged and the object is returned only partly filled rather than
-            // null.
+            // Returns null when no element matches, and also when an attribute is missing or not a
+            // number (the exception is logged).
             ObjInfo645 tryGetObj_645 = new ObjInfo645();
 
             try
             {
                 // itemDI is compared as given, without upper-casing, so callers must pass
                 // upper-case hex. XFnInfoCollection must be loaded first, otherwise the null
-                // source makes the query throw and the method returns the empty object.
+                // source makes the query throw and the method returns null.
                 IEnumerable<XElement> eleFns = from eleFn in XFnInfoCollection
 
                                                where eleFn.Attribute("sjbs").Value.ToUpper() == itemDI//在xml中          
@@ -611,6 +611,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
+                tryGetObj_645 = null;
             }
             finally
             {

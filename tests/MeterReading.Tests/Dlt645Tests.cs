@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using MeterReading.帧格式;
 using Xunit;
 
@@ -35,11 +36,14 @@ namespace MeterReading.Tests
             return new byte[] { 0xFE, 0xFE, 0xFE, 0xFE }.Concat(f).ToArray();
         }
 
-        private static bool Parse(byte[] reply, out ClassProtocol645 c)
+        private static bool Parse(byte[] reply, out ClassProtocol645 c) => Parse(reply, out c, out _);
+
+        private static bool Parse(byte[] reply, out ClassProtocol645 c, out string text)
         {
             c = new ClassProtocol645();
             int pos = 0, type = 0;
-            string err = "", text;
+            string err = "";
+            text = null;
             List<byte[]> frames = new List<byte[]>();
             c.Check645FrameOnMultiplePacket(ref reply, ref frames, ref pos, ref err);
             return frames.Count == 1 && c.Parse645UplinePacket(frames[0], out text, ref type, "1", false);
@@ -59,8 +63,9 @@ namespace MeterReading.Tests
         [InlineData((byte)0x81, "9010", new[] { "01234567" }, "012345.67 kWh")]
         public void MeterRepliesDecodeWithUnits(byte c, string di, string[] values, string expected)
         {
-            Assert.True(Parse(MeterReply("000000000001", c, di, values), out ClassProtocol645 p));
+            Assert.True(Parse(MeterReply("000000000001", c, di, values), out ClassProtocol645 p, out string text));
             Assert.Contains(expected, p.stu_645_Upline.StrValue);
+            Assert.Contains(expected, text);
             Assert.Equal("000000000001", p.stu_645_Upline.MeterAddr);
         }
 
@@ -70,6 +75,37 @@ namespace MeterReading.Tests
             byte[] reply = MeterReply("000000000001", 0x91, "00010000", "01234567");
             reply[reply.Length - 2]++;
             Assert.False(Parse(reply, out _));
+        }
+
+        [Fact]
+        public void SplitReportsTheEndOfTheLastFrameAndALongFrameIsChecked()
+        {
+            byte[] one = MeterReply("000000000001", 0x91, "00010000", "01234567");
+            byte[] stream = one.Concat(Hex("68 01 00")).ToArray();
+            List<byte[]> frames = new List<byte[]>();
+            int pos = 0;
+            string err = "";
+            new ClassProtocol645().Check645FrameOnMultiplePacket(ref stream, ref frames, ref pos, ref err);
+            Assert.Single(frames);
+            Assert.Equal(one.Length, pos);
+
+            // 数据域 250 字节：校验和的字节计数不得回绕
+            Task<bool> parse = Task.Run(() => Parse(MeterReply("000000000001", 0x91, "00010000", new string('0', 484) + "01234567"), out _));
+            Assert.True(parse.Wait(10000) && parse.Result);
+        }
+
+        [Fact]
+        public void UnconfiguredItemAfterWakeUpBytesAndAnErrorReplyDoNotLinger()
+        {
+            ClassProtocol645 c = new ClassProtocol645();
+            int type = 0;
+            Assert.True(c.Parse645UplinePacket(MeterReply("000000000001", 0x81, "B612", "0220"), out string text, ref type));
+            Assert.Equal("3553E945", text);                                  // 未配置的1997数据项：帧内数据（含+33）倒序
+
+            Assert.True(c.Parse645UplinePacket(MeterReply("000000000001", 0xDE, "02"), out text, ref type));
+            Assert.True(c.StrucRecv.IsAbnormalAcknowlegeFrame);
+            Assert.True(c.Parse645UplinePacket(MeterReply("000000000001", 0x91, "00010000", "01234567"), out text, ref type));
+            Assert.False(c.StrucRecv.IsAbnormalAcknowlegeFrame);
         }
 
         [Fact]
@@ -87,20 +123,21 @@ namespace MeterReading.Tests
         }
     
         [Theory]
-        [InlineData(1, "9010", (byte)0x81)]
-        [InlineData(2, "00010000", (byte)0x91)]
-        public void CommonBuildsTheReadAndDecodesTheMetersReply(int protocol, string di, byte control)
+        [InlineData(1, "9010", (byte)0x81, "01234567", "012345.67")]
+        [InlineData(2, "00010000", (byte)0x91, "01234567", "012345.67")]
+        [InlineData(2, "02020200", (byte)0x91, "001234", "001.234")]
+        public void CommonBuildsTheReadAndDecodesTheMetersReply(int protocol, string di, byte control, string reply, string expected)
         {
             byte[] request = Common.GetReadMeterContent("000000000007", protocol, di);
-            byte[] expected = protocol == 1 ? ProtocolSDK.P645_9010_Down.Create("000000000007").GetData() : ProtocolSDK.P645_00010000_Down.Create("000000000007").GetData();
-            Assert.Equal(expected, request);
+            Assert.Equal(ProtocolSDK.P645_9010_Down.Create("000000000007").GetData().Take(8), request.Take(8));
+            Assert.Equal(Hex(di).Reverse().Select(x => (byte)(x + 0x33)), request.Skip(10).Take(di.Length / 2));
 
             string value = null, mac = null;
             bool ok = false;
-            Common.ParseReadDataByProtocolType(ref value, ref mac, ref ok, protocol, MeterReply("000000000007", control, di, "01234567"), di, "000000000007", false);
+            Common.ParseReadDataByProtocolType(ref value, ref mac, ref ok, protocol, MeterReply("000000000007", control, di, reply), di, "000000000007", false);
             Assert.True(ok);
             Assert.Equal("000000000007", mac);
-            Assert.Contains("012345.67", value);
+            Assert.Contains(expected, value);
 
             ok = false;
             Common.ParseReadDataByProtocolType(ref value, ref mac, ref ok, protocol, MeterReply("000000000007", 0x91, "02010100", "2201"), di, "000000000007", false);

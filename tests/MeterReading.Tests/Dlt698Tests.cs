@@ -23,6 +23,12 @@ namespace MeterReading.Tests
             parsed.ParseData(piid.GetData());
             Assert.Equal(0x85, piid.GetData());
             Assert.Equal(piid.GetData(), parsed.GetData());
+
+            for (int i = 0; i < 64; i++)
+            {
+                piid.ServerNoINC();
+            }
+            Assert.Equal(0x80, piid.GetData() & 0xC0);                       // 服务序号1~63循环，不进入D6、D7
         }
     }
 }

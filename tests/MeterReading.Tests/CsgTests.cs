@@ -199,7 +199,8 @@ namespace MeterReading.Tests
                 box?.Close();
                 return box != null;
             }, 20000), "导出成功提示未出现");
-            Ui(() => { });                                                   // 提示框关后导出才返回、关闭文件
+            // 提示框关后导出才返回、关闭文件
+            Assert.True(WaitFor(() => { try { File.OpenRead(file).Dispose(); return true; } catch (IOException) { return false; } }));
             using (FileStream fs = File.OpenRead(file))
             {
                 var sheet = new XSSFWorkbook(fs).GetSheetAt(0);

@@ -301,6 +301,7 @@ namespace MeterReading.帧格式
                                                         SdkCommon.Basic_form_empty(ref tempData, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), () =>  //报文放大处理
                                                         {
                                                             listByte.AddRange(tempData);
+                                                            packetLen += (byte)tempData.Length;
                                                         });
 
                                                         break;

@@ -264,9 +264,8 @@ namespace MeterReading.帧格式
                                 reStr += pro376.StrFrameDivideLineShort + "上报从节点信息：" + ";";
                                 // While enrollment is active, each reported address is matched
                                 // against the archive table rows and sorted into the existing or
-                                // non-existing list. Row 0 is skipped here. An address that
-                                // matches several rows is added to the existing list once for each
-                                // match, which inflates the later counts.
+                                // non-existing list. Row 0 is skipped here. Each address goes
+                                // into a list once, however often it is reported or matched.
                                 if (pro376.form1.nodeEnrolls)
                                 {
                                     bool Node_exist = false;
@@ -277,10 +276,11 @@ namespace MeterReading.帧格式
                                             if (pro376.form1.dataTable.Rows[j]["ColumnAddress"].ToString() == pro376.StuAFN06F1Up.ReportNode[i].Address)
                                             {
                                                 Node_exist = true;
-                                                pro376.form1.exist_list.Add(pro376.StuAFN06F1Up.ReportNode[i].Address);
+                                                if (!pro376.form1.exist_list.Contains(pro376.StuAFN06F1Up.ReportNode[i].Address))
+                                                    pro376.form1.exist_list.Add(pro376.StuAFN06F1Up.ReportNode[i].Address);
                                             }
                                         }
-                                        if (Node_exist == false)
+                                        if (Node_exist == false && !pro376.form1.nonexist_list.Contains(pro376.StuAFN06F1Up.ReportNode[i].Address))
                                         {
                                             pro376.form1.nonexist_list.Add(pro376.StuAFN06F1Up.ReportNode[i].Address);
                                         }
@@ -342,8 +342,7 @@ namespace MeterReading.帧格式
                                     bool exist = false;
                                     // The unregistered count is the number of archive rows minus
                                     // one for row 0, minus the existing-list size. For example, 11
-                                    // rows with 7 matches gives 10 - 7 = 3. Duplicate matches can
-                                    // push this to zero or below, and a value of zero or less
+                                    // rows with 7 matches gives 10 - 7 = 3. A value of zero or less
                                     // skips the listing.
                                     pro376.form1.DisplayOutPut(pro376.StrFrameDivideLineShort + "档案中从节点未主动注册个数：" + ((pro376.form1.dataTable.Rows.Count - 1) - pro376.form1.exist_list.Count));
                                     if ((pro376.form1.dataTable.Rows.Count - 1) - pro376.form1.exist_list.Count > 0)
@@ -387,10 +386,11 @@ namespace MeterReading.帧格式
                                         if (pro376.form1.dataTable.Rows[j]["ColumnAddress"].ToString() == pro376.StuAFN06F4Up.NodeAddress)
                                         {
                                             Node_exist = true;
-                                            pro376.form1.exist_list.Add(pro376.StuAFN06F4Up.NodeAddress);
+                                            if (!pro376.form1.exist_list.Contains(pro376.StuAFN06F4Up.NodeAddress))
+                                                pro376.form1.exist_list.Add(pro376.StuAFN06F4Up.NodeAddress);
                                         }
                                     }
-                                    if (Node_exist == false)
+                                    if (Node_exist == false && !pro376.form1.nonexist_list.Contains(pro376.StuAFN06F4Up.NodeAddress))
                                     {
                                         pro376.form1.nonexist_list.Add(pro376.StuAFN06F4Up.NodeAddress);
                                     }

@@ -1434,10 +1434,9 @@ namespace MeterReading.帧格式
                 ProPara.Fn = byFn;
                 ProPara.CommuIdentify = comunicateFlag;
 
-                // Only the route flag, module flag, sequence count and speed are passed on. The
-                // other R options of this method reach SetRInfo as their defaults of 0, whatever
-                // was passed here.
-                SetRInfo(prodll, routeInfo, comunicateFlag, byPackageFrameCount, nSpeed: nSpeed);
+                // Every R option of this method is passed on to SetRInfo.
+                SetRInfo(prodll, routeInfo, comunicateFlag, byPackageFrameCount, byCollisonTest, byRelayLevel, byAttachedNodeTag,
+                    byCorrectionCodeTag, byChannelTag, byExpectedRespondBytesNumber, bySpeedUnitTag, nSpeed);
 
                 // The formatter reads from prodll.ProPara, so the fields above must be set before
                 // this call.
@@ -1674,10 +1673,13 @@ namespace MeterReading.帧格式
                         continue;
                     }
                     else
+                    {
                         iWholeFrameSum = 0;
+                        nWholeFramePos = nCurPos;
+                    }
                 }
-                // bFindOneFrame holds the result of the last attempt only. nWholeFramePos is
-                // written only when that last attempt succeeded.
+                // nWholeFramePos ends just after the last frame found; it is left unchanged when
+                // no frame was found.
                 if (bFindOneFrame)
                 {
                     // nCurPos is the number of input bytes consumed up to and including the last
@@ -2125,9 +2127,9 @@ namespace MeterReading.帧格式
                     }
                     else if ((byteDirBit[0] & 0x04) == 0x04)
                     {
-                        // With addresses, 12 more bytes come before it, giving offset 22. Relay
-                        // addresses are not added to this offset.
-                        byte[] byteAFN = byteRemainFrame.Skip(22).Take(1).ToArray();
+                        // With addresses it follows the address field (12 bytes, and on the
+                        // downlink 6 more for each relay level), where skipCount now stands.
+                        byte[] byteAFN = byteRemainFrame.Skip(skipCount).Take(1).ToArray();
                         if (byteAFN == null || byteAFN.Length == 0)
                             return false;
                         AFNVal_Recv = byteAFN[0];
@@ -2241,7 +2243,7 @@ namespace MeterReading.帧格式
                     }
                     else if ((byteDirBit[0] & 0x04) == 0x04)
                     {
-                        byte[] byteFn = byteRemainFrame.Skip(23).Take(2).ToArray();
+                        byte[] byteFn = byteRemainFrame.Skip(skipCount).Take(2).ToArray();
                         if (byteFn != null && byteFn.Length > 0)
                         {
                             FnVal_Recv = GetFn(byteFn);
@@ -2342,8 +2344,8 @@ namespace MeterReading.帧格式
                         return "目的地址错误";
                 }
 
-                // AFN and Fn are found by fixed offsets inside the frame. So they still decode if
-                // the address steps advanced skipCount differently.
+                // Without an address field AFN and Fn are found by fixed offsets inside the frame;
+                // with one they follow it.
                 if (!Analysi_AFN(comdate, ref skipCount))
                     return "AFN错误";
 
@@ -2503,7 +2505,7 @@ namespace MeterReading.帧格式
 
                     RInfoDownlineVal.ExpectedRespondBytesNumber = Convert.ToByte(listbyRinfo[2], 2);
 
-                    RInfoDownlineVal.SpeedUnitTag = Convert.ToByte(listbyRinfo[3].Substring(0, 1), 2);
+                    RInfoDownlineVal.SpeedUnitTag = Convert.ToByte(listbyRinfo[4].Substring(0, 1), 2);
 
                     // The speed takes D6 to D0 of byte 4 as its high bits and all eight bits of
                     // byte 3 as its low bits. For example, byte 3 0x80 and byte 4 0x25 give binary

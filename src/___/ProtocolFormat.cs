@@ -126,6 +126,7 @@ namespace MeterReading.帧格式
         /// <param name="pro"></param>
         private List<byte> Format_Addr(List<byte> frame, ProtocolDll pro376)
         {
+            int start = frame.Count;
             try
             {
                 // Terminal address goes first, then meter address, 6 bytes each, copied as stored
@@ -157,7 +158,8 @@ namespace MeterReading.帧格式
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
                 pro376.form1.DoDisplayToRichBox(@"3762协议地址域组帧异常: " + ex.Message.ToString());
                 // Twelve zeros hold the width of both addresses. If the exception happened part
-                // way through, the bytes already added stay in the frame as well.
+                // way through, the bytes already added are taken out first.
+                frame.RemoveRange(start, frame.Count - start);
                 frame.Add(0x00);
                 frame.Add(0x00);
                 frame.Add(0x00);

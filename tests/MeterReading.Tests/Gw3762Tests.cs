@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using MeterReading.帧格式;
 using Xunit;
 using static MeterReading.Tests.FormHost;
 using static MeterReading.Tests.ModuleHost;
@@ -205,6 +207,29 @@ namespace MeterReading.Tests
             XtraForm1 form = Connected();
             form.OnReceived(ProtocolSDK.P3762_Afn00F1_Afn00F2_ConfirmOrDeny_down.Create(1, false, "5").GetData());
             Assert.True(WaitFor(() => form.richTextBoxOutPut.Text.Contains("执行失败,格式错误")), Output(form));
+        }
+
+        [Fact]
+        public void DownlinkFrameWithARelayDecodesAndTheSplitEndsAfterIt()
+        {
+            ProtocolDll dll = MainForm.Protocol376;
+            // 下行帧：R 中继级别1、通信模块标识1、速率96且单位标识1（字节4 D7），源、中继、目的地址，AFN00 F1
+            byte[] body = Dlt645Tests.Hex("43 14 00 00 60 80 01 010000000000 020000000000 030000000000 00 01 00 FF FF 00 00");
+            byte[] frame = new byte[] { 0x68, (byte)(body.Length + 5), 0 }.Concat(body).Concat(new[] { (byte)body.Sum(b => b), (byte)0x16 }).ToArray();
+            dll.Analysis376_2(frame, dll);
+            Assert.Equal((0, 1), (dll.AFNVal_Recv, dll.FnVal_Recv));
+            Assert.Equal((1, 96), (dll.RInfoDownlineVal.SpeedUnitTag, dll.RInfoDownlineVal.Speed));
+            Assert.Equal(new[] { "000000000002" }, dll.classAddrField.StrArrayRelayAddr);
+
+            byte[] built = dll.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x00, 0x01, dll, 0, 0, 1, byRelayLevel: 1, bySpeedUnitTag: 1).ToArray();
+            Assert.Equal((0x10, 0x80), (built[4] & 0xF0, built[8] & 0x80));
+
+            byte[] stream = frame.Concat(new byte[] { 0x68, 0x10 }).ToArray();
+            List<byte[]> frames = new List<byte[]>();
+            int pos = 0;
+            string error = "";
+            dll.Check376_2FrameOnMultiplePacket(ref stream, ref frames, ref pos, ref error);
+            Assert.Equal(frame.Length, pos);
         }
 
         [Fact]

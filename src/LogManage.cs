@@ -157,6 +157,8 @@ namespace MeterReading
                     }
 
                     mre.WaitOne();
+                    // Reset before the drain, so a message queued during it sets the event again.
+                    mre.Reset();
 
                     List<string> lstStr = new List<string>();
 
@@ -214,10 +216,10 @@ namespace MeterReading
                                     sw.Close();
                                     fs.Close();
                                     string strDateTime = DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss fff");
-                                    // Every rolled file is named "LogInfo", whichever handler owns
-                                    // it. The new path is passed back through ref so the handler's
-                                    // FullDefaultFilePath follows.
-                                    string strLogFileName = "LogInfo " + strDateTime + ".txt";
+                                    // The rolled file keeps the name of its handler's log ("LogInfo",
+                                    // "LogDCU", "LogError"). The new path is passed back through ref
+                                    // so the handler's FullDefaultFilePath follows.
+                                    string strLogFileName = Path.GetFileName(strFullDefaultFilePath).Split(' ')[0] + " " + strDateTime + ".txt";
                                     strFullDefaultFilePath = Path.Combine(Path.GetDirectoryName(strFullDefaultFilePath), strLogFileName);
                                     fs = new FileStream(strFullDefaultFilePath, FileMode.Append);
                                     sw = new StreamWriter(fs, Encoding.Default);
@@ -227,9 +229,6 @@ namespace MeterReading
                             }
                         }
                     }
-                    // A message queued after the drain but before this reset can wait until the
-                    // next Set.
-                    mre.Reset();
                 }
             }
             catch (Exception ex)
@@ -251,9 +250,10 @@ namespace MeterReading
         public static bool WriteToLog_Common(string strTxtFileName, string strText)
         {
             bool result = false;
+            FileStream fs = null;
             try
             {
-                FileStream fs = new FileStream(strTxtFileName, FileMode.Append);
+                fs = new FileStream(strTxtFileName, FileMode.Append);
                 StreamWriter sw = new StreamWriter(fs);
                 sw.Write("\r\n" + strText);
                 sw.Close();
@@ -263,6 +263,10 @@ namespace MeterReading
             catch (Exception ex)
             {
                 WriteToErrorLogAsLog4Net(ex);
+            }
+            finally
+            {
+                fs?.Close();
             }
             return result;
         }

@@ -11,8 +11,8 @@ namespace MeterReading
         [STAThread]
         static void Main()
         {
-            // Any exception at startup or while running the message loop is swallowed, so the
-            // process ends without a message or a log entry.
+            // Any exception at startup or while running the message loop is logged and shown
+            // before the process ends.
             try
             {
                 Application.EnableVisualStyles();
@@ -21,8 +21,9 @@ namespace MeterReading
                 // The main form comes from a single shared instance rather than a new form.
                 Application.Run(XtraForm1.GetFormMainInstance());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogManage.WriteAndPresentError(ex);
             }
         }
     }

@@ -189,9 +189,9 @@ namespace MeterReading
             }
             catch (Exception ex)
             {
-                // Failures are only logged; the caller is not told that the export failed and no
-                // message is shown.
+                // Failures are logged and shown; the caller is not told that the export failed.
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
+                XtraMessageBox.Show("导出失败: " + ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -260,6 +260,7 @@ namespace MeterReading
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
+                XtraMessageBox.Show("抄读数据项结果导出失败: " + ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

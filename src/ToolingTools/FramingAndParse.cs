@@ -1427,9 +1427,8 @@ namespace MeterReading.ToolingTools
                 frameFormat.DataLen = 16;
                 byte[] dataId = new byte[] { 0x13, 0xCC, 0xCC };
                 Array.Reverse(dataId);
-                // Padding is applied before spaces are removed, so input with spaces can end up
-                // shorter than 26 digits. The remaining bytes of the 16-byte array then stay 0.
-                byte[] ProductNumArr = SdkCommon.strToHexByte(ProductNum.PadLeft(26,'0').Replace(" ", ""));
+                // Spaces are removed before padding, so input with spaces still gives 26 digits.
+                byte[] ProductNumArr = SdkCommon.strToHexByte(ProductNum.Replace(" ", "").PadLeft(26,'0'));
                 Array.Reverse(ProductNumArr);
                 byte[] dataIdAndAll = new byte[16];
                 Array.Copy(dataId, 0, dataIdAndAll, 0, dataId.Length);
@@ -1481,7 +1480,7 @@ namespace MeterReading.ToolingTools
                 frameFormat.DataLen = 27;
                 byte[] dataId = new byte[] { 0x05, 0xCC, 0xCC };
                 Array.Reverse(dataId);
-                byte[] ChipIdArr = SdkCommon.strToHexByte(ChipId.PadLeft(48, '0').Replace(" ", ""));
+                byte[] ChipIdArr = SdkCommon.strToHexByte(ChipId.Replace(" ", "").PadLeft(48, '0'));
                 byte[] dataIdAndAll = new byte[27];
                 Array.Copy(dataId, 0, dataIdAndAll, 0, dataId.Length);
                 Array.Copy(ChipIdArr, 0, dataIdAndAll, dataId.Length, ChipIdArr.Length);
@@ -1650,17 +1649,17 @@ namespace MeterReading.ToolingTools
                     }
                 }
 
-                for (i = j2; i < j; i++)
+                // The checksum covers the frame from the first 0x68 to the end of its L data bytes.
+                for (i = j2; i < j2 + 10 + len; i++)
                 {
-                    cs += inBuf[i++];
+                    cs += inBuf[i];
                 }
-                // The checksum byte is stored for the caller. The result is true whether or not it
-                // matches.
+                // The checksum byte is stored for the caller; a mismatch gives false.
                 outBuf.CheckSum = inBuf[j];
-                if (cs != inBuf[j])
+                if (cs != inBuf[j2 + 10 + len])
                 {
                     outBuf.CheckSum = inBuf[j];
-                    return true;
+                    return false;
                 }
                 outBuf.CheckSum = inBuf[j];
                 return true;

@@ -1695,7 +1695,8 @@ namespace MeterReading.ToolingTools
             }
             else
             {
-                for (int i = 0; i < len - 4; i++)
+                // All data after the data ID (4 bytes, or 3 for dual-mode replies)
+                for (int i = 0; i < len - outBuf.DATA_ID.Length; i++)
                 {
                     outBuf.Data[i] = (byte)(inBuf[j++] - 0x33);
                 }

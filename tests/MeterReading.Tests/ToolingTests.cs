@@ -13,7 +13,8 @@ namespace MeterReading.Tests
             "048200FF = 42 41 02 01 10 44 43 0F 0A 18 66 55 44 33 22 11 00 01 0F 0A 18 03 02 0F 0A 18 01 01 0F 0A 18 05 01\n" +
             "04820008 = 66 55 44 33 22 11\n" +
             "0482AA01 = 01\n" +
-            "0400140D = 31 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 53 41\n";
+            "0400140D = 31 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 30 53 41\n" +
+            "04CCCC = 00 01 02 03 04 05 06 07 08 09 0A 0B 0C 0D 0E 0F 10 11 12 13 14 15 16 17\n";
 
         [Fact]
         public void ReadsShowEachValueInItsBox()
@@ -31,6 +32,8 @@ namespace MeterReading.Tests
             Assert.True(WaitFor(() => form.cmb_ProductForm.Text == "单相"));
             Press("读资产编号");
             Assert.True(WaitFor(() => form.txt_AssetNo.Text == "AS0000000000000000000001"), Ui(() => form.txt_AssetNo.Text + form.richTextBoxMsg.Text));
+            Press("读双模芯片ID");                                              // 双模应答：3字节数据标识，24字节芯片ID
+            Assert.True(WaitFor(() => form.txt_ZWChipID.Text == "000102030405060708090A0B0C0D0E0F1011121314151617"), Ui(() => form.txt_ZWChipID.Text));
         }
 
         [Fact]

@@ -1179,6 +1179,13 @@ namespace MeterReading
                     Seq = seq
                 };
                 var classProtocol = Common_InitialClassProtocol(6, "E8060601", pcsg.Seq);
+                // An answer to the CCO's request: from the slave station, downlink, no address field.
+                classProtocol.ClassSendFrameInSC.ClassCtrlCode = new ClassCtrlCodeInSc
+                {
+                    EnumPRM = EnumPRM.FromSlaveStation,
+                    EnumDIR = EnumDIR.Downline,
+                    EnumADD = EnumADD.No
+                };
                 var classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 // Drops the century digits: "yyyyMMddHHmmss" is 14 characters and Substring(2)
                 // keeps YYMMDDhhmmss, 12 digits. Years are therefore sent modulo 100.

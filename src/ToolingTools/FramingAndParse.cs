@@ -1319,8 +1319,8 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                // NetFlag tells Analysis to read a 3-byte data ID instead of 4. The matching
-                // Analysis…ZW method clears it after parsing the reply.
+                // NetFlag tells Analysis to read a 3-byte data ID instead of 4. Analysis clears it
+                // on the next reply with data, answered or denied.
                 form1.NetFlag = true;
                 // The address is not padded here, so nodeAddress must already be 12 hex digits.
                 byte[] nodeAddressArr = SdkCommon.strToHexByte(nodeAddress);
@@ -1602,6 +1602,7 @@ namespace MeterReading.ToolingTools
                 {
                     if (form1.NetFlag)
                     {
+                        form1.NetFlag = false;
                         if (inBuf.Length > j + 3)
                         {
                             // Dual-mode replies carry a 3-byte data ID. NetFlag must match the
@@ -2456,8 +2457,7 @@ namespace MeterReading.ToolingTools
                     Array.Reverse(tempData);
                     form1.lb_CPU0.Text= SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
                 });
-                // NetFlag is cleared only after a successful parse. If parsing throws, the next
-                // reply is still read with 3-byte IDs.
+                // Analysis has already cleared NetFlag when it read the 3-byte ID.
                 form1.NetFlag = false;
             }
             catch (Exception ex)

@@ -70,12 +70,12 @@ namespace MeterReading.Tests
         private static byte Seq(byte[] f) => f[(f[3] & 0x20) != 0 ? 17 : 5];
 
         /// <summary>
-        /// 模块的应答帧（DIR 上行，无地址）
+        /// 模块的应答帧（DIR 上行，无地址；c=0xC0 为模块启动的帧）
         /// </summary>
-        private static byte[] Frame(string di, string data)
+        private static byte[] Frame(string di, string data, byte c = 0x80)
         {
             byte[] d = Hex(di);
-            List<byte> body = new List<byte> { 0x80, d[2], 1 };
+            List<byte> body = new List<byte> { c, d[2], 1 };
             body.AddRange(d.Reverse());
             body.AddRange(Hex(data));
             int n = body.Count + 5;
@@ -100,6 +100,16 @@ namespace MeterReading.Tests
             Connect("南网", "");
             Assert.True(WaitFor(() => form.richTextBoxOutPut.Text.Contains("错误状态字：4 数据标识编码不存在")), Out(form));
             Assert.False(Ui(() => form.xtraTabControl1.Enabled));
+        }
+
+        [Fact]
+        public void TimeRequestOfTheCcoIsAnsweredAsAnAnswerWithItsSeq()
+        {
+            XtraForm1 form = Open(Table);
+            form.OnReceived(Frame("E8060601", "", 0xC0));
+            Assert.True(WaitFor(() => SentAll(form, "集中器时间").Count == 1), Ui(() => form.richTextBoxMsg.Text));
+            byte[] answer = SentAll(form, "集中器时间")[0];
+            Assert.Equal((0x00, 1), (answer[3], Seq(answer)));                 // 从动站、下行、无地址
         }
 
         [Fact]

@@ -22,6 +22,7 @@ namespace MeterReading.Tests
             XtraForm1 form = Connect("工装", Table);
             Assert.True(WaitFor(() => form.xtraTabControl1.Enabled && form.xtraTabControl1.TabPages.Contains(form.pageTooling)), Ui(() => form.richTextBoxMsg.Text));
             Ui(() => form.txt_address.Text = "000000000001");
+            Press("读双模版本信息");                                            // 模块否认：之后的应答仍按4字节数据标识解析
             Press("读厂商代码");
             Assert.True(WaitFor(() => form.txt_VendorCode.Text == "AB"), form.richTextBoxMsg.Text);
             Press("读版本信息");

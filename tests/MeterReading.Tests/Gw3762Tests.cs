@@ -27,7 +27,14 @@ namespace MeterReading.Tests
         /// </summary>
         private static byte[] Up3762(byte afn, int fn, string data)
         {
-            byte[] body = new byte[] { 0x83, 0, 0, 0, 0, 0, 0, afn, (byte)(1 << ((fn - 1) % 8)), (byte)((fn - 1) / 8) }.Concat(Dlt645Tests.Hex(data)).ToArray();
+            return Frame3762(new byte[] { 0x83, 0, 0, 0, 0, 0, 0, afn, (byte)(1 << ((fn - 1) % 8)), (byte)((fn - 1) / 8) }.Concat(Dlt645Tests.Hex(data)).ToArray());
+        }
+
+        /// <summary>
+        /// 376.2帧：68 L 控制域至数据 CS 16
+        /// </summary>
+        private static byte[] Frame3762(byte[] body)
+        {
             int n = body.Length + 5;
             return new byte[] { 0x68, (byte)n, (byte)(n >> 8) }.Concat(body).Concat(new[] { (byte)body.Sum(b => b), (byte)0x16 }).ToArray();
         }
@@ -214,8 +221,7 @@ namespace MeterReading.Tests
         {
             ProtocolDll dll = MainForm.Protocol376;
             // 下行帧：R 中继级别1、通信模块标识1、速率96且单位标识1（字节4 D7），源、中继、目的地址，AFN00 F1
-            byte[] body = Dlt645Tests.Hex("43 14 00 00 60 80 01 010000000000 020000000000 030000000000 00 01 00 FF FF 00 00");
-            byte[] frame = new byte[] { 0x68, (byte)(body.Length + 5), 0 }.Concat(body).Concat(new[] { (byte)body.Sum(b => b), (byte)0x16 }).ToArray();
+            byte[] frame = Frame3762(Dlt645Tests.Hex("43 14 00 00 60 80 01 010000000000 020000000000 030000000000 00 01 00 FF FF 00 00"));
             dll.Analysis376_2(frame, dll);
             Assert.Equal((0, 1), (dll.AFNVal_Recv, dll.FnVal_Recv));
             Assert.Equal((1, 96), (dll.RInfoDownlineVal.SpeedUnitTag, dll.RInfoDownlineVal.Speed));

@@ -356,17 +356,17 @@ namespace MeterReading.Tests
         }
 
         [Fact]
-        public void SouthernSlipsSevenAndNineStayMended()
+        public void FileRequestCarriesItsSendTimeoutAndDecodedRepliesReportSuccess()
         {
             XtraForm1 form = MainForm;
-            // 7: E8020701 的发送超时随帧发出
+            // E8020701 的发送超时随帧发出
             byte[] request = ProtocolSDK.PcsgE8020701Down.Create(new ClassDTByAFNDI.Struct_07_E8020701_Dn
             {
                 FileQuality = 1, FileId = 2, ObjectiveAddress = new byte[6], FileSegmentNum = new byte[2], FileSize = new byte[4], FileVerify = new byte[2], FileSendTimeOut = 0x1E
             }).GetData();
             Assert.Equal(10 + 17 + 2, request.Length);
             Assert.Equal(0x1E, request[request.Length - 3]);
-            // 9: 解出内容的应答报告成功
+            // 解出内容的应答报告成功
             foreach (string[] f in new[] { new[] { "E8000301", "42 41 44 43 15 10 24 05 01" }, new[] { "E8000305", "02 00" }, new[] { "E8000704", "00 00 00 00" } })
             {
                 Assert.True(Pcsg_base.Common_ParseClassProtocol(Frame(f[0], f[1]), out ClassDTByAFNDI dt), f[0]);

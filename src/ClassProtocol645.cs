@@ -150,7 +150,7 @@ namespace MeterReading
             // Control code 0x01 with a 2-byte identifier gives the 1997 read frame. For "9010" the
             // data region is 43 C3 (reversed to 10 90, then +0x33 each), so the length byte is 2
             // and the frame is 14 bytes long.
-            return SetPacketByStrDateUnit97(pMeterAddr, 0x01, "9010", null, 0);
+            return SetPacketByStrDataUnit97(pMeterAddr, 0x01, "9010", null, 0);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit97(pMeterAddr, 0x01, "902F", null, 0);
+            return SetPacketByStrDataUnit97(pMeterAddr, 0x01, "902F", null, 0);
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit97(pMeterAddr, 0x01, "B611", null, 0);
+            return SetPacketByStrDataUnit97(pMeterAddr, 0x01, "B611", null, 0);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit97(pMeterAddr, 0x01, "901F", null, 0);
+            return SetPacketByStrDataUnit97(pMeterAddr, 0x01, "901F", null, 0);
         }
 
         /// <summary>
@@ -202,12 +202,12 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit97(pMeterAddr, 0x01, "B621", null, 0);
+            return SetPacketByStrDataUnit97(pMeterAddr, 0x01, "B621", null, 0);
         }
 
         #endregion
 
-        #region//SetPacketByStrDateUnit97
+        #region//SetPacketByStrDataUnit97
         /// <summary>
         /// 设置数据块，DL/T645_97规约
         /// </summary>
@@ -217,7 +217,7 @@ namespace MeterReading
         /// <param name="pData">数据(必＋0x33)</param>
         /// <param name="pDataLen">数据长度</param>
         /// <returns></returns>
-        public byte[] SetPacketByStrDateUnit97(string pMeterAddr, byte pControlCode, string pDi, byte[] pData, int pDataLen)
+        public byte[] SetPacketByStrDataUnit97(string pMeterAddr, byte pControlCode, string pDi, byte[] pData, int pDataLen)
         {
             // Frame layout: 68, A0..A5, 68, control, length, data (DI low byte first, then
             // payload, each +0x33), checksum, 16. The length byte counts only the data region, so
@@ -319,7 +319,7 @@ namespace MeterReading
 
             // Control code 0x11 is the 2007 read. The 4-byte identifier alone gives a 4-byte data
             // region and a 16-byte frame.
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "00010000", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "00010000", null, 0);
         }
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace MeterReading
             Array.Reverse(bcdTemp);
             list.AddRange(bcdTemp);
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x91, "00010000", list.ToArray(), list.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "00010000", list.ToArray(), list.ToArray().Length);
 
         }
 
@@ -347,7 +347,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "0206FF00", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "0206FF00", null, 0);
         }
 
         public byte[] Build_Stu_02020100_Downline(string pMeterAddr, string dataItem)
@@ -356,7 +356,7 @@ namespace MeterReading
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
             // dataItem is passed through unchanged, so it must be an 8-digit hex 2007 identifier.
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, dataItem, null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, dataItem, null, 0);
         }
 
         public byte[] Build_Stu_0001FF00_Downline(string pMeterAddr)
@@ -364,7 +364,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "0001FF00", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "0001FF00", null, 0);
         }
 
         public byte[] Build_Stu_02010100_Downline(string pMeterAddr, string dataItem)
@@ -372,7 +372,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, dataItem, null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, dataItem, null, 0);
         }
 
         public byte[] Build_Stu_02800001_Downline(string pMeterAddr)
@@ -380,7 +380,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "02800001", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "02800001", null, 0);
         }
 
         public byte[] Build_Stu_0002FF00_Downline(string pMeterAddr)
@@ -388,7 +388,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "0002FF00", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "0002FF00", null, 0);
         }
 
         public byte[] Build_Stu_0202FF00_Downline(string pMeterAddr)
@@ -396,7 +396,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "0202FF00", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "0202FF00", null, 0);
         }
 
         public byte[] Build_Stu_0201FF00_Downline(string pMeterAddr)
@@ -404,7 +404,7 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "0201FF00", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "0201FF00", null, 0);
         }
 
 
@@ -423,7 +423,7 @@ namespace MeterReading
             Array.Reverse(bcdTemp);
             list.AddRange(bcdTemp);
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x91, "04000102", list.ToArray(), list.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "04000102", list.ToArray(), list.ToArray().Length);
 
         }
         public byte[] Build_Stu_04000101_Downline_91(string pMeterAddr, string strValue)
@@ -436,7 +436,7 @@ namespace MeterReading
             Array.Reverse(bcdTemp);
             list.AddRange(bcdTemp);
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x91, "04000101", list.ToArray(), list.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "04000101", list.ToArray(), list.ToArray().Length);
 
         }
         public byte[] Build_Stu_04000101_Downline(string pMeterAddr)
@@ -444,17 +444,17 @@ namespace MeterReading
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "04000101", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "04000101", null, 0);
         }
         public byte[] Build_Stu_04000102_Downline(string pMeterAddr)
         {
             //表地址，如果不足12位，前面补“0”到12位
             pMeterAddr = pMeterAddr.PadLeft(12, '0');  //左补零，补足12位
 
-            return SetPacketByStrDateUnit(pMeterAddr, 0x11, "04000102", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x11, "04000102", null, 0);
         }
 
-        #region//SetPacketByStrDateUnit
+        #region//SetPacketByStrDataUnit
         /// <summary>
         /// 设置数据块，DL/T645_2007规约
         /// </summary>
@@ -464,7 +464,7 @@ namespace MeterReading
         /// <param name="pData">数据(必＋0x33)</param>
         /// <param name="pDataLen">数据长度</param>
         /// <returns></returns>
-        public byte[] SetPacketByStrDateUnit(string pMeterAddr, byte pControlCode, string pDi,
+        public byte[] SetPacketByStrDataUnit(string pMeterAddr, byte pControlCode, string pDi,
             byte[] pData, int pDataLen)
         {
             // Same frame layout as the 1997 builder, except the identifier is 4 bytes. With no
@@ -1444,7 +1444,7 @@ namespace MeterReading
                     objInfo645.ItemLength = Convert.ToInt32(item.Attribute("sjcd").Value);
                     objInfo645.ItemName = item.Attribute("name").Value;
                     objInfo645.ItemUnit = item.Attribute("dataUnit").Value;
-                    objInfo645.ReadOrSetAndSoOnlag = Convert.ToInt32(item.Attribute("rw").Value);
+                    objInfo645.ReadOrSetFlag = Convert.ToInt32(item.Attribute("rw").Value);
                     objInfo645.HasSignDigit = (item.Attribute("type").Value.ToString() == "1" ? true : false);
                     // Every attribute read here must be present, and sjcd, rw and wildcard must be
                     // integers, or the whole entry becomes the default object.

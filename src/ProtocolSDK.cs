@@ -1108,15 +1108,15 @@ namespace MeterReading
         #endregion
 
         #region 下行报文，E8030365 批量查询节点与主节点关联性
-        public class PcsgQueryNetToPoInfoDown : Pcsg_base
+        public class PcsgQueryNetTopoInfoDown : Pcsg_base
         {
             /// <summary>
             /// Paged query for node-to-main-node association. startIndex must be in 0..65535 for
             /// "X4".
             /// </summary>
-            public static PcsgQueryNetToPoInfoDown Create(int startIndex, byte nodeCount)
+            public static PcsgQueryNetTopoInfoDown Create(int startIndex, byte nodeCount)
             {
-                var pcsg = new PcsgQueryNetToPoInfoDown()
+                var pcsg = new PcsgQueryNetTopoInfoDown()
                 {
                     Seq = Pfc++,
                 };
@@ -1876,9 +1876,9 @@ namespace MeterReading
                 // Copies field by field into a new struct rather than storing the caller's struct.
                 classDtAfnDi.Struct_07_E8020701_DnObj = new ClassDTByAFNDI.Struct_07_E8020701_Dn
                 {
-                    FileQuality = struct_07_E8020701_Dn.FileQuality,
+                    FileProperty = struct_07_E8020701_Dn.FileProperty,
                     FileId = struct_07_E8020701_Dn.FileId,
-                    ObjectiveAddress = struct_07_E8020701_Dn.ObjectiveAddress,
+                    DestinationAddress = struct_07_E8020701_Dn.DestinationAddress,
                     FileSegmentNum = struct_07_E8020701_Dn.FileSegmentNum,
                     FileSize = struct_07_E8020701_Dn.FileSize,
                     FileVerify = struct_07_E8020701_Dn.FileVerify,
@@ -1959,13 +1959,13 @@ namespace MeterReading
                 if (confirm)
                 {
                     protocol3762.StuAFN00F1Down = new ProtocolDll.AFN00F1();
-                    buff = protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, 0x00, 0x01, protocol3762, 0, 0, pro.Pid).ToArray();
+                    buff = protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, 0x00, 0x01, protocol3762, 0, 0, pro.Pid).ToArray();
                 }
                 else
                 {
                     protocol3762.StuAFN00F2Down = new ProtocolDll.AFN00F2();
                     protocol3762.StuAFN00F2Down.ErrorStatusWord = Convert.ToInt32(errorStatus);
-                    buff = protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, 0x00, 0x02, protocol3762, 0, 0, pro.Pid).ToArray();
+                    buff = protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, 0x00, 0x02, protocol3762, 0, 0, pro.Pid).ToArray();
                 }
                 pro.Data = (buff.ToArray());
                 return pro;
@@ -1977,7 +1977,7 @@ namespace MeterReading
         public class P3762_AFN03F1_down : P3762_base
         {
             /// <summary>
-            /// The protocol3762.Protocol_FomatFrame376_2 calls below take AFN then Fn as the fifth
+            /// The protocol3762.Protocol_FormatFrame376_2 calls below take AFN then Fn as the fifth
             /// and sixth arguments. Here that is AFN 03H, F1. Two null addresses with the flag 0
             /// mean no address field.
             /// </summary>
@@ -1986,7 +1986,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F1_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2003,7 +2003,7 @@ namespace MeterReading
                 var pro = new P3762_AFN01F2_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x01, 0x02, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x01, 0x02, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2020,7 +2020,7 @@ namespace MeterReading
                 var pro = new P3762_Afn01F1_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x01, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x01, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2037,7 +2037,7 @@ namespace MeterReading
                 var pro = new P3762_AFN01F3_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x01, 0x03, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x01, 0x03, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2072,7 +2072,7 @@ namespace MeterReading
                 };
                 // The address-field flag here is 1, so the two reversed MACs are written into the
                 // frame.
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac, 02, 1, protocol3762, 0, 1, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac, 02, 1, protocol3762, 0, 1, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2090,7 +2090,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F2_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x02, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
@@ -2116,7 +2116,7 @@ namespace MeterReading
                         NodeNumber = nodeNumber
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x03, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x03, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2133,7 +2133,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F4_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x04, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x04, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2150,7 +2150,7 @@ namespace MeterReading
                 var pro = new P3762_AFNF3F48_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF3, 0x30, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF3, 0x30, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2167,7 +2167,7 @@ namespace MeterReading
                 var pro = new P3762_AFNF3F49_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF3, 0x31, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF3, 0x31, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2192,7 +2192,7 @@ namespace MeterReading
                             BandSendPower = BandSendPower
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5, 0x30, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5, 0x30, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2216,7 +2216,7 @@ namespace MeterReading
                             BandSendPower = BandSendPower
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5,
                     0x31, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2241,7 +2241,7 @@ namespace MeterReading
                             AssetNumber = AssetNumber
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5,
                     0x34, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2265,7 +2265,7 @@ namespace MeterReading
                             MACAddress = MAC
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF5,
                     0x36, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2283,7 +2283,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F5_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x05, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
@@ -2308,7 +2308,7 @@ namespace MeterReading
                         DurationTime = durationTime
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x06, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2326,7 +2326,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F7_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x07, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2344,7 +2344,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F8_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x08, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2370,7 +2370,7 @@ namespace MeterReading
                     // Byte cast: a message longer than 255 bytes gets a wrapped length.
                     protocol3762.StuAFN03F9Down.MessageLength = (byte)(byteArrayMessageData.Length);
                 }
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x09, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x09, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2390,7 +2390,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F10_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x0A, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2403,7 +2403,7 @@ namespace MeterReading
             /// <summary>
             /// The caller chooses which AFN function code is queried.
             /// </summary>
-            public static P3762_AFN03F11_down Create(byte bAFNFuntionCode)
+            public static P3762_AFN03F11_down Create(byte bAFNFunctionCode)
             {
                 var pro = new P3762_AFN03F11_down() { Pid = Pfc++ };
 
@@ -2411,10 +2411,10 @@ namespace MeterReading
                 {
                     StuAFN03F11Down = new ProtocolDll.AFN03F11Down
                     {
-                        AfnFuntionCode = bAFNFuntionCode
+                        AfnFunctionCode = bAFNFunctionCode
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x0B, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2432,7 +2432,7 @@ namespace MeterReading
                 var pro = new P3762_Afn03F12_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x0C, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2450,7 +2450,7 @@ namespace MeterReading
                 var pro = new P3762_Afn03F16_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x10, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2471,7 +2471,7 @@ namespace MeterReading
                 var pro = new P3762_Afn03F17_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x11, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2489,7 +2489,7 @@ namespace MeterReading
                 var pro = new P3762_Afn03F18_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x12, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2512,7 +2512,7 @@ namespace MeterReading
                 var pro = new P3762_Afn03F100_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
                     0x64, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2536,7 +2536,7 @@ namespace MeterReading
                         DurationTime = durationTime
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x04,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x04,
                     0x1, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2554,7 +2554,7 @@ namespace MeterReading
                 var pro = new P3762_AFN04F2_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x04,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x04,
                     0x2, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2586,7 +2586,7 @@ namespace MeterReading
                 {
                     protocol3762.StuAFN04F3Down.MessageLength = (byte)(byteArrayMessageData.Length);
                 }
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x04,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x04,
                     0x3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2607,7 +2607,7 @@ namespace MeterReading
                 {
                     StuAFN05F1Down = new ProtocolDll.AFN05F1Down { StrAddress = address }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2627,7 +2627,7 @@ namespace MeterReading
                 {
                     StuAFN05F2Down = new ProtocolDll.AFN05F2Down { Enable = enable }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x02, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2656,7 +2656,7 @@ namespace MeterReading
                 {
                     protocol3762.StuAFN05F3Down.PacketLen = (byte)(byteArrayPacketContent.Length);
                 }
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2680,7 +2680,7 @@ namespace MeterReading
                         OverTime = overTime
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x04, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2705,7 +2705,7 @@ namespace MeterReading
                         TransmittedPower = transmittedPower
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x05, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2732,7 +2732,7 @@ namespace MeterReading
                         Enable = flag
                     }
                 };
-                pro.Data = protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x06, protocol3762, 0, 0, pro.Pid).ToArray();
                 return pro;
             }
@@ -2756,7 +2756,7 @@ namespace MeterReading
                         Band = band
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x10, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
@@ -2785,7 +2785,7 @@ namespace MeterReading
                         channelNum = channelNum
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05, 0x11, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05, 0x11, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2808,7 +2808,7 @@ namespace MeterReading
                         DualModeNetManner = DualModeNetManner
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x12, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
@@ -2830,7 +2830,7 @@ namespace MeterReading
                 {
                     StuAFN05F100Down = new ProtocolDll.AFN5F100Down { FieldIntensityThreshold = fieldIntensityThreshold }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x64, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
@@ -2861,7 +2861,7 @@ namespace MeterReading
                         BcdSecond = byteBCDSec
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x05,
                     0x65, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
@@ -2880,7 +2880,7 @@ namespace MeterReading
                 var pro = new P3762_AFN10F1_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2905,7 +2905,7 @@ namespace MeterReading
                         SendFrameCount = sendFrameCount
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x02, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x02, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2933,7 +2933,7 @@ namespace MeterReading
                             SlaveNodeAddr = slaveNodeAddr
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
                     0x03, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2951,7 +2951,7 @@ namespace MeterReading
                 var pro = new P3762_Afn10F4_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
                     0x04, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -2976,7 +2976,7 @@ namespace MeterReading
                         TotalSlaveNodeNum = totalSlaveNodeNum
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x05, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x05, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3000,7 +3000,7 @@ namespace MeterReading
                         TotalSlaveNodeNum = totalSlaveNodeNum
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
                     0x06, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3028,7 +3028,7 @@ namespace MeterReading
                         SlaveNodeNum = count
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
                     0x07, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3049,7 +3049,7 @@ namespace MeterReading
                 var pro = new P3762_Afn10F9_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x09, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x09, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3074,7 +3074,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x14, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x14, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3102,7 +3102,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x15, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x15, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3131,7 +3131,7 @@ namespace MeterReading
                             NodeNumber = nNodeNumber
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x1F, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x1F, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3157,7 +3157,7 @@ namespace MeterReading
                             IdType = IdType
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x28, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x28, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3174,7 +3174,7 @@ namespace MeterReading
                 var pro = new P3762_Afn10F100_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x64, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x64, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3199,7 +3199,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x65, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x65, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3224,7 +3224,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x68, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x68, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3241,7 +3241,7 @@ namespace MeterReading
                 var pro = new P3762_Afn10F111_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x6F, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x6F, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3269,7 +3269,7 @@ namespace MeterReading
                             SendFrameCount = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x70, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x70, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3295,7 +3295,7 @@ namespace MeterReading
                         StrArrayRelaySubNodeAddr = strAdpaterSubnodeAddr
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11, 0x3, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11, 0x3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3322,7 +3322,7 @@ namespace MeterReading
                             RateFormat = bitRateFormat
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
                     0x4, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3353,7 +3353,7 @@ namespace MeterReading
                         RandomWaitTimeSliceCount = radomWaitTimeSliceCount
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
                     0x5, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3371,7 +3371,7 @@ namespace MeterReading
                 var pro = new P3762_Afn11F6_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
                     0x6, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3396,7 +3396,7 @@ namespace MeterReading
                             NetworkModel = networkModel
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
                     0x64, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3414,7 +3414,7 @@ namespace MeterReading
                 var pro = new P3762_Afn11F101_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11, 0x65, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11, 0x65, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3431,7 +3431,7 @@ namespace MeterReading
                 var pro = new P3762_Afn11F102_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11, 0x66, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11, 0x66, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3448,7 +3448,7 @@ namespace MeterReading
                 var pro = new P3762_Afn12F1_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x12, 0x1, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x12, 0x1, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3465,7 +3465,7 @@ namespace MeterReading
                 var pro = new P3762_Afn12F2_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x12, 0x2, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x12, 0x2, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3482,7 +3482,7 @@ namespace MeterReading
                 var pro = new P3762_Afn12F3_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x12, 0x3, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x12, 0x3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3531,12 +3531,12 @@ namespace MeterReading
                 // address field.
                 if (a.HasAddrField == true)
                 {
-                    a.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac,
+                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac,
                         tmpStaMac, 0x13, 0x1, protocol3762, 0, 1, a.Pid).ToArray());
                 }
                 else
                 {
-                    a.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x13,
+                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x13,
                         0x1, protocol3762, 0, 0, a.Pid).ToArray());
                 }
 
@@ -3615,13 +3615,13 @@ namespace MeterReading
                 // Without an address field the MACs are ignored entirely.
                 if (a.HasAddrField == false)
                 {
-                    a.Data = (pro.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x1,
+                    a.Data = (pro.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x1,
                         pro, 0, 0,
                         a.Pid).ToArray());
                 }
                 else
                 {
-                    a.Data = (pro.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac,
+                    a.Data = (pro.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac,
                         0x14, 0x1, pro, 0, 1, a.Pid).ToArray());
                 }
                 return a;
@@ -3664,7 +3664,7 @@ namespace MeterReading
                 var pro = new P3762_AFN14F2_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x2, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x2, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3691,7 +3691,7 @@ namespace MeterReading
                     protocol3762.StuAFN14F3Down.DataLen = (byte)byteArrayCorrectCommunicationDataContent.Length;
                 }
                 protocol3762.StuAFN14F3Down.ByteArrayCorrectCommunicationDataContent = byteArrayCorrectCommunicationDataContent;
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14,
                     0x3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3720,7 +3720,7 @@ namespace MeterReading
                         ByteArrayDataItemContent = byteArrayDataItemContent
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x4, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x4, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -3768,12 +3768,12 @@ namespace MeterReading
                 };
                 if (a.HasAddrField == true)
                 {
-                    a.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive,
+                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive,
                         0x03, tmpCcoMac, tmpStaMac, 0xF1, 0x01, protocol3762, 0, 1, a.Pid).ToArray());
                 }
                 else
                 {
-                    a.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive,
+                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive,
                         0x03, null, null, 0xF1, 0x01, protocol3762, 0, 0, a.Pid).ToArray());
                 }
 
@@ -3821,7 +3821,7 @@ namespace MeterReading
                         ByteArrayTypeCommunication = listProtocolType.ToArray()
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
                     0x1, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3848,7 +3848,7 @@ namespace MeterReading
                         ListStrNodeAddr = list_address
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
                     0x2, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
@@ -3863,24 +3863,24 @@ namespace MeterReading
             /// <summary>
             /// Copies the caller's fields into a new body. AFN 15H, Fn 1.
             /// </summary>
-            public static P3762_Afn15F1_down Create(ProtocolDll.AFNF15F1Down aFNF15F1Down)
+            public static P3762_Afn15F1_down Create(ProtocolDll.AFN15F1Down afn15F1Down)
             {
                 P3762_Afn15F1_down pro = new P3762_Afn15F1_down { Pid = Pfc++ };
 
                 ProtocolDll protocol3762 = new ProtocolDll
                 {
-                    StuAFNF15F1Down = new ProtocolDll.AFNF15F1Down
+                    StuAFN15F1Down = new ProtocolDll.AFN15F1Down
                     {
-                        FileIdentity = aFNF15F1Down.FileIdentity,
-                        FileAttribute = aFNF15F1Down.FileAttribute,
-                        FileDirectives = aFNF15F1Down.FileDirectives,
-                        FileSegmentNum = aFNF15F1Down.FileSegmentNum,
-                        SectionIdentity = aFNF15F1Down.SectionIdentity,
-                        SectionDataLength = aFNF15F1Down.SectionDataLength,
-                        FileData = aFNF15F1Down.FileData
+                        FileIdentity = afn15F1Down.FileIdentity,
+                        FileAttribute = afn15F1Down.FileAttribute,
+                        FileDirectives = afn15F1Down.FileDirectives,
+                        FileSegmentNum = afn15F1Down.FileSegmentNum,
+                        SectionIdentity = afn15F1Down.SectionIdentity,
+                        SectionDataLength = afn15F1Down.SectionDataLength,
+                        FileData = afn15F1Down.FileData
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x15,
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x15,
                     0x1, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }

@@ -214,13 +214,13 @@ namespace MeterReading
         public void SearchReadErrorNodeInfo(ProtocolDll.AFN10F5Up up)
         {
             ShowGwList("未抄读成功的从节点", 0, new[] { "地址", "中继级别", "信号品质", "相位", "规约" },
-                up.NodeInfo.Take(up.SlaveNodeRespondNumber).Select(n => new object[] { n.SlaveNodeAddress, n.RelayLevel, n.SignalQuality, n.PhasePostion, GwProtocolText(n.CommunType) }));
+                up.NodeInfo.Take(up.SlaveNodeRespondNumber).Select(n => new object[] { n.SlaveNodeAddress, n.RelayLevel, n.SignalQuality, n.PhasePosition, GwProtocolText(n.CommunType) }));
         }
 
         public void SearchActiveEnrollNodeInfo(ProtocolDll.AFN10F6Up up)
         {
             ShowGwList("主动注册的从节点", 0, new[] { "地址", "中继级别", "信号品质", "相位", "规约" },
-                up.NodeInfo.Take(up.SlaveNodeRespondNumber).Select(n => new object[] { n.SlaveNodeAddr, n.RelayLevel, n.SignalQuality, n.PhasePostion, GwProtocolText(n.CommunType) }));
+                up.NodeInfo.Take(up.SlaveNodeRespondNumber).Select(n => new object[] { n.SlaveNodeAddr, n.RelayLevel, n.SignalQuality, n.PhasePosition, GwProtocolText(n.CommunType) }));
         }
 
         public void ShowNodeModuleIDInfo(ProtocolDll.AFN10F7Up up)
@@ -251,8 +251,8 @@ namespace MeterReading
         public void SearchMicropowerWirelessNodeInfo(ProtocolDll.AFN10F101Up up)
         {
             ShowGwList("微功率无线从节点信息", 0, new[] { "地址", "信号品质", "中继级别", "规约", "相位", "bootloader版本", "应用程序版本" },
-                up.SlaveNodeTotalInfo.Select(n => new object[] { n.SlaveNodeAddr, n.SlaveNodeInfoArray.WatchSignalQuality, n.SlaveNodeInfoArray.RelayLevel,
-                    GwProtocolText(n.SlaveNodeInfoArray.CommuProType), n.SlaveNodeInfoArray.Phase, n.SlaveNdeSoftWareInfo.BootLoaderProgramVersion, n.SlaveNdeSoftWareInfo.ApplicationProgramVersion }));
+                up.SlaveNodeTotalInfo.Select(n => new object[] { n.SlaveNodeAddr, n.SlaveNodeInfo.WatchSignalQuality, n.SlaveNodeInfo.RelayLevel,
+                    GwProtocolText(n.SlaveNodeInfo.CommuProType), n.SlaveNodeInfo.Phase, n.SlaveNodeSoftWareInfo.BootLoaderProgramVersion, n.SlaveNodeSoftWareInfo.ApplicationProgramVersion }));
         }
 
         public void ShowVendorCodeAndVersionInfo(ProtocolDll.AFN10F104Up up)
@@ -314,7 +314,7 @@ namespace MeterReading
             P3762_Afn11F5_down frame = P3762_Afn11F5_down.Create(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), Convert.ToInt16(GwValue(0)), 1, 1);
             exist_list.Clear();
             nonexist_list.Clear();
-            TimerRouteStatus = TimerInit(TimerRouteStatus, 600000, TheoutRouteStatus, false, false);
+            TimerRouteStatus = TimerInit(TimerRouteStatus, 600000, TimeoutRouteStatus, false, false);
             nodeEnroll = nodeEnrolls = true;
             SendData(frame.GetData(), "激活从节点主动注册");
         }
@@ -347,7 +347,7 @@ namespace MeterReading
         /// <summary>
         /// 注册超时：与AFN06F3一样结束注册
         /// </summary>
-        public void TheoutRouteStatus(object sender, ElapsedEventArgs e) => StopEnroll("注册超时");
+        public void TimeoutRouteStatus(object sender, ElapsedEventArgs e) => StopEnroll("注册超时");
 
         /// <summary>
         /// 结束注册：停定时器，发送终止注册，显示档案中/不在档案中注册的与档案中未注册的从节点
@@ -476,7 +476,7 @@ namespace MeterReading
                     }
                     SendGwSegment(i);
                     DateTime end = DateTime.Now.AddMilliseconds(GwReadTimeout);
-                    while (Protocol376.StuAFNF15F1Up.ReceiveSegmentIdentity != i.ToString())
+                    while (Protocol376.StuAFN15F1Up.ReceiveSegmentIdentity != i.ToString())
                     {
                         if (DateTime.Now > end)
                         {
@@ -494,7 +494,7 @@ namespace MeterReading
         /// </summary>
         private void SendGwSegment(int i)
         {
-            ProtocolDll.AFNF15F1Down segment = new ProtocolDll.AFNF15F1Down
+            ProtocolDll.AFN15F1Down segment = new ProtocolDll.AFN15F1Down
             {
                 FileIdentity = 0x03,
                 FileAttribute = (byte)(i == gwFile.Count - 1 ? 1 : 0),

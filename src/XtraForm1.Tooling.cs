@@ -99,7 +99,7 @@ namespace MeterReading
                 ("写软件发布日期(芯片)", () => F().SetSoftwarePublishData(A(), P(), O(), txt_SoftwarePublishData.Text.Trim())),
                 ("读硬件版本号(芯片)", () => F().SearchHardwareVersionNum(A())),
                 ("写硬件版本号(芯片)", () => F().SetHardwareVersionNum(A(), P(), O(), txt_HardwareVersionNum.Text)),
-                ("读硬件发布日期(芯片)", () => F().HardwarePublishDataRaad(A())),
+                ("读硬件发布日期(芯片)", () => F().HardwarePublishDataRead(A())),
                 ("写硬件发布日期(芯片)", () => F().HardwarePublishDataSet(A(), P(), O(), txt_SetHardwarePublishData.Text.Trim())),
                 ("读应用程序版本号", () => F().SearchApplicationVersionNum(A())),
                 ("写应用程序版本号", () => F().SetApplicationVersionNum(A(), P(), O(), txt_ApplicationVersionNum.Text.Trim())),

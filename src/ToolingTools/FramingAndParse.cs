@@ -787,7 +787,7 @@ namespace MeterReading.ToolingTools
             }
         }
         //查询硬件发布日期(芯片)
-        public void HardwarePublishDataRaad(string nodeAddress)
+        public void HardwarePublishDataRead(string nodeAddress)
         {
             try
             {

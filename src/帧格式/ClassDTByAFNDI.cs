@@ -188,8 +188,8 @@ namespace MeterReading.帧格式
             /// different class.
             /// </summary>
             public Struct_02_E8040205_Up1 TaskPatternWord;
-            public int ObjectiveAddressNum;
-            public Struct_02_E8040205_Up2[] ObjectiveAddressList;
+            public int DestinationAddressNum;
+            public Struct_02_E8040205_Up2[] DestinationAddressList;
             public byte DataLength;
             public byte[] Data;
         }
@@ -201,7 +201,7 @@ namespace MeterReading.帧格式
         }
         public class Struct_02_E8040205_Up2
         {
-            public string ObjectiveAddress;
+            public string DestinationAddress;
         }
         
 
@@ -324,9 +324,9 @@ namespace MeterReading.帧格式
         public class Struct_03_E8040365_Up1C1
         {
             public int NodeIdentity;
-            public int AgentNodeIdentity;
+            public int ProxyNodeIdentity;
             public int NodeJoinNetTime;
-            public int AgentAlterTimes;
+            public int ProxyChangeTimes;
             public int OfflineTimes;
             public Struct_03_E8040365_Up1C1D1 NodeInfo;
         }
@@ -378,12 +378,12 @@ namespace MeterReading.帧格式
         {
             public int NodeCount;
             public byte ReplyNodeCount;
-            public Struct_03_E804030E_UpInfo[] NodeDeskAreaIdentifyResults;
+            public Struct_03_E804030E_UpInfo[] NodeTransformerAreaIdentifyResults;
         }
         public class Struct_03_E804030E_UpInfo
         {
             public string NodeAddress;
-            public byte DeskAreaIdentifyResults;
+            public byte TransformerAreaIdentifyResults;
         }
 
         public Struct_03_E803030F_Dn Struct_03_E803030F_DnObj;
@@ -407,11 +407,11 @@ namespace MeterReading.帧格式
         public class Struct_03_E804030F_UpInfo
         {
             public string NodeAddress;
-            public string DeskAreaCCO;
+            public string TransformerAreaCCO;
             /// <summary>
             /// Here the reserved field is an int, while in Struct_03_E8040311_UpInfo it is a byte.
             /// </summary>
-            public int Retain;
+            public int Reserved;
         }
 
 
@@ -419,7 +419,7 @@ namespace MeterReading.帧格式
         public Struct_03_E8040310_Up Struct_03_E8040310_UpObj;
         public class Struct_03_E8040310_Up
         {
-            public byte DeskAreaIdentifyStatus;
+            public byte TransformerAreaIdentifyStatus;
             /// <summary>
             /// Two bytes, low byte first, so the remaining time ranges from 0 to 65535 in whatever
             /// unit the module reports.
@@ -444,9 +444,9 @@ namespace MeterReading.帧格式
         public class Struct_03_E8040311_UpInfo
         {
             public string NodeAddress;
-            public byte DeskAreaIdentifyResults;
-            public byte Retain;
-            public string DeskAreaCCO;
+            public byte TransformerAreaIdentifyResults;
+            public byte Reserved;
+            public string TransformerAreaCCO;
         }
 
         public Struct_03_E8030312_Dn Struct_03_E8030312_DnObj;
@@ -567,7 +567,7 @@ namespace MeterReading.帧格式
             /// </summary>
             public byte DeviceType;
             public byte MeterNum;
-            public string DeskAreaCCO;
+            public string TransformerAreaCCO;
             public Struct_05_E8050580_UpInfo[] MeterAddressList;
         }
         public class Struct_05_E8050580_UpInfo
@@ -719,8 +719,8 @@ namespace MeterReading.帧格式
         public Struct_07_E8000704_Up Struct_07_E8000704_UpObj;
         public class Struct_07_E8000704_Up
         {
-            public string FileDisposeProgress;
-            public string DisposeNofinishfileId;
+            public string FileProcessProgress;
+            public string UnfinishedFileId;
             /// <summary>
             /// Progress and the file id are kept as text, while the failed node count is an int.
             /// </summary>
@@ -740,9 +740,9 @@ namespace MeterReading.帧格式
         /// </summary>
         public class Struct_07_E8000703_Up
         {
-            public string FileQuality;//文件质量
+            public string FileProperty;//文件质量
             public byte FileId;//文件标识
-            public string ObjectiveAddress;
+            public string DestinationAddress;
             public int FileSegmentNum;
             public int FileSize;
             public int FileVerify;
@@ -756,9 +756,9 @@ namespace MeterReading.帧格式
             /// Every multi-byte field is kept as raw bytes ready for the frame. Their widths and
             /// byte order are set by the code that fills them.
             /// </summary>
-            public byte FileQuality;
+            public byte FileProperty;
             public byte FileId;
-            public byte[] ObjectiveAddress;
+            public byte[] DestinationAddress;
             public byte[] FileSegmentNum;
             public byte[] FileSize;
             public byte[] FileVerify;

@@ -598,7 +598,7 @@ namespace MeterReading.帧格式
 
                     tryGetObj_645.ItemUnit = eleFirstFn.Attribute("dataUnit").Value;//数据单位
 
-                    tryGetObj_645.ReadOrSetAndSoOnlag = Convert.ToInt32(eleFirstFn.Attribute("rw").Value);//操作类型,读、写、读后写...
+                    tryGetObj_645.ReadOrSetFlag = Convert.ToInt32(eleFirstFn.Attribute("rw").Value);//操作类型,读、写、读后写...
 
                     tryGetObj_645.HasSignDigit = eleFirstFn.Attribute("type").Value.ToString() == "1" ? true : false; //是否有符合标识
 

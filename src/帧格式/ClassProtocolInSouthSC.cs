@@ -595,9 +595,9 @@ namespace MeterReading.帧格式
                         // padding, so the caller must supply them already in wire order and at the
                         // correct sizes.
                         case "E8020701":
-                            listByte.Add(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileQuality);
+                            listByte.Add(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileProperty);
                             listByte.Add(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileId);
-                            listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.ObjectiveAddress);
+                            listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.DestinationAddress);
                             listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileSegmentNum);
                             listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileSize);
                             listByte.AddRange(ClassSendFrameInSC.ClassDTByAFNDI.Struct_07_E8020701_DnObj.FileVerify);
@@ -1182,9 +1182,9 @@ namespace MeterReading.帧格式
                                         form1.ReadDataItems();
                                     }
 
-                                    if (form1.ClearLowerGarmentFlag)//清空已下装文件
+                                    if (form1.ClearDownloadedFileFlag)//清空已下装文件
                                     {
-                                        form1.ClearLowerGarmentFlag = false;
+                                        form1.ClearDownloadedFileFlag = false;
                                         form1.SouthUpdateType();
                                     }
 
@@ -1370,7 +1370,7 @@ namespace MeterReading.帧格式
                                     {
                                         Array.Reverse(tempData);
                                         num = SdkCommon.ParseBytesToInt(tempData, true);
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.ObjectiveAddressNum = num;
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DestinationAddressNum = num;
                                     });
 
                                     // The array is sized from the 2-byte count read just above. If
@@ -1384,12 +1384,12 @@ namespace MeterReading.帧格式
                                             Array.Reverse(tempData);
                                             structObj[j] = new ClassDTByAFNDI.Struct_02_E8040205_Up2
                                             {
-                                                ObjectiveAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty)
+                                                DestinationAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty)
                                             };
                                         });
                                     }
 
-                                    ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.ObjectiveAddressList = structObj;
+                                    ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DestinationAddressList = structObj;
 
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 1, () =>
                                     {
@@ -1407,11 +1407,11 @@ namespace MeterReading.帧格式
                                     form1.DisplayOutPut("任务响应标识: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.TaskPatternWord.TaskResponseFlag.ToString());
                                     form1.DisplayOutPut("任务优先级: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.TaskPatternWord.TaskLevel.ToString());
                                     form1.DisplayOutPut("任务模式字: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.TaskPatternWord.TaskPatternWordByte.ToString());
-                                    form1.DisplayOutPut("任务目的地址个数: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.ObjectiveAddressNum.ToString());
+                                    form1.DisplayOutPut("任务目的地址个数: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DestinationAddressNum.ToString());
 
-                                    for (int i = 0; i < ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.ObjectiveAddressNum; i++)
+                                    for (int i = 0; i < ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DestinationAddressNum; i++)
                                     {
-                                        form1.DisplayOutPut("第 " + (i + 1).ToString() + ": " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.ObjectiveAddressList[i].ObjectiveAddress);
+                                        form1.DisplayOutPut("第 " + (i + 1).ToString() + ": " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DestinationAddressList[i].DestinationAddress);
                                     }
 
                                     form1.DisplayOutPut("报文长度: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DataLength.ToString());
@@ -1757,24 +1757,24 @@ namespace MeterReading.帧格式
                                         numTempCount = tempData[0];
                                     });
 
-                                    ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeDeskAreaIdentifyResults = new ClassDTByAFNDI.Struct_03_E804030E_UpInfo[numTempCount];
+                                    ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeTransformerAreaIdentifyResults = new ClassDTByAFNDI.Struct_03_E804030E_UpInfo[numTempCount];
                                     for (int i = 0; i < numTempCount; i++)
                                     {
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeDeskAreaIdentifyResults[i] = new ClassDTByAFNDI.Struct_03_E804030E_UpInfo();
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeTransformerAreaIdentifyResults[i] = new ClassDTByAFNDI.Struct_03_E804030E_UpInfo();
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 6, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeDeskAreaIdentifyResults[i].NodeAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeTransformerAreaIdentifyResults[i].NodeAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
                                         });
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 1, () =>
                                         {
 
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeDeskAreaIdentifyResults[i].DeskAreaIdentifyResults = tempData[0];
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj.NodeTransformerAreaIdentifyResults[i].TransformerAreaIdentifyResults = tempData[0];
                                         });
                                     }
-                                    form1.SearchMeterFileDeskAreaResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj);
+                                    form1.SearchMeterFileTransformerAreaResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030E_UpObj);
 
                                     bParseRst = true;
                                     break;
@@ -1815,16 +1815,16 @@ namespace MeterReading.帧格式
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 6, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj.IdentityResults[i].DeskAreaCCO = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                                            form1.DisplayOutPut("从节点" + (i + 1).ToString() + "地址的应属台区主节点地址: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj.IdentityResults[i].DeskAreaCCO);
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj.IdentityResults[i].TransformerAreaCCO = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
+                                            form1.DisplayOutPut("从节点" + (i + 1).ToString() + "地址的应属台区主节点地址: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj.IdentityResults[i].TransformerAreaCCO);
                                         });
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                         {
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj.IdentityResults[i].Retain = SdkCommon.ParseBytesToInt(tempData, true);
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj.IdentityResults[i].Reserved = SdkCommon.ParseBytesToInt(tempData, true);
                                         });
                                     }
-                                    form1.SearchNoDeskNodeDeskResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj);
+                                    form1.SearchNotLocalTransformerAreaNodeResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E804030F_UpObj);
                                     bParseRst = true;
                                     break;
                                 }
@@ -1834,8 +1834,8 @@ namespace MeterReading.帧格式
                                     ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj = new ClassDTByAFNDI.Struct_03_E8040310_Up();
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 1, () =>
                                     {
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.DeskAreaIdentifyStatus = tempData[0];
-                                        if (ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.DeskAreaIdentifyStatus == 0)
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.TransformerAreaIdentifyStatus = tempData[0];
+                                        if (ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.TransformerAreaIdentifyStatus == 0)
                                         {
                                             form1.DisplayOutPut("台区识别状态: 未识别或识别完成或识别停止");
                                         }
@@ -1889,7 +1889,7 @@ namespace MeterReading.帧格式
                                         // 1, master node address 6.
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 1, () =>
                                         {
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].DeskAreaIdentifyResults = tempData[0];
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].TransformerAreaIdentifyResults = tempData[0];
                                             switch (tempData[0])
                                             {
                                                 case 0:
@@ -1933,17 +1933,17 @@ namespace MeterReading.帧格式
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 1, () =>
                                         {
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].Retain = tempData[0];
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].Reserved = tempData[0];
                                         });
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 6, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].DeskAreaCCO = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                                            form1.DisplayOutPut("从节点" + (i + 1).ToString() + "地址的应属台区主节点地址: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].DeskAreaCCO);
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].TransformerAreaCCO = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
+                                            form1.DisplayOutPut("从节点" + (i + 1).ToString() + "地址的应属台区主节点地址: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj.NodeIdentityResultsInfo[i].TransformerAreaCCO);
                                         });
                                     }
-                                    form1.SearchExcessNodeDeskAreaResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj);
+                                    form1.SearchExcessNodeTransformerAreaResults(ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040311_UpObj);
 
                                     bParseRst = true;
                                     break;
@@ -2057,7 +2057,7 @@ namespace MeterReading.帧格式
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            struct_03_E8040365_Up1C1Obj.AgentNodeIdentity = SdkCommon.ParseBytesToInt(tempData, true);
+                                            struct_03_E8040365_Up1C1Obj.ProxyNodeIdentity = SdkCommon.ParseBytesToInt(tempData, true);
                                         });
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 4, () =>
@@ -2069,7 +2069,7 @@ namespace MeterReading.帧格式
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            struct_03_E8040365_Up1C1Obj.AgentAlterTimes = SdkCommon.ParseBytesToInt(tempData, true);
+                                            struct_03_E8040365_Up1C1Obj.ProxyChangeTimes = SdkCommon.ParseBytesToInt(tempData, true);
                                         });
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
@@ -2809,8 +2809,8 @@ namespace MeterReading.帧格式
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 6, () =>
                                     {
                                         Array.Reverse(tempData);
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050580_UpObj.DeskAreaCCO = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                                        form1.DisplayOutPut("应属台区主节点地址: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050580_UpObj.DeskAreaCCO);
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050580_UpObj.TransformerAreaCCO = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
+                                        form1.DisplayOutPut("应属台区主节点地址: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050580_UpObj.TransformerAreaCCO);
                                     });
 
                                     // These two bytes are consumed without being stored so that
@@ -2851,19 +2851,19 @@ namespace MeterReading.帧格式
                                         switch (tempData[0])
                                         {
                                             case 0x00:
-                                                struct_07_E8000703_UpObj.FileQuality = "清除下装文件";
+                                                struct_07_E8000703_UpObj.FileProperty = "清除下装文件";
                                                 break;
 
                                             case 0x01:
-                                                struct_07_E8000703_UpObj.FileQuality = "本地通信模块文件";
+                                                struct_07_E8000703_UpObj.FileProperty = "本地通信模块文件";
                                                 break;
 
                                             case 0x02:
-                                                struct_07_E8000703_UpObj.FileQuality = "从节点模块文件";
+                                                struct_07_E8000703_UpObj.FileProperty = "从节点模块文件";
                                                 break;
 
                                             case 0x03:
-                                                struct_07_E8000703_UpObj.FileQuality = "采集器文件";
+                                                struct_07_E8000703_UpObj.FileProperty = "采集器文件";
                                                 break;
                                         }
                                     });
@@ -2876,7 +2876,7 @@ namespace MeterReading.帧格式
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 6, () =>
                                     {
                                         Array.Reverse(tempData);
-                                        struct_07_E8000703_UpObj.ObjectiveAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
+                                        struct_07_E8000703_UpObj.DestinationAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
                                     });
 
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
@@ -2916,15 +2916,15 @@ namespace MeterReading.帧格式
                                         switch (tempData[0])
                                         {
                                             case 0x00:
-                                                struct_07_E8000704_UpObj.FileDisposeProgress = "全部成功，可以接收新文件";
+                                                struct_07_E8000704_UpObj.FileProcessProgress = "全部成功，可以接收新文件";
                                                 break;
 
                                             case 0x01:
-                                                struct_07_E8000704_UpObj.FileDisposeProgress = "正在处理，不能接收新文件";
+                                                struct_07_E8000704_UpObj.FileProcessProgress = "正在处理，不能接收新文件";
                                                 break;
 
                                             case 0x02:
-                                                struct_07_E8000704_UpObj.FileDisposeProgress = "未全部成功，存在失败节点";
+                                                struct_07_E8000704_UpObj.FileProcessProgress = "未全部成功，存在失败节点";
                                                 break;
                                         }
                                     });
@@ -2934,11 +2934,11 @@ namespace MeterReading.帧格式
                                         switch (tempData[0])
                                         {
                                             case 0x01:
-                                                struct_07_E8000704_UpObj.DisposeNofinishfileId = "正在处理";
+                                                struct_07_E8000704_UpObj.UnfinishedFileId = "正在处理";
                                                 break;
 
                                             case 0x02:
-                                                struct_07_E8000704_UpObj.DisposeNofinishfileId = "未全部成功";
+                                                struct_07_E8000704_UpObj.UnfinishedFileId = "未全部成功";
                                                 break;
                                         }
                                     });
@@ -2948,7 +2948,7 @@ namespace MeterReading.帧格式
                                         Array.Reverse(tempData);
                                         struct_07_E8000704_UpObj.FailNodeNum = SdkCommon.ParseBytesToInt(tempData, true);
                                     });
-                                    this.form1.ShowFileDispose(struct_07_E8000704_UpObj.FileDisposeProgress);
+                                    this.form1.ShowFileProcessProgress(struct_07_E8000704_UpObj.FileProcessProgress);
                                     bParseRst = true;
                                     break;
                                 }

@@ -31,7 +31,7 @@ namespace MeterReading.帧格式
         /// <summary>
         /// 该数据项的标签 1-读  2-设置，同时表示数据是否有符号位
         /// </summary>
-        public int ReadOrSetAndSoOnlag;
+        public int ReadOrSetFlag;
         /// <summary>
         /// 数据项中是否有最高位字节
         /// </summary>

@@ -55,7 +55,7 @@ namespace MeterReading.帧格式
                 if (comdate != null && comdate.Length > 0)
                 {
                     // 拆分控制域
-                    if (!IC3762_demo.Analysi_CtrlField(comdate, ref count))
+                    if (!IC3762_demo.Analysis_CtrlField(comdate, ref count))
                         return false;
                     // Moves past the 6 bytes that follow the control field before the address
                     // field is read. With count at 3, a control field that advances count to 4
@@ -65,20 +65,20 @@ namespace MeterReading.帧格式
                     // the upstream and downstream address parsers cannot be swapped.
                     if (IC3762_demo.CtrlFieldVal.DIR == 0x01)
                     {
-                        if (!IC3762_demo.Analysi_AddrUpline(comdate, ref count))
+                        if (!IC3762_demo.Analysis_AddrUpline(comdate, ref count))
                         {
                             return false;
                         }
                     }
                     else
                     {
-                        if (!IC3762_demo.Analysi_AddrDownline(comdate, ref count))
+                        if (!IC3762_demo.Analysis_AddrDownline(comdate, ref count))
                         {
                             return false;
                         }
                     }
                     // AFN
-                    if (!IC3762_demo.Analysi_AFN(comdate, ref count))
+                    if (!IC3762_demo.Analysis_AFN(comdate, ref count))
                         return false;
                     afn = IC3762_demo.AFNVal_Recv;
                     // 数据单元标识                                

@@ -43,7 +43,7 @@ namespace MeterReading.帧格式
                 {
                     byteStatus = tempData[0];
                     prodll.StuAFN00F2Up.ErrorStatusWord = Convert.ToInt32(byteStatus);
-                    prodll.StuAFN00F2Up.ErrorStatus = GetExplain_GetErrorResultString(prodll.StuAFN00F2Up.ErrorStatusWord);
+                    prodll.StuAFN00F2Up.ErrorStatus = GetExplain_ErrorStatus(prodll.StuAFN00F2Up.ErrorStatusWord);
                 });
                 return true;
             }
@@ -698,7 +698,7 @@ namespace MeterReading.帧格式
                 {
                     PrintAnalyzeDetail(tempData, "通信模块使用的协议最后备案日期(BCD)");
                     Array.Reverse(tempData);
-                    prodll.StuAFN03F10Up.UseProtocolAchieveTime = SdkCommon.ByteArrayToString(tempData, 16);
+                    prodll.StuAFN03F10Up.UseProtocolArchiveTime = SdkCommon.ByteArrayToString(tempData, 16);
                 });
                 #endregion
 
@@ -775,7 +775,7 @@ namespace MeterReading.帧格式
 
                 SdkCommon.Basic_analysis(ref byteArrayMsg, ref tempData, 1, () =>
                 {
-                    prodll.StuAFN03F11Up.AfnFuntionCode = tempData[0];
+                    prodll.StuAFN03F11Up.AfnFunctionCode = tempData[0];
                 });
 
                 // The 32-byte bitmap gives 256 bits, one per possible function. The raw order is

@@ -568,12 +568,12 @@ namespace MeterReading.帧格式
                     //1 byte：本次上报的子节点 m
                     SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 1, delegate ()
                     {
-                        prodll.StuAFN06F4Up.ThisPacketTransnNodeCount = tempData[0];
+                        prodll.StuAFN06F4Up.ThisPacketTransNodeCount = tempData[0];
                     });
 
                     // m sets how many child records follow this node header, so it must be read
                     // before the child loop and never guessed from the bytes left over.
-                    int tempint1 = prodll.StuAFN06F4Up.ThisPacketTransnNodeCount;       //基于效率考虑中途重新赋值
+                    int tempint1 = prodll.StuAFN06F4Up.ThisPacketTransNodeCount;       //基于效率考虑中途重新赋值
 
                     ProtocolDll.AFN06F4CHILD[] childAFN06F4 = null;
                     if (tempint1 > 0)
@@ -742,14 +742,14 @@ namespace MeterReading.帧格式
                         prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlave0 = new ProtocolDll.MsgWithSlave0();
 
                         tempLsit = new List<ProtocolDll.DefineAddrAndStatus>();
-                        ProtocolDll.DefineAddrAndStatus stuDefinrAddrAndStatus = new ProtocolDll.DefineAddrAndStatus();
+                        ProtocolDll.DefineAddrAndStatus stuDefineAddrAndStatus = new ProtocolDll.DefineAddrAndStatus();
 
                         // This loop stops only when byteUnitData2 is empty, so the entry count
                         // comes from the remaining length and not from any count field.
                         while (byteUnitData2 != null && byteUnitData2.Length != 0)
                         {
                             //6 byte，表示该电能表的地址
-                            stuDefinrAddrAndStatus = new ProtocolDll.DefineAddrAndStatus();
+                            stuDefineAddrAndStatus = new ProtocolDll.DefineAddrAndStatus();
                             SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 6, delegate ()
                             {
                                 //打印
@@ -763,7 +763,7 @@ namespace MeterReading.帧格式
                                 Array.Reverse(tempByte_0603);
 
                                 //wash
-                                stuDefinrAddrAndStatus.MeterAddr = SdkCommon.ByteArrayToString(tempByte_0603);
+                                stuDefineAddrAndStatus.MeterAddr = SdkCommon.ByteArrayToString(tempByte_0603);
                             });
 
 
@@ -774,20 +774,20 @@ namespace MeterReading.帧格式
                                 PrintAnalyzeDetail(tempData, "第 " + i.ToString() + " 个电能表带电状态");
                                 // Any value other than 0 counts as powered on, including values
                                 // outside 0 and 1.
-                                stuDefinrAddrAndStatus.BytePowerStatus = tempData[0];
+                                stuDefineAddrAndStatus.BytePowerStatus = tempData[0];
                                 if (tempData[0] == 0)
                                 {
-                                    stuDefinrAddrAndStatus.StrPowerStatus = "停电";
+                                    stuDefineAddrAndStatus.StrPowerStatus = "停电";
                                 }
                                 else
                                 {
-                                    stuDefinrAddrAndStatus.StrPowerStatus = "未停电";
+                                    stuDefineAddrAndStatus.StrPowerStatus = "未停电";
                                 }
                             });
 
-                            tempLsit.Add(stuDefinrAddrAndStatus);
+                            tempLsit.Add(stuDefineAddrAndStatus);
                         }
-                        prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefinrAddrAndStatus = tempLsit.ToArray();
+                        prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefineAddrAndStatus = tempLsit.ToArray();
                     }
                     else
                     {
@@ -929,7 +929,7 @@ namespace MeterReading.帧格式
                     string tempStr1002 = SdkCommon.ByteArrayToString(tempData);
                     // The maximum count follows the current count directly, in the same byte
                     // order.
-                    prodll.StuAFN10F1Up.RevRountMaxCount = Convert.ToInt32(tempStr1002, 16);         //从节点数量最大值
+                    prodll.StuAFN10F1Up.RevRouteMaxCount = Convert.ToInt32(tempStr1002, 16);         //从节点数量最大值
                 });
 
                 functionReturnValue = true;                                      //解析成功

@@ -123,7 +123,7 @@ namespace MeterReading.帧格式
                         prodll.StuAFN10F3Up.NodeInfo[i].SignalQuality = (byte)((tempData_int32 & 0xF0) >> 4);
                         prodll.StuAFN10F3Up.NodeInfo[i].RelayLevel = (byte)(tempData_int32 & 0xF);
                         prodll.StuAFN10F3Up.NodeInfo[i].CommunType = (byte)((tempData_int32 & 0x3800) >> 11);
-                        prodll.StuAFN10F3Up.NodeInfo[i].PhasePostion = (byte)((tempData_int32 & 0x700) >> 8);
+                        prodll.StuAFN10F3Up.NodeInfo[i].PhasePosition = (byte)((tempData_int32 & 0x700) >> 8);
                     });
                 }
             }
@@ -309,7 +309,7 @@ namespace MeterReading.帧格式
                         prodll.StuAFN10F5Up.NodeInfo[i].CommunType = byteTemp;
 
                         byteTemp = (byte)((tempData_short & 0x700) >> 8);
-                        prodll.StuAFN10F5Up.NodeInfo[i].PhasePostion = byteTemp;
+                        prodll.StuAFN10F5Up.NodeInfo[i].PhasePosition = byteTemp;
                     });
 
                 }
@@ -367,7 +367,7 @@ namespace MeterReading.帧格式
                         byteTemp = (byte)((tempData_short & 0x3800) >> 11);
                         prodll.StuAFN10F6Up.NodeInfo[i].CommunType = byteTemp;
                         byteTemp = (byte)((tempData_short & 0x700) >> 8);
-                        prodll.StuAFN10F6Up.NodeInfo[i].PhasePostion = byteTemp;
+                        prodll.StuAFN10F6Up.NodeInfo[i].PhasePosition = byteTemp;
                     });
                 }
             }
@@ -592,7 +592,7 @@ namespace MeterReading.帧格式
 
         /// <summary>
         /// Decodes the dual-mode network topology reply. It has the same layout as the single-mode
-        /// topology reply, but the 5-byte info is read with Parse20TopoInfo.
+        /// topology reply, but the 5-byte info is read with ParseDualModeTopoInfo.
         /// </summary>
         public bool Analysis_AFN10F20(byte[] byteUnitData, ProtocolDll prodll)
         {
@@ -647,7 +647,7 @@ namespace MeterReading.帧格式
                     SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 5, delegate
                     {
                         PrintAnalyzeDetail(tempData, "节点 " + (i + 1).ToString() + " 网络拓扑信息");
-                        if (Parse20TopoInfo(tempData, out DualModeClassNetTopologyInfo mbcuwln))
+                        if (ParseDualModeTopoInfo(tempData, out DualModeClassNetTopologyInfo mbcuwln))
                         {
                             prodll.StuAFN10F20Up.ArrayNetTopologyInfo[i] = mbcuwln;
                         }

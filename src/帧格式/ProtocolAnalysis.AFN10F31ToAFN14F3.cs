@@ -379,7 +379,7 @@ namespace MeterReading.帧格式
                         #endregion
 
                         #region "从节点信息 类型=BIN 长度为2"
-                        prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray = new ProtocolDll.ClassSubNodeInfo();
+                        prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo = new ProtocolDll.ClassSubNodeInfo();
                         SdkCommon.Basic_analysis(ref data, ref tempData, 2,
                             new XtraForm1.Analysis_basic_delegate(() =>
                             {
@@ -393,23 +393,23 @@ namespace MeterReading.帧格式
                                 // 3.
                                 List<string> listString = SdkCommon.GetBitStringFromByteArray(tempData);
                                 //第13~11位（通信协议类型）
-                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.CommuProType = Convert.ToByte(listString[0].Substring(2, 3), 2);
+                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.CommuProType = Convert.ToByte(listString[0].Substring(2, 3), 2);
                                 //第10~8位（相位）
-                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.Phase = Convert.ToByte(listString[0].Substring(5), 2);
+                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.Phase = Convert.ToByte(listString[0].Substring(5), 2);
 
 
                                 //解析：第二字节，第7~4位(信号品质等级)
                                 //当信号品质等级=0时，表明集中器没有可用的路由
-                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.WatchSignalQuality = Convert.ToByte(listString[1].Substring(0, 4), 2);
+                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.WatchSignalQuality = Convert.ToByte(listString[1].Substring(0, 4), 2);
                                 //解析：第二字节，第3,2,1,0位（中继等级）
                                 //当中继等级=0时，表明不需要中继通信，可以直接通信
-                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.RelayLevel = Convert.ToByte(listString[1].Substring(4), 2);
+                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.RelayLevel = Convert.ToByte(listString[1].Substring(4), 2);
                             })
                         );
                         #endregion
 
                         #region "节点软件版本 类型=结构体"
-                        prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNdeSoftWareInfo = new ProtocolDll.ClassSubNodeSoftWareInfo();
+                        prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeSoftWareInfo = new ProtocolDll.ClassSubNodeSoftWareInfo();
 
                         #region "应用程序版本 类型=BIN 长度为2"
                         SdkCommon.Basic_analysis(ref data, ref tempData, 2,
@@ -420,7 +420,7 @@ namespace MeterReading.帧格式
 
                                 // The version is stored as the integer value of the reversed two
                                 // bytes. For example, 0x02 0x01 gives 0x0102, which is 258.
-                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNdeSoftWareInfo.ApplicationProgramVersion = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
+                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeSoftWareInfo.ApplicationProgramVersion = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
                             })
                         );
                         #endregion
@@ -429,7 +429,7 @@ namespace MeterReading.帧格式
                         SdkCommon.Basic_analysis(ref data, ref tempData, 1,
                             new XtraForm1.Analysis_basic_delegate(() =>
                             {
-                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNdeSoftWareInfo.BootLoaderProgramVersion = tempData[0];
+                                prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeSoftWareInfo.BootLoaderProgramVersion = tempData[0];
                             })
                         );
                         #endregion

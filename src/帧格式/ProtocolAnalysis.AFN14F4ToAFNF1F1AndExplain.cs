@@ -85,12 +85,12 @@ namespace MeterReading.帧格式
                 if (byteUnitData != null) byteData = byteUnitData.ToArray();
 
                 byte[] tempData = null; //临时数组
-                prodll.StuAFNF15F1Up = new AFNF15F1Up();
+                prodll.StuAFN15F1Up = new AFN15F1Up();
                 // The 4 bytes are read with BitConverter, which follows machine byte order. On
                 // little-endian Windows, bytes 01 00 00 00 give "1".
                 SdkCommon.Basic_analysis(ref byteData, ref tempData, 4, () =>
                 {
-                    prodll.StuAFNF15F1Up.ReceiveSegmentIdentity = BitConverter.ToInt32(tempData, 0).ToString();
+                    prodll.StuAFN15F1Up.ReceiveSegmentIdentity = BitConverter.ToInt32(tempData, 0).ToString();
                 });
 
                 lret = true;
@@ -350,7 +350,7 @@ namespace MeterReading.帧格式
         /// <param name="byteInput"></param>
         /// <param name="topoInfo"></param>
         /// <returns></returns>
-        public bool Parse20TopoInfo(byte[] byteInput,out DualModeClassNetTopologyInfo topoInfo)
+        public bool ParseDualModeTopoInfo(byte[] byteInput,out DualModeClassNetTopologyInfo topoInfo)
         {
             // This returns true when all five bytes were read. On failure, topoInfo keeps the
             // fields set so far and the rest stay at their defaults.
@@ -391,11 +391,11 @@ namespace MeterReading.帧格式
                 byteData = byteInput.Skip(4).Take(1).ToArray();
                 if (byteData != null)
                 {
-                    // Byte 4 packs channel, role and level. It is handed to Parse20NodeInfo, and
+                    // Byte 4 packs channel, role and level. It is handed to ParseDualModeNodeInfo, and
                     // NodeInfo is only assigned when that parse succeeds.
                     byte topo = byteData[0];
                     DualModeClassNodeInfo nodeInfo = new DualModeClassNodeInfo(); 
-                    if(Parse20NodeInfo(topo,out nodeInfo))
+                    if(ParseDualModeNodeInfo(topo,out nodeInfo))
                     {
                         topoInfo.NodeInfo = nodeInfo;
                     }
@@ -415,7 +415,7 @@ namespace MeterReading.帧格式
         /// <param name="topo"></param>
         /// <param name="netNodeInfo"></param>
         /// <returns></returns>
-        public bool Parse20NodeInfo(byte topo,out DualModeClassNodeInfo netNodeInfo)
+        public bool ParseDualModeNodeInfo(byte topo,out DualModeClassNodeInfo netNodeInfo)
         {
             // The out value is set in finally, so the caller always gets an object. On failure, it
             // is the default one built above.
@@ -542,16 +542,16 @@ namespace MeterReading.帧格式
         /// <param name="strHint"></param>
         private void PrintAnalyzeDetail(byte[] tempData, string strHint)
         {
-            // This only appends when frame analysis is switched on, and ClassFather must be set
+            // This only appends when frame analysis is switched on, and Parent must be set
             // before calling. Null or empty data adds no line, so empty fields leave no trace in
             // the section log.
-            if(ClassFather.IsAnalyze3762Frame)
+            if(Parent.IsAnalyze3762Frame)
             {
                 if (tempData != null)
                 {
                     if (tempData.Length != 0)
                     {
-                        ClassFather.StrFrameSect += "[" + strHint + "] " + SdkCommon.ByteArrayToString(tempData, 16, " ") + "\r\n";
+                        Parent.StrFrameSect += "[" + strHint + "] " + SdkCommon.ByteArrayToString(tempData, 16, " ") + "\r\n";
                     }
                 }
             }
@@ -565,9 +565,9 @@ namespace MeterReading.帧格式
         /// </summary>
         private void PrintAnalyzeDetail(int tempData, string strHint)
         {
-            if(ClassFather.IsAnalyze3762Frame)
+            if(Parent.IsAnalyze3762Frame)
             {
-                ClassFather.StrFrameSect += "[" + strHint + "] " + tempData.ToString("X2") + "\r\n";
+                Parent.StrFrameSect += "[" + strHint + "] " + tempData.ToString("X2") + "\r\n";
             }
             
 
@@ -577,7 +577,7 @@ namespace MeterReading.帧格式
         /// </summary>
         /// <param name="nInput"></param>
         /// <returns></returns>
-        private string GetExplain_GetErrorResultString(Int32 nInput)
+        private string GetExplain_ErrorStatus(Int32 nInput)
         {
             // Codes 0–12 and 109–111 are named. Everything in between, and anything above, reads
             // "未知错误".
@@ -1169,15 +1169,15 @@ namespace MeterReading.帧格式
                 // collected frame sections are inserted just before that marker. If the marker is
                 // missing, IndexOf gives -1, Substring throws, and the section text is left
                 // unchanged.
-                string strFirst = ClassFather.StrFrameDivideLine + "报文分段 开始 (字节序)\r\n";
-                string strLast = ClassFather.StrFrameDivideLine + "报文分段 结束\r\n";
-                var nIndex = ClassFather.StrResultSection.IndexOf(ClassFather.StrFrameDivideLine + "报文解析开始");
-                var strOut1 = ClassFather.StrResultSection.Substring(0, nIndex);
-                var strOut2 = ClassFather.StrResultSection.Substring(nIndex);
+                string strFirst = Parent.StrFrameDivideLine + "报文分段 开始 (字节序)\r\n";
+                string strLast = Parent.StrFrameDivideLine + "报文分段 结束\r\n";
+                var nIndex = Parent.StrResultSection.IndexOf(Parent.StrFrameDivideLine + "报文解析开始");
+                var strOut1 = Parent.StrResultSection.Substring(0, nIndex);
+                var strOut2 = Parent.StrResultSection.Substring(nIndex);
                 // The trimmed section log is wrapped in start and end lines. The end-of-parse line
                 // is then appended after the whole result.
-                ClassFather.StrResultSection = strOut1 + strFirst + ClassFather.StrFrameSect.Trim() + "\r\n" + strLast + strOut2;
-                ClassFather.StrResultSection += ClassFather.StrFrameDivideLineShort + "报文解析结束 " + ClassFather.StrFrameDivideLineShort + "\r\n";
+                Parent.StrResultSection = strOut1 + strFirst + Parent.StrFrameSect.Trim() + "\r\n" + strLast + strOut2;
+                Parent.StrResultSection += Parent.StrFrameDivideLineShort + "报文解析结束 " + Parent.StrFrameDivideLineShort + "\r\n";
             }
             catch (Exception exc)
             {
@@ -1256,7 +1256,7 @@ namespace MeterReading.帧格式
         /// </summary>
         /// <param name="byteInput"></param>
         /// <returns></returns>
-        private string GetExplain_CycleMeterReadMode_2(byte byteInput)
+        private string GetExplain_CycleMeterReadMode(byte byteInput)
         {
             try
             {
@@ -1291,7 +1291,7 @@ namespace MeterReading.帧格式
         /// </summary>
         /// <param name="byteInput"></param>
         /// <returns></returns>
-        private string GetExplain_Bit_Triple_1(byte byteInput)
+        private string GetExplain_DelaySupportMode(byte byteInput)
         {
             try
             {
@@ -1344,7 +1344,7 @@ namespace MeterReading.帧格式
         /// Bits 0–2 are the power-down flags for phases A, B and C; a set bit means that phase lost
         /// power. Example: 0x02 reports only phase B as down.
         /// </summary>
-        private string GetExplain_Bit_Triple_2(byte byteInput)
+        private string GetExplain_LowVoltNetMissInfo(byte byteInput)
         {
             try
             {
@@ -1394,7 +1394,7 @@ namespace MeterReading.帧格式
         /// </summary>
         /// <param name="byteInput"></param>
         /// <returns></returns>
-        private string GetExplain_Bit_Double_1(byte byteInput)
+        private string GetExplain_FailActionMode(byte byteInput)
         {
             try
             {

@@ -25,10 +25,10 @@ namespace MeterReading.帧格式
                 // The segmented frame view is only built when frame analysis is switched on. The
                 // closing marker in the finally block keeps the same condition so that start and
                 // end markers always come in pairs.
-                if (ClassFather.IsAnalyze3762Frame)
+                if (Parent.IsAnalyze3762Frame)
                 {
-                    ClassFather.StrResultSection += "\r\n";
-                    ClassFather.StrFrameSect += ClassFather.StrFrameDivideLine + "数据域 详细分段 开始\r\n";
+                    Parent.StrResultSection += "\r\n";
+                    Parent.StrFrameSect += Parent.StrFrameDivideLine + "数据域 详细分段 开始\r\n";
                 }
                 switch (afn)
                 {
@@ -45,7 +45,7 @@ namespace MeterReading.帧格式
                                 if (pro376.form1.nodeEnroll)
                                 {
                                     pro376.form1.nodeEnroll = false;
-                                    pro376.form1.TimerRouteStatus = pro376.form1.TimerInit(pro376.form1.TimerRouteStatus, 600000, pro376.form1.TheoutRouteStatus, false, true);
+                                    pro376.form1.TimerRouteStatus = pro376.form1.TimerInit(pro376.form1.TimerRouteStatus, 600000, pro376.form1.TimeoutRouteStatus, false, true);
                                     pro376.form1.TimerRouteStatus.Start();
                                 }
                                 break;
@@ -161,11 +161,11 @@ namespace MeterReading.帧格式
                                 pro376.form1.DisplayOutPut(GetExplain_RouteManageMode(pro376.StuAFN03F10Up.LocalCommModuleRunInfo.RouteMode));
                                 pro376.form1.DisplayOutPut(DealWithBitValue(pro376.StuAFN03F10Up.LocalCommModuleRunInfo.SlaveNodeMode, "从节点信息模式", "", "不需要下发从节点信息;", "需要下发从节点信息"));
                                 pro376.form1.DisplayOutPut("周期抄表方式" + ":" + pro376.StuAFN03F10Up.LocalCommModuleRunInfo.CycleRecvMode.ToString());
-                                pro376.form1.DisplayOutPut(GetExplain_CycleMeterReadMode_2(pro376.StuAFN03F10Up.LocalCommModuleRunInfo.CycleRecvMode));
+                                pro376.form1.DisplayOutPut(GetExplain_CycleMeterReadMode(pro376.StuAFN03F10Up.LocalCommModuleRunInfo.CycleRecvMode));
                                 pro376.form1.DisplayOutPut("传输延时参数支持(Hex)" + ":" + pro376.StuAFN03F10Up.LocalRunMode.DelaySupportMode.ToString("X2"));
-                                pro376.form1.DisplayOutPut(GetExplain_Bit_Triple_1(pro376.StuAFN03F10Up.LocalRunMode.DelaySupportMode));
+                                pro376.form1.DisplayOutPut(GetExplain_DelaySupportMode(pro376.StuAFN03F10Up.LocalRunMode.DelaySupportMode));
                                 pro376.form1.DisplayOutPut("失败节点切换发起方式" + ":" + pro376.StuAFN03F10Up.LocalRunMode.FailActionMode.ToString());
-                                pro376.form1.DisplayOutPut(GetExplain_Bit_Double_1(pro376.StuAFN03F10Up.LocalRunMode.FailActionMode));
+                                pro376.form1.DisplayOutPut(GetExplain_FailActionMode(pro376.StuAFN03F10Up.LocalRunMode.FailActionMode));
                                 pro376.form1.DisplayOutPut(DealWithBitValue(pro376.StuAFN03F10Up.LocalRunMode.BroadcastAckMode, "广播命令确认方式", "",
                                     "广播命令在本地通信模块执行广播通信过程完毕后返回确认报文"
                                     , "广播命令在本地信道执行广播通信之前就返回确认报文，需要集中器等待的时间在确认报文的等待执行时间信息中体现"));
@@ -174,7 +174,7 @@ namespace MeterReading.帧格式
                                     "执行广播命令不需要信道标识", "广播命令要根据报文中的信道标识逐个发送"));
                                 pro376.form1.DisplayOutPut("信道数量" + ":" + pro376.StuAFN03F10Up.LocalRunModes.ChannelNum);
                                 pro376.form1.DisplayOutPut("低压电网掉电信息(仅对带有多个逻辑信道的低压电力线载波有效)(Hex)" + ": " + pro376.StuAFN03F10Up.LocalRunModes.LowVoltNetMissInfo.ToString("X2"));
-                                pro376.form1.DisplayOutPut(GetExplain_Bit_Triple_2(pro376.StuAFN03F10Up.LocalRunModes.LowVoltNetMissInfo));
+                                pro376.form1.DisplayOutPut(GetExplain_LowVoltNetMissInfo(pro376.StuAFN03F10Up.LocalRunModes.LowVoltNetMissInfo));
                                 pro376.form1.DisplayOutPut(pro376.StrFrameDivideLineShort);
                                 pro376.form1.DisplayOutPut("速率数量" + "： " + pro376.StuAFN03F10Up.RateNum);
                                 pro376.form1.DisplayOutPut("从节点监控最大超时时间" + "(单位: s)" + " : " + pro376.StuAFN03F10Up.SlaveNodeMaxOverTime);
@@ -186,7 +186,7 @@ namespace MeterReading.帧格式
                                 pro376.form1.DisplayOutPut("支持的最大从节点数量" + ": " + pro376.StuAFN03F10Up.MaxNodeNum);
                                 pro376.form1.DisplayOutPut("当前从节点数量" + ": " + pro376.StuAFN03F10Up.SlaveNodeNum);
                                 pro376.form1.DisplayOutPut("通信模块使用的协议发布日期" + ": " + pro376.StuAFN03F10Up.UseProtocolReleaseTime);
-                                pro376.form1.DisplayOutPut("通信模块使用的协议最后备案日期发布日期" + ": " + pro376.StuAFN03F10Up.UseProtocolAchieveTime);
+                                pro376.form1.DisplayOutPut("通信模块使用的协议最后备案日期发布日期" + ": " + pro376.StuAFN03F10Up.UseProtocolArchiveTime);
 
                                 pro376.form1.DisplayOutPut(pro376.StrFrameDivideLineShort);
                                 pro376.form1.DisplayOutPut("通信模块厂商代码和版本信息" + " :");
@@ -214,7 +214,7 @@ namespace MeterReading.帧格式
                                 break;
                             case AFN03H.F11:
                                 Analysis_AFN3F11(dataUnit, pro376);
-                                pro376.form1.DisplayOutPut("Afn功能码：" + pro376.StuAFN03F11Up.AfnFuntionCode);
+                                pro376.form1.DisplayOutPut("Afn功能码：" + pro376.StuAFN03F11Up.AfnFunctionCode);
                                 pro376.form1.DisplayOutPut("Fl~F255 等数据单元支持情况：" + pro376.StuAFN03F11Up.SupportBit);
                                 pro376.form1.DisplayOutPut("字节形式：" + SdkCommon.ByteArrayToString(pro376.StuAFN03F11Up.ByteArraySupport, 16, " "));
                                 break;
@@ -405,11 +405,11 @@ namespace MeterReading.帧格式
                                 pro376.form1.DisplayOutPut("从节点1序号" + ":" + pro376.StuAFN06F4Up.Index);
                                 pro376.form1.DisplayOutPut("从节点1设备类型" + ":" + GetExplain_DeviceType(pro376.StuAFN06F4Up.DevType));
                                 pro376.form1.DisplayOutPut("从节点1下接从节点数量" + ":" + pro376.StuAFN06F4Up.ChildNodeCount);
-                                pro376.form1.DisplayOutPut("本报文传输的节点数量" + ":" + pro376.StuAFN06F4Up.ThisPacketTransnNodeCount);
+                                pro376.form1.DisplayOutPut("本报文传输的节点数量" + ":" + pro376.StuAFN06F4Up.ThisPacketTransNodeCount);
                                 // The child-node loop uses the per-packet count, not the total
                                 // child count, because a single frame carries only part of the
                                 // children.
-                                for (int i = 0; i < pro376.StuAFN06F4Up.ThisPacketTransnNodeCount; i++)
+                                for (int i = 0; i < pro376.StuAFN06F4Up.ThisPacketTransNodeCount; i++)
                                 {
                                     pro376.form1.DisplayOutPut("下接从节点" + (i + 1) + "通信地址:" + pro376.StuAFN06F4Up.StuChildAfn06f4[i].ChildNodeAddress);
                                     pro376.form1.DisplayOutPut("下接从节点" + (i + 1) + "通信协议类型:" + GetExplain_Protocol(pro376.StuAFN06F4Up.StuChildAfn06f4[i].ChildCommunicationType));
@@ -443,11 +443,11 @@ namespace MeterReading.帧格式
                                     }
                                     else
                                     {
-                                        pro376.form1.DisplayOutPut("发生该事件的节点数量:" + pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefinrAddrAndStatus.Length);
-                                        for (int i = 0; i < pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefinrAddrAndStatus.Length; i++)
+                                        pro376.form1.DisplayOutPut("发生该事件的节点数量:" + pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefineAddrAndStatus.Length);
+                                        for (int i = 0; i < pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefineAddrAndStatus.Length; i++)
                                         {
-                                            pro376.form1.DisplayOutPut("第" + (i + 1) + "个地址" + ":" + pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefinrAddrAndStatus[i].MeterAddr + " "
-                                            + DealWithBitValue(pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefinrAddrAndStatus[i].BytePowerStatus, "带电状态 ", "\t ", "停电", "未停电"));
+                                            pro376.form1.DisplayOutPut("第" + (i + 1) + "个地址" + ":" + pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefineAddrAndStatus[i].MeterAddr + " "
+                                            + DealWithBitValue(pro376.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefineAddrAndStatus[i].BytePowerStatus, "带电状态 ", "\t ", "停电", "未停电"));
                                         }
                                     }
                                 }
@@ -474,8 +474,8 @@ namespace MeterReading.帧格式
                             case AFN10H.F1:
                                 Analysis_AFN10F1(dataUnit, pro376);
                                 pro376.form1.DisplayOutPut("节点总数量：" + pro376.StuAFN10F1Up.RevNodeCount);
-                                pro376.form1.DisplayOutPut("支持最大节点数量：" + pro376.StuAFN10F1Up.RevRountMaxCount);
-                                pro376.form1.ShowNodeNum("节点总数量：" + pro376.StuAFN10F1Up.RevNodeCount + "支持最大节点数量：" + pro376.StuAFN10F1Up.RevRountMaxCount);
+                                pro376.form1.DisplayOutPut("支持最大节点数量：" + pro376.StuAFN10F1Up.RevRouteMaxCount);
+                                pro376.form1.ShowNodeNum("节点总数量：" + pro376.StuAFN10F1Up.RevNodeCount + "支持最大节点数量：" + pro376.StuAFN10F1Up.RevRouteMaxCount);
                                 break;
                             case AFN10H.F2:
                                 Analysis_AFN10F2(dataUnit, pro376);
@@ -501,7 +501,7 @@ namespace MeterReading.帧格式
                                     pro376.form1.DisplayOutPut("提供路由的从节点" + (i + 1) + "地址:" + pro376.StuAFN10F3Up.NodeInfo[i].SlaveNodeAddr);
                                     pro376.form1.DisplayOutPut("提供路由的从节点" + (i + 1) + "中继级别:" + pro376.StuAFN10F3Up.NodeInfo[i].RelayLevel);
                                     pro376.form1.DisplayOutPut("提供路由的从节点" + (i + 1) + "侦听信号品质:" + pro376.StuAFN10F3Up.NodeInfo[i].SignalQuality);
-                                    pro376.form1.DisplayOutPut("提供路由的从节点" + (i + 1) + "相位:" + GetExplain_Phase(pro376.StuAFN10F3Up.NodeInfo[i].PhasePostion));
+                                    pro376.form1.DisplayOutPut("提供路由的从节点" + (i + 1) + "相位:" + GetExplain_Phase(pro376.StuAFN10F3Up.NodeInfo[i].PhasePosition));
                                     pro376.form1.DisplayOutPut("提供路由的从节点" + (i + 1) + "通信协议类型:" + GetExplain_Protocol(pro376.StuAFN10F3Up.NodeInfo[i].CommunType));
                                 }
                                 break;
@@ -565,7 +565,7 @@ namespace MeterReading.帧格式
                                     pro376.form1.DisplayOutPut("从节点" + (i + 1) + "地址:" + pro376.StuAFN10F5Up.NodeInfo[i].SlaveNodeAddress);
                                     pro376.form1.DisplayOutPut("中继级别:" + pro376.StuAFN10F5Up.NodeInfo[i].RelayLevel);
                                     pro376.form1.DisplayOutPut("侦听信号品质:" + pro376.StuAFN10F5Up.NodeInfo[i].SignalQuality);
-                                    pro376.form1.DisplayOutPut("相位:" + GetExplain_Phase(pro376.StuAFN10F5Up.NodeInfo[i].PhasePostion));
+                                    pro376.form1.DisplayOutPut("相位:" + GetExplain_Phase(pro376.StuAFN10F5Up.NodeInfo[i].PhasePosition));
                                     pro376.form1.DisplayOutPut("通信协议类型:" + GetExplain_Protocol(pro376.StuAFN10F5Up.NodeInfo[i].CommunType));
                                 }
                                 pro376.form1.SearchReadErrorNodeInfo(pro376.StuAFN10F5Up);
@@ -579,7 +579,7 @@ namespace MeterReading.帧格式
                                     pro376.form1.DisplayOutPut("从节点" + (i + 1) + "地址:" + pro376.StuAFN10F6Up.NodeInfo[i].SlaveNodeAddr);
                                     pro376.form1.DisplayOutPut("中继级别:" + pro376.StuAFN10F6Up.NodeInfo[i].RelayLevel);
                                     pro376.form1.DisplayOutPut("侦听信号品质:" + pro376.StuAFN10F6Up.NodeInfo[i].SignalQuality);
-                                    pro376.form1.DisplayOutPut("相位:" + GetExplain_Phase(pro376.StuAFN10F6Up.NodeInfo[i].PhasePostion));
+                                    pro376.form1.DisplayOutPut("相位:" + GetExplain_Phase(pro376.StuAFN10F6Up.NodeInfo[i].PhasePosition));
                                     pro376.form1.DisplayOutPut("通信协议类型:" + GetExplain_Protocol(pro376.StuAFN10F6Up.NodeInfo[i].CommunType));
                                 }
                                 pro376.form1.SearchActiveEnrollNodeInfo(pro376.StuAFN10F6Up);
@@ -672,14 +672,14 @@ namespace MeterReading.帧格式
                                 for (int i = 0; i < pro376.StuAFN10F101Up.SlaveNodeTotalInfo.Length; i++)
                                 {
                                     pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 地址:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeAddr);
-                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 侦听信号品质:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.WatchSignalQuality);
-                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 中继级别:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.RelayLevel);
-                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 通信协议类型:" + GetExplain_Protocol(pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.CommuProType));
+                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 侦听信号品质:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.WatchSignalQuality);
+                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 中继级别:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.RelayLevel);
+                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 通信协议类型:" + GetExplain_Protocol(pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.CommuProType));
                                     // The phase is printed as its raw value here, while other
                                     // handlers map the phase through the explanation helper.
-                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 相位:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfoArray.Phase);
-                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " bootloader程序版本:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNdeSoftWareInfo.BootLoaderProgramVersion);
-                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 应用程序版本:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNdeSoftWareInfo.ApplicationProgramVersion);
+                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 相位:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.Phase);
+                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " bootloader程序版本:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeSoftWareInfo.BootLoaderProgramVersion);
+                                    pro376.form1.DisplayOutPut("从节点 " + (i + 1) + " 应用程序版本:" + pro376.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeSoftWareInfo.ApplicationProgramVersion);
                                 }
                                 pro376.form1.SearchMicropowerWirelessNodeInfo(pro376.StuAFN10F101Up);
                                 break;
@@ -835,9 +835,9 @@ namespace MeterReading.帧格式
             {
                 // The closing marker and segment processing run even after an exception, so a
                 // partly built segmented view is still finished.
-                if (ClassFather.IsAnalyze3762Frame)
+                if (Parent.IsAnalyze3762Frame)
                 {
-                    ClassFather.StrFrameSect += ClassFather.StrFrameDivideLine + "数据域 详细分段 结束\r\n";
+                    Parent.StrFrameSect += Parent.StrFrameDivideLine + "数据域 详细分段 结束\r\n";
                     DealWithSectInfo();
                 }
             }

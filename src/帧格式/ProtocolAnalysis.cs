@@ -6,16 +6,16 @@ namespace MeterReading.帧格式
     public partial class ProtocolAnalysis
     {
         /// <summary>
-        /// Back-reference to the owning ProtocolDll, set only through SetParentForm; it stays null
+        /// Back-reference to the owning ProtocolDll, set only through SetParent; it stays null
         /// until that call is made.
         /// </summary>
-        public ProtocolDll ClassFather;
+        public ProtocolDll Parent;
         /// <summary>
         /// Overwrites any earlier owner; passing null clears the link.
         /// </summary>
-        public void SetParentForm(ProtocolDll classHere)
+        public void SetParent(ProtocolDll parent)
         {
-            this.ClassFather = classHere;
+            this.Parent = parent;
         }
     }
 }

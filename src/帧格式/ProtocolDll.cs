@@ -72,7 +72,7 @@ namespace MeterReading.帧格式
         {
             // The analyser gets a reference back to this instance, so it can read the decoded
             // header fields.
-            ProAnalysis.SetParentForm(this);
+            ProAnalysis.SetParent(this);
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace MeterReading.帧格式
             public Int16 SlaveNodeNum;
 
             public string UseProtocolReleaseTime;
-            public string UseProtocolAchieveTime;
+            public string UseProtocolArchiveTime;
             public AFN03F1Up StructVendor;
             public AFN03F10_RATE[] CommRateArray;
         }
@@ -316,7 +316,7 @@ namespace MeterReading.帧格式
         /// </summary>
         public class AFN03F11Down
         {
-            public byte AfnFuntionCode;
+            public byte AfnFunctionCode;
         }
         public AFN03F11Down StuAFN03F11Down = new AFN03F11Down();
 
@@ -325,7 +325,7 @@ namespace MeterReading.帧格式
         /// </summary>
         public class AFN03F11Up
         {
-            public byte AfnFuntionCode;
+            public byte AfnFunctionCode;
             public string SupportBit;
             public byte[] ByteArraySupport;
         }
@@ -569,7 +569,7 @@ namespace MeterReading.帧格式
             public int Index;
             public byte DevType;
             public byte ChildNodeCount;
-            public byte ThisPacketTransnNodeCount;
+            public byte ThisPacketTransNodeCount;
             public byte FrameCount;
             public AFN06F4CHILD[] StuChildAfn06f4;
         }
@@ -605,7 +605,7 @@ namespace MeterReading.帧格式
         }
         public class MsgWithSlave0
         {
-            public DefineAddrAndStatus[] StuDefinrAddrAndStatus;
+            public DefineAddrAndStatus[] StuDefineAddrAndStatus;
         }
         public class DefineAddrAndStatus
         {
@@ -629,7 +629,7 @@ namespace MeterReading.帧格式
         public class AFN10F1Up
         {
             public int RevNodeCount;
-            public int RevRountMaxCount;
+            public int RevRouteMaxCount;
         }
         public AFN10F1Up StuAFN10F1Up = new AFN10F1Up();
 
@@ -672,7 +672,7 @@ namespace MeterReading.帧格式
             public string SlaveNodeAddr;
             public byte SignalQuality;
             public byte RelayLevel;
-            public byte PhasePostion;
+            public byte PhasePosition;
             public byte CommunType;
         }
         //AFN10F3上行类
@@ -737,7 +737,7 @@ namespace MeterReading.帧格式
             public string SlaveNodeAddress;
             public byte SignalQuality;
             public byte RelayLevel;
-            public byte PhasePostion;
+            public byte PhasePosition;
             public byte CommunType;
         }
         /// <summary>
@@ -769,7 +769,7 @@ namespace MeterReading.帧格式
             public string SlaveNodeAddr;
             public byte SignalQuality;
             public byte RelayLevel;
-            public byte PhasePostion;
+            public byte PhasePosition;
             public byte CommunType;
         }
         /// <summary>
@@ -992,8 +992,8 @@ namespace MeterReading.帧格式
         public class AFN10F101Up1
         {
             public string SlaveNodeAddr;
-            public ClassSubNodeInfo SlaveNodeInfoArray = new ClassSubNodeInfo();
-            public ClassSubNodeSoftWareInfo SlaveNdeSoftWareInfo = new ClassSubNodeSoftWareInfo();
+            public ClassSubNodeInfo SlaveNodeInfo = new ClassSubNodeInfo();
+            public ClassSubNodeSoftWareInfo SlaveNodeSoftWareInfo = new ClassSubNodeSoftWareInfo();
         }
 
         public class AFN10F101Up
@@ -1338,7 +1338,7 @@ namespace MeterReading.帧格式
         #endregion
 
         #region AFN = 15H,F1：文件传输请求 F1 新规约超长帧透明转发
-        public class AFNF15F1Down
+        public class AFN15F1Down
         {
            public byte FileIdentity;
            public byte FileAttribute;
@@ -1348,12 +1348,12 @@ namespace MeterReading.帧格式
            public byte[] SectionDataLength;
            public byte[] FileData; 
         }
-        public AFNF15F1Down StuAFNF15F1Down = new AFNF15F1Down();
-        public class AFNF15F1Up
+        public AFN15F1Down StuAFN15F1Down = new AFN15F1Down();
+        public class AFN15F1Up
         {
             public string ReceiveSegmentIdentity;
         }
-        public AFNF15F1Up StuAFNF15F1Up = new AFNF15F1Up();
+        public AFN15F1Up StuAFN15F1Up = new AFN15F1Up();
         #endregion
         #endregion
         #endregion
@@ -1382,7 +1382,7 @@ namespace MeterReading.帧格式
         /// <param name="bySpeedUnitTag">速率单位标识</param>
         /// <param name="nSpeed">通信速率</param>
         /// <returns></returns>
-        public List<byte> Protocol_FomatFrame376_2(Control3762Enum ctrlEnum, byte byCommunication, byte[] byTerminalAddress, byte[] byMeterAddress,
+        public List<byte> Protocol_FormatFrame376_2(Control3762Enum ctrlEnum, byte byCommunication, byte[] byTerminalAddress, byte[] byMeterAddress,
             byte byAFN, byte byFn, ProtocolDll prodll, byte routeInfo, byte comunicateFlag, byte byPackageFrameCount,
             byte byCollisonTest = 0, byte byRelayLevel = 0, byte byAttachedNodeTag = 0, byte byCorrectionCodeTag = 0, byte byChannelTag = 0,
             byte byExpectedRespondBytesNumber = 0, byte bySpeedUnitTag = 0, int nSpeed = 9600)
@@ -1440,7 +1440,7 @@ namespace MeterReading.帧格式
 
                 // The formatter reads from prodll.ProPara, so the fields above must be set before
                 // this call.
-                ProFormat.FomatFrame376_2(listbyFrame, prodll);
+                ProFormat.FormatFrame376_2(listbyFrame, prodll);
 
                 return listbyFrame;
             }
@@ -1503,12 +1503,12 @@ namespace MeterReading.帧格式
         /// <returns></returns>
         public byte[] Build_Stu_00010000_Downline(String pMeterAddr)
         {
-            // The address is padded here as well as inside SetPacketByStrDateUnit. The second
+            // The address is padded here as well as inside SetPacketByStrDataUnit. The second
             // padding leaves a twelve-digit value unchanged.
             pMeterAddr = pMeterAddr.PadLeft(12, '0');
             // Control code 0x11 with no data gives a four-byte data field that holds only the
             // identifier.
-            return SetPacketByStrDateUnit(pMeterAddr, 17/*0x11*/, "00010000", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, 17/*0x11*/, "00010000", null, 0);
         }
 
         /// <summary>
@@ -1527,14 +1527,14 @@ namespace MeterReading.帧格式
             lbyData.AddRange(byPassword);
             // The same identifier is used as in the plain read, but with control code 0x91 and
             // data appended.
-            return SetPacketByStrDateUnit(pMeterAddr, 145/*0x91*/, "00010000", lbyData.ToArray(), lbyData.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, 145/*0x91*/, "00010000", lbyData.ToArray(), lbyData.ToArray().Length);
         }
 
         /// <summary>
         /// Builds a meter request frame. Layout: 0x68, six address bytes, 0x68, control code, data
         /// length, the data-identifier and data bytes each raised by 0x33, a checksum, then 0x16.
         /// </summary>
-        public byte[] SetPacketByStrDateUnit(string pMeterAddr, byte pControlCode, string pDi, byte[] pData, int pDataLen)
+        public byte[] SetPacketByStrDataUnit(string pMeterAddr, byte pControlCode, string pDi, byte[] pData, int pDataLen)
         {
             try
             {
@@ -1861,7 +1861,7 @@ namespace MeterReading.帧格式
         /// <param name="byteRemainFrame"></param>
         /// <param name="skipCount"></param>
         /// <returns></returns>
-        public bool Analysi_CtrlField(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_CtrlField(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
@@ -1983,7 +1983,7 @@ namespace MeterReading.帧格式
         /// <param name="byteRemainFrame"></param>
         /// <param name="skipCount"></param>
         /// <returns></returns>
-        public bool Analysi_AddrUpline(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_AddrUpline(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
@@ -2043,7 +2043,7 @@ namespace MeterReading.帧格式
         /// <param name="byteRemainFrame"></param>
         /// <param name="skipCount"></param>
         /// <returns></returns>
-        public bool Analysi_AddrDownline(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_AddrDownline(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
@@ -2106,7 +2106,7 @@ namespace MeterReading.帧格式
         /// <param name="byteRemainFrame"></param>
         /// <param name="skipCount"></param>
         /// <returns></returns>
-        public bool Analysi_AFN(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_AFN(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
@@ -2318,35 +2318,35 @@ namespace MeterReading.帧格式
                 if (comdate == null || comdate.Length == 0)
                     return "错误报文";
 
-                if (!Analysi_FrameHead(comdate, ref skipCount))
+                if (!Analysis_FrameHead(comdate, ref skipCount))
                     return "报文头部错误";
 
-                if (!Analysi_FrameLen(comdate, ref skipCount))
+                if (!Analysis_FrameLen(comdate, ref skipCount))
                     return "解析到报文长度错误";
 
-                if (!Analysi_CtrlField(comdate, ref skipCount))
+                if (!Analysis_CtrlField(comdate, ref skipCount))
                     return "控制域错误";
 
                 // The direction bit decides which R layout and which address layout apply. The two
                 // directions use different bit positions in R.
                 if (CtrlFieldVal.DIR == 1)
                 {
-                    if (!Analysi_RoinfoUpline(comdate, ref skipCount))
+                    if (!Analysis_RInfoUpline(comdate, ref skipCount))
                         return "上行信息域错误";
-                    if (!Analysi_AddrUpline(comdate, ref skipCount))
+                    if (!Analysis_AddrUpline(comdate, ref skipCount))
                         return "地址域错误";
                 }
                 else
                 {
-                    if (!Analysi_RoinfoDownline(comdate, ref skipCount))
+                    if (!Analysis_RInfoDownline(comdate, ref skipCount))
                         return "下行的信息域错误";
-                    if (!Analysi_AddrDownline(comdate, ref skipCount))
+                    if (!Analysis_AddrDownline(comdate, ref skipCount))
                         return "目的地址错误";
                 }
 
                 // Without an address field AFN and Fn are found by fixed offsets inside the frame;
                 // with one they follow it.
-                if (!Analysi_AFN(comdate, ref skipCount))
+                if (!Analysis_AFN(comdate, ref skipCount))
                     return "AFN错误";
 
                 if (!Analysis_Fn(comdate, ref skipCount))
@@ -2406,7 +2406,7 @@ namespace MeterReading.帧格式
         /// </summary>
         /// <param name="byteRemainFrame"></param>
         /// <returns></returns>
-        public bool Analysi_FrameHead(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_FrameHead(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
@@ -2435,7 +2435,7 @@ namespace MeterReading.帧格式
         /// </summary>
         /// <param name="byteClassNum"></param>
         /// <returns></returns>
-        public bool Analysi_FrameLen(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_FrameLen(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
@@ -2478,24 +2478,24 @@ namespace MeterReading.帧格式
         /// <param name="byteRemainFrame"></param>
         /// <param name="skipCount"></param>
         /// <returns></returns>
-        public bool Analysi_RoinfoDownline(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_RInfoDownline(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
-                byte[] byteArrayRoInfo = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
+                byte[] byteArrayRInfo = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
                 // Fewer than six bytes would make the bit-string indexing below throw. The catch
                 // then reports failure.
-                if (byteArrayRoInfo != null && byteArrayRoInfo.Length > 0)
+                if (byteArrayRInfo != null && byteArrayRInfo.Length > 0)
                 {
                     if (IsAnalyze3762Frame)
                     {
-                        StrFrameSect += "[信息域下行] " + SdkCommon.ByteArrayToString(byteArrayRoInfo, 16, " ") + "\r\n";
+                        StrFrameSect += "[信息域下行] " + SdkCommon.ByteArrayToString(byteArrayRInfo, 16, " ") + "\r\n";
                     }
 
-                    List<string> listbyRinfo = SdkCommon.GetBitStringFromByteArray(byteArrayRoInfo);
+                    List<string> listbyRinfo = SdkCommon.GetBitStringFromByteArray(byteArrayRInfo);
                     RInfoDownlineVal.RelayLevel = Convert.ToByte(listbyRinfo[0].Substring(0, 4), 2);
                     RInfoDownlineVal.CollisonTest = Convert.ToByte(listbyRinfo[0].Substring(4, 1), 2);
-                    // This flag decides whether Analysi_AddrDownline reads any addresses.
+                    // This flag decides whether Analysis_AddrDownline reads any addresses.
                     RInfoDownlineVal.CommunicationModuleTag = Convert.ToByte(listbyRinfo[0].Substring(5, 1), 2);
                     RInfoDownlineVal.AttachedNodeTag = Convert.ToByte(listbyRinfo[0].Substring(6, 1), 2);
                     RInfoDownlineVal.RouteTag = Convert.ToByte(listbyRinfo[0].Substring(7, 1), 2);
@@ -2651,21 +2651,21 @@ namespace MeterReading.帧格式
         /// <param name="byteRemainFrame"></param>
         /// <param name="skipCount"></param>
         /// <returns></returns>
-        public bool Analysi_RoinfoUpline(byte[] byteRemainFrame, ref int skipCount)
+        public bool Analysis_RInfoUpline(byte[] byteRemainFrame, ref int skipCount)
         {
             try
             {
-                byte[] byteArrayRoInfo = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
-                if (byteArrayRoInfo != null && byteArrayRoInfo.Length > 0)
+                byte[] byteArrayRInfo = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
+                if (byteArrayRInfo != null && byteArrayRInfo.Length > 0)
                 {
                     if (IsAnalyze3762Frame)
                     {
-                        StrFrameSect += "[信息域上行] " + SdkCommon.ByteArrayToString(byteArrayRoInfo, 16, " ") + "\r\n";
+                        StrFrameSect += "[信息域上行] " + SdkCommon.ByteArrayToString(byteArrayRInfo, 16, " ") + "\r\n";
                     }
 
-                    List<string> listbyRinfo = SdkCommon.GetBitStringFromByteArray(byteArrayRoInfo);
+                    List<string> listbyRinfo = SdkCommon.GetBitStringFromByteArray(byteArrayRInfo);
                     RInfoUplineVal.RelayLevel = Convert.ToByte(listbyRinfo[0].Substring(0, 4), 2);
-                    // This flag decides whether Analysi_AddrUpline reads the source and
+                    // This flag decides whether Analysis_AddrUpline reads the source and
                     // destination addresses.
                     RInfoUplineVal.CommunicateFlag = Convert.ToByte(listbyRinfo[0].Substring(5, 1), 2);
                     RInfoUplineVal.RouteFlag = Convert.ToByte(listbyRinfo[0].Substring(7, 1), 2);

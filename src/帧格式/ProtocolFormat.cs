@@ -18,7 +18,7 @@ namespace MeterReading.帧格式
         /// </summary>
         /// <param name="frame">待封装的帧</param>
         /// <returns>返回封装后的376.2帧</returns>
-        public List<byte> FomatFrame376_2(List<byte> frame, ProtocolDll pro376)
+        public List<byte> FormatFrame376_2(List<byte> frame, ProtocolDll pro376)
         {
             // The order of the calls below is part of the format. Format_CS sums whatever the list
             // holds at that moment, and Format_Length counts the list and then inserts at index 0.
@@ -815,7 +815,7 @@ namespace MeterReading.帧格式
 
             try
             {
-                frame.Add(pro376.StuAFN03F11Down.AfnFuntionCode);
+                frame.Add(pro376.StuAFN03F11Down.AfnFunctionCode);
             }
             catch (Exception ex)
             {
@@ -2064,13 +2064,13 @@ namespace MeterReading.帧格式
                 // Identity, attribute and directive go out as single bytes. The remaining fields
                 // are byte arrays appended as stored, with no reversal or length check. A null
                 // array throws, and the method returns null after partial appends.
-                frame.Add(pro376.StuAFNF15F1Down.FileIdentity);
-                frame.Add(pro376.StuAFNF15F1Down.FileAttribute);
-                frame.Add(pro376.StuAFNF15F1Down.FileDirectives);
-                frame.AddRange(pro376.StuAFNF15F1Down.FileSegmentNum);
-                frame.AddRange(pro376.StuAFNF15F1Down.SectionIdentity);
-                frame.AddRange(pro376.StuAFNF15F1Down.SectionDataLength);
-                frame.AddRange(pro376.StuAFNF15F1Down.FileData);
+                frame.Add(pro376.StuAFN15F1Down.FileIdentity);
+                frame.Add(pro376.StuAFN15F1Down.FileAttribute);
+                frame.Add(pro376.StuAFN15F1Down.FileDirectives);
+                frame.AddRange(pro376.StuAFN15F1Down.FileSegmentNum);
+                frame.AddRange(pro376.StuAFN15F1Down.SectionIdentity);
+                frame.AddRange(pro376.StuAFN15F1Down.SectionDataLength);
+                frame.AddRange(pro376.StuAFN15F1Down.FileData);
             }
             catch (Exception ex)
             {

@@ -127,7 +127,7 @@ namespace MeterReading.Tests
         }
 
         [Fact]
-        public void DeskAreaIdentifyStatusShowsTheRemainingTime()
+        public void TransformerAreaIdentifyStatusShowsTheRemainingTime()
         {
             XtraForm1 form = Open(Table + "E8030310 = E8040310: 01 2C 01\n");
             Press("查询台区识别状态");
@@ -362,7 +362,7 @@ namespace MeterReading.Tests
             // E8020701 的发送超时随帧发出
             byte[] request = ProtocolSDK.PcsgE8020701Down.Create(new ClassDTByAFNDI.Struct_07_E8020701_Dn
             {
-                FileQuality = 1, FileId = 2, ObjectiveAddress = new byte[6], FileSegmentNum = new byte[2], FileSize = new byte[4], FileVerify = new byte[2], FileSendTimeOut = 0x1E
+                FileProperty = 1, FileId = 2, DestinationAddress = new byte[6], FileSegmentNum = new byte[2], FileSize = new byte[4], FileVerify = new byte[2], FileSendTimeOut = 0x1E
             }).GetData();
             Assert.Equal(10 + 17 + 2, request.Length);
             Assert.Equal(0x1E, request[request.Length - 3]);

@@ -227,7 +227,7 @@ namespace MeterReading.Tests
             Assert.Equal((1, 96), (dll.RInfoDownlineVal.SpeedUnitTag, dll.RInfoDownlineVal.Speed));
             Assert.Equal(new[] { "000000000002" }, dll.classAddrField.StrArrayRelayAddr);
 
-            byte[] built = dll.Protocol_FomatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x00, 0x01, dll, 0, 0, 1, byRelayLevel: 1, bySpeedUnitTag: 1).ToArray();
+            byte[] built = dll.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x00, 0x01, dll, 0, 0, 1, byRelayLevel: 1, bySpeedUnitTag: 1).ToArray();
             Assert.Equal((0x10, 0x80), (built[4] & 0xF0, built[8] & 0x80));
 
             byte[] stream = frame.Concat(new byte[] { 0x68, 0x10 }).ToArray();

@@ -15,16 +15,16 @@ namespace MeterReading.帧格式
         /// <summary>
         /// 获取功能码和数据标识并检验
         /// </summary>
-        /// <param name="comdate">完整帧</param>
+        /// <param name="frame">完整帧</param>
         /// <param name="afn"></param>
         /// <param name="fn"></param>
-        public void Common_CheckAfnAndFnByData(byte[] comdate, ref int afn, ref int fn)
+        public void Common_CheckAfnAndFnByData(byte[] frame, ref int afn, ref int fn)
         {
             // Temporaries are used so that a failed parse leaves the caller's afn and fn as they
             // were, instead of overwriting them with zeros.
             int tmpAfn = 0;
             int tmpFn = 0;
-            if (Common_GetAfnAndFnByData(comdate, out tmpAfn, out tmpFn))
+            if (Common_GetAfnAndFnByData(frame, out tmpAfn, out tmpFn))
             {
                 afn = tmpAfn;
                 fn = tmpFn;
@@ -34,11 +34,11 @@ namespace MeterReading.帧格式
         /// <summary>
         /// 获取功能码和数据标识
         /// </summary>
-        /// <param name="comdate"></param>
+        /// <param name="frame"></param>
         /// <param name="afn"></param>
         /// <param name="fn"></param>
         /// <returns></returns>
-        public static bool Common_GetAfnAndFnByData(byte[] comdate, out int afn, out int fn)
+        public static bool Common_GetAfnAndFnByData(byte[] frame, out int afn, out int fn)
         {
             // The out parameters must be assigned on every path. Zero is what callers see whenever
             // the result is false, including when parsing fails after an early step.
@@ -49,13 +49,13 @@ namespace MeterReading.帧格式
             bool flag;
             
             try
-            {   ProtocolDll IC3762_demo = new ProtocolDll();
+            {   ProtocolDll parser = new ProtocolDll();
 
                 // A null or empty frame returns false without creating any parsing work.
-                if (comdate != null && comdate.Length > 0)
+                if (frame != null && frame.Length > 0)
                 {
                     // 拆分控制域
-                    if (!IC3762_demo.Analysis_CtrlField(comdate, ref count))
+                    if (!parser.Analysis_CtrlField(frame, ref count))
                         return false;
                     // Moves past the 6 bytes that follow the control field before the address
                     // field is read. With count at 3, a control field that advances count to 4
@@ -63,28 +63,28 @@ namespace MeterReading.帧格式
                     count += 6;
                     // The DIR bit of the control field decides which address layout follows, so
                     // the upstream and downstream address parsers cannot be swapped.
-                    if (IC3762_demo.CtrlFieldVal.DIR == 0x01)
+                    if (parser.CtrlFieldVal.DIR == 0x01)
                     {
-                        if (!IC3762_demo.Analysis_AddrUpline(comdate, ref count))
+                        if (!parser.Analysis_AddrUpline(frame, ref count))
                         {
                             return false;
                         }
                     }
                     else
                     {
-                        if (!IC3762_demo.Analysis_AddrDownline(comdate, ref count))
+                        if (!parser.Analysis_AddrDownline(frame, ref count))
                         {
                             return false;
                         }
                     }
                     // AFN
-                    if (!IC3762_demo.Analysis_AFN(comdate, ref count))
+                    if (!parser.Analysis_AFN(frame, ref count))
                         return false;
-                    afn = IC3762_demo.AFNVal_Recv;
+                    afn = parser.AFNVal_Recv;
                     // 数据单元标识                                
-                    if (!IC3762_demo.Analysis_Fn(comdate, ref count))
+                    if (!parser.Analysis_Fn(frame, ref count))
                         return false;
-                    fn = IC3762_demo.FnVal_Recv;
+                    fn = parser.FnVal_Recv;
                     // True only when the control field, address, AFN and Fn have all parsed in
                     // order.
                     flag = true;
@@ -94,11 +94,11 @@ namespace MeterReading.帧格式
                     flag = false;
                 }
             }
-            catch (Exception Common_GetAfnAndFnByData_ex)
+            catch (Exception ex)
             {
                 // Any exception during parsing is logged and turned into false, so callers never
                 // receive an exception from this method.
-                LogManage.WriteToErrorLogAsLog4Net(Common_GetAfnAndFnByData_ex, "");
+                LogManage.WriteToErrorLogAsLog4Net(ex, "");
                 flag = false;
             }
             return flag;

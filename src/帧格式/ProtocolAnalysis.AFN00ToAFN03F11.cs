@@ -25,7 +25,6 @@ namespace MeterReading.帧格式
         /// </summary>
         public bool Analysis_AFN0F2(byte[] byteUnitData, ProtocolDll prodll)
         {
-            byte byteStatus = 0;
             try
             {
                 // Working on a copy, because each parse step below takes its field off the front
@@ -41,8 +40,7 @@ namespace MeterReading.帧格式
                 // into readable text for display.
                 SdkCommon.Basic_analysis(ref byteArrayMsg, ref tempData, 1, () =>
                 {
-                    byteStatus = tempData[0];
-                    prodll.StuAFN00F2Up.ErrorStatusWord = Convert.ToInt32(byteStatus);
+                    prodll.StuAFN00F2Up.ErrorStatusWord = tempData[0];
                     prodll.StuAFN00F2Up.ErrorStatus = GetExplain_ErrorStatus(prodll.StuAFN00F2Up.ErrorStatusWord);
                 });
                 return true;
@@ -140,7 +138,7 @@ namespace MeterReading.帧格式
                     prodll.StuAFN02F1Up.MessageLength = tempData[0];
                 });
                 // With a length of 0 no message bytes are taken.
-                SdkCommon.Basic_analysis(ref byteArrayMsg, ref tempData, (int)prodll.StuAFN02F1Up.MessageLength, () =>
+                SdkCommon.Basic_analysis(ref byteArrayMsg, ref tempData, prodll.StuAFN02F1Up.MessageLength, () =>
                 {
                     prodll.StuAFN02F1Up.ByteArrayMessageData = tempData.ToArray();
                 });
@@ -496,7 +494,7 @@ namespace MeterReading.帧格式
 
                 // The message length must be read before this step, because it sets how many bytes
                 // are taken here.
-                SdkCommon.Basic_analysis(ref byteArrayMsg, ref tempData, (int)prodll.StuAFN03F9Up.MessageLength, () =>
+                SdkCommon.Basic_analysis(ref byteArrayMsg, ref tempData, prodll.StuAFN03F9Up.MessageLength, () =>
                 {
                     prodll.StuAFN03F9Up.ByteArrayMessageData = tempData.ToArray();
                 });

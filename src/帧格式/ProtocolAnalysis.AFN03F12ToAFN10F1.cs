@@ -397,10 +397,9 @@ namespace MeterReading.帧格式
                     //倒转
                     Array.Reverse(tempData);
                     //转成16进制
-                    string tempStr1600 = SdkCommon.ByteArrayToString(tempData);
                     // The 2-byte count arrives low byte first. After reversal it is read as hex,
                     // so bytes 2C 01 give 0x012C = 300.
-                    prodll.StuAFN06F2Up.NodeNum = Convert.ToInt32(tempStr1600, 16);                  //此次读抄计数器
+                    prodll.StuAFN06F2Up.NodeNum = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData), 16);                  //此次读抄计数器
                 });
 
                 //1 byte，表示本次抄读节点通信协议类型
@@ -416,9 +415,8 @@ namespace MeterReading.帧格式
                     Array.Reverse(tempData);
 
                     //转成16进制
-                    string tempStr1601 = SdkCommon.ByteArrayToString(tempData);
                     // The same little-endian rule as the counter: bytes 0A 00 give 10.
-                    prodll.StuAFN06F2Up.CommuTime = Convert.ToInt32(tempStr1601, 16);               //抄读所花费的时间
+                    prodll.StuAFN06F2Up.CommuTime = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData), 16);               //抄读所花费的时间
                 });
 
                 //1 byte，表示 645 报文长度
@@ -472,16 +470,16 @@ namespace MeterReading.帧格式
                     switch (tempData[0])
                     {
                         case 1:
-                            prodll.StuAFN06F3Up.RouteTaskTypeStr = Convert.ToString("抄表任务结束");
+                            prodll.StuAFN06F3Up.RouteTaskTypeStr = "抄表任务结束";
                             break;
                         case 2:
-                            prodll.StuAFN06F3Up.RouteTaskTypeStr = Convert.ToString("搜表任务结束");
+                            prodll.StuAFN06F3Up.RouteTaskTypeStr = "搜表任务结束";
                             break;
                         case 3:
-                            prodll.StuAFN06F3Up.RouteTaskTypeStr = Convert.ToString("台区识别任务结束");
+                            prodll.StuAFN06F3Up.RouteTaskTypeStr = "台区识别任务结束";
                             break;
                         default:
-                            prodll.StuAFN06F3Up.RouteTaskTypeStr = Convert.ToString("未知");
+                            prodll.StuAFN06F3Up.RouteTaskTypeStr = "未知";
                             break;
                     }
                 });
@@ -548,9 +546,8 @@ namespace MeterReading.帧格式
                         //倒转
                         Array.Reverse(tempData);
                         //转成16进制
-                        string tempStr0415 = SdkCommon.ByteArrayToString(tempData);
                         // The node index is little-endian: bytes 05 00 give 5.
-                        prodll.StuAFN06F4Up.Index = Convert.ToInt32(tempStr0415, 16);
+                        prodll.StuAFN06F4Up.Index = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData), 16);
                     });
 
                     //1 byte：表示设备类型
@@ -573,12 +570,12 @@ namespace MeterReading.帧格式
 
                     // m sets how many child records follow this node header, so it must be read
                     // before the child loop and never guessed from the bytes left over.
-                    int tempint1 = prodll.StuAFN06F4Up.ThisPacketTransNodeCount;       //基于效率考虑中途重新赋值
+                    int childCount = prodll.StuAFN06F4Up.ThisPacketTransNodeCount;       //基于效率考虑中途重新赋值
 
                     ProtocolDll.AFN06F4CHILD[] childAFN06F4 = null;
-                    if (tempint1 > 0)
+                    if (childCount > 0)
                     {
-                        childAFN06F4 = new ProtocolDll.AFN06F4CHILD[tempint1];    //令AFN06F4CHILD包含m个对象
+                        childAFN06F4 = new ProtocolDll.AFN06F4CHILD[childCount];    //令AFN06F4CHILD包含m个对象
                         if (childAFN06F4 == null || childAFN06F4.Length == 0)
                         {
                             continue;
@@ -637,7 +634,7 @@ namespace MeterReading.帧格式
             bool functionReturnValue = false;
             // tempStr is shared by the delegates below and is cleared before each lookup.
             string tempStr = string.Empty;
-            List<ProtocolDll.DefineAddrAndStatus> tempLsit = null;
+            List<ProtocolDll.DefineAddrAndStatus> addrStatusList = null;
             // i keeps counting across every entry in one call and numbers the entries in the
             // detail log starting from 1.
             int i = 0;
@@ -653,7 +650,7 @@ namespace MeterReading.帧格式
                 SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 1, delegate ()
                 {
 
-                    PrintAnalyzeDetail(tempData.ToArray(), "从节点设备类型");    //打印
+                    PrintAnalyzeDetail(tempData, "从节点设备类型");    //打印
 
                     prodll.StuAFN06F5Up.DeviceType = tempData[0];
 
@@ -675,7 +672,7 @@ namespace MeterReading.帧格式
                 SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 1, delegate ()
                 {
 
-                    PrintAnalyzeDetail(tempData.ToArray(), "通信协议类型");     //打印
+                    PrintAnalyzeDetail(tempData, "通信协议类型");     //打印
                     prodll.StuAFN06F5Up.CommunicateType = tempData[0];
 
                     tempStr = string.Empty;
@@ -697,7 +694,7 @@ namespace MeterReading.帧格式
                 {
                     prodll.StuAFN06F5Up.MessageLength = tempData[0];
 
-                    PrintAnalyzeDetail(tempData.ToArray(), "报文长度");      //打印
+                    PrintAnalyzeDetail(tempData, "报文长度");      //打印
                 });
 
                 //M byte - 报文内容
@@ -719,7 +716,7 @@ namespace MeterReading.帧格式
                     SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 1, delegate ()
                     {
                         //打印
-                        PrintAnalyzeDetail(tempData.ToArray(), "通信单元事件类型");
+                        PrintAnalyzeDetail(tempData, "通信单元事件类型");
 
                         prodll.StuAFN06F5Up.MsgContent.ComunicateEventType = tempData[0];
                         tempStr = string.Empty;
@@ -741,7 +738,7 @@ namespace MeterReading.帧格式
                     {
                         prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlave0 = new ProtocolDll.MsgWithSlave0();
 
-                        tempLsit = new List<ProtocolDll.DefineAddrAndStatus>();
+                        addrStatusList = new List<ProtocolDll.DefineAddrAndStatus>();
                         ProtocolDll.DefineAddrAndStatus stuDefineAddrAndStatus = new ProtocolDll.DefineAddrAndStatus();
 
                         // This loop stops only when byteUnitData2 is empty, so the entry count
@@ -754,16 +751,15 @@ namespace MeterReading.帧格式
                             {
                                 //打印
                                 i++;
-                                PrintAnalyzeDetail(tempData.ToArray(), "第 " + i.ToString() + " 个电能表地址");
+                                PrintAnalyzeDetail(tempData, "第 " + i.ToString() + " 个电能表地址");
                                 // The address is reversed on a copy, so the log line above shows
                                 // the bytes in wire order.
-                                byte[] tempByte_0603 = tempData.ToArray();
+                                byte[] reversedAddr = tempData.ToArray();
 
                                 //倒转
-                                Array.Reverse(tempByte_0603);
+                                Array.Reverse(reversedAddr);
 
-                                //wash
-                                stuDefineAddrAndStatus.MeterAddr = SdkCommon.ByteArrayToString(tempByte_0603);
+                                stuDefineAddrAndStatus.MeterAddr = SdkCommon.ByteArrayToString(reversedAddr);
                             });
 
 
@@ -785,20 +781,18 @@ namespace MeterReading.帧格式
                                 }
                             });
 
-                            tempLsit.Add(stuDefineAddrAndStatus);
+                            addrStatusList.Add(stuDefineAddrAndStatus);
                         }
-                        prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefineAddrAndStatus = tempLsit.ToArray();
+                        prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlave0.StuDefineAddrAndStatus = addrStatusList.ToArray();
                     }
                     else
                     {
                         prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlaveNo0 = new ProtocolDll.MsgWithSlaveNo0();
                         List<string> listAddr = new List<string>();
 
-                        string strComunicateAddr = string.Empty;
                         while (byteUnitData2 != null && byteUnitData2.Length != 0)
                         {
                             //6 byte，表示该电能表的地址
-                            strComunicateAddr = string.Empty;
                             SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 6, delegate ()
                             {
                                 //打印
@@ -806,9 +800,7 @@ namespace MeterReading.帧格式
                                 PrintAnalyzeDetail(tempData, "第 " + i.ToString() + " 个电能表地址");
                                 //倒转
                                 Array.Reverse(tempData);
-                                //wash
-                                strComunicateAddr = SdkCommon.ByteArrayToString(tempData);
-                                listAddr.Add(strComunicateAddr);
+                                listAddr.Add(SdkCommon.ByteArrayToString(tempData));
                             });
                         }
                         prodll.StuAFN06F5Up.MsgContent.StuMsgWithSlaveNo0.StrArrayComunicateAddr = listAddr.ToArray();
@@ -823,7 +815,7 @@ namespace MeterReading.帧格式
                     SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 1, delegate ()
                     {
                         //打印
-                        PrintAnalyzeDetail(tempData.ToArray(), "本次上报个数n");
+                        PrintAnalyzeDetail(tempData, "本次上报个数n");
                         // Number is kept for display only; the loop below reads pairs until the
                         // data runs out, whatever n says.
                         prodll.StuAFN06F5Up.MsgContent_2.Number = tempData[0];      //本次上报个数
@@ -834,19 +826,15 @@ namespace MeterReading.帧格式
                     while (byteUnitData2 != null && byteUnitData2.Length != 0)
                     {
                         //6 byte，表示该节点的地址 Am
-                        List<string> lisStrNodeAddressRejected = new List<string>();
+                        List<string> listStrNodeAddressRejected = new List<string>();
 
                         //1 byte，表示该节点的设备类型 Dm，
                         List<byte> listByteNodeType = new List<byte>();
 
-                        string strNodeAddressRejected = string.Empty;//Am
-                        byte byteNodeType = 0;//Dm
                         // Each pass takes a 6-byte address Am and then a 1-byte type Dm, so the
                         // two arrays stay the same length and index i pairs them.
                         while (byteUnitData2 != null && byteUnitData2.Length != 0)
                         {
-                            strNodeAddressRejected = string.Empty;
-                            byteNodeType = 0;
                             SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 6, delegate ()
                             {
                                 //打印
@@ -854,9 +842,7 @@ namespace MeterReading.帧格式
                                 PrintAnalyzeDetail(tempData, "第 " + i.ToString() + " 个节点地址");
                                 //倒转
                                 Array.Reverse(tempData);
-                                //wash
-                                strNodeAddressRejected = SdkCommon.ByteArrayToString(tempData);
-                                lisStrNodeAddressRejected.Add(strNodeAddressRejected);
+                                listStrNodeAddressRejected.Add(SdkCommon.ByteArrayToString(tempData));
                             });
 
                             //1 byte，表示该节点的设备类型 Dm
@@ -865,11 +851,10 @@ namespace MeterReading.帧格式
                                 //打印
                                 PrintAnalyzeDetail(tempData.Take(1).ToArray(), "第 " + i.ToString() + " 个节点类型");
 
-                                byteNodeType = tempData[0];
-                                listByteNodeType.Add(byteNodeType);
+                                listByteNodeType.Add(tempData[0]);
                             });
                         }
-                        prodll.StuAFN06F5Up.MsgContent_2.StuMsgWithSlave_2.NodeAddressRejected = lisStrNodeAddressRejected.ToArray();
+                        prodll.StuAFN06F5Up.MsgContent_2.StuMsgWithSlave_2.NodeAddressRejected = listStrNodeAddressRejected.ToArray();
                         prodll.StuAFN06F5Up.MsgContent_2.StuMsgWithSlave_2.NodeType = listByteNodeType.ToArray();
                     }
                 }
@@ -913,10 +898,9 @@ namespace MeterReading.帧格式
                     Array.Reverse(tempData);
 
                     //转成16进制
-                    string tempStr1001 = SdkCommon.ByteArrayToString(tempData);
                     // The node count is little-endian, as are all the 2-byte fields here: bytes E8
                     // 03 give 1000.
-                    prodll.StuAFN10F1Up.RevNodeCount = Convert.ToInt32(tempStr1001, 16);              //从节点数量
+                    prodll.StuAFN10F1Up.RevNodeCount = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData), 16);              //从节点数量
                 });
 
                 //2byte  表示从节点数量最大值
@@ -926,10 +910,9 @@ namespace MeterReading.帧格式
                     Array.Reverse(tempData);
 
                     //转成16进制
-                    string tempStr1002 = SdkCommon.ByteArrayToString(tempData);
                     // The maximum count follows the current count directly, in the same byte
                     // order.
-                    prodll.StuAFN10F1Up.RevRouteMaxCount = Convert.ToInt32(tempStr1002, 16);         //从节点数量最大值
+                    prodll.StuAFN10F1Up.RevRouteMaxCount = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData), 16);         //从节点数量最大值
                 });
 
                 functionReturnValue = true;                                      //解析成功

@@ -43,7 +43,7 @@ namespace MeterReading.帧格式
                 });
                 SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 1, delegate
                 {
-                    prodll.StuAFN10F2Up.RevNodeCount = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData.ToArray(), 16),16);
+                    prodll.StuAFN10F2Up.RevNodeCount = tempData[0];
                 });
                 // Both arrays are sized from the per-reply node count, not the total count. A
                 // count of zero gives empty arrays and skips the loop.
@@ -119,11 +119,11 @@ namespace MeterReading.帧格式
                         // The packed word is split into fields. For example, 0x1A35 gives signal
                         // quality (0x35 & 0xF0) >> 4 = 3, relay level 0x5 = 5, communication type
                         // (0x1800) >> 11 = 3 and phase (0x200) >> 8 = 2.
-                        int tempData_int32 = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16), 16);
-                        prodll.StuAFN10F3Up.NodeInfo[i].SignalQuality = (byte)((tempData_int32 & 0xF0) >> 4);
-                        prodll.StuAFN10F3Up.NodeInfo[i].RelayLevel = (byte)(tempData_int32 & 0xF);
-                        prodll.StuAFN10F3Up.NodeInfo[i].CommunType = (byte)((tempData_int32 & 0x3800) >> 11);
-                        prodll.StuAFN10F3Up.NodeInfo[i].PhasePosition = (byte)((tempData_int32 & 0x700) >> 8);
+                        int packedInfo = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16), 16);
+                        prodll.StuAFN10F3Up.NodeInfo[i].SignalQuality = (byte)((packedInfo & 0xF0) >> 4);
+                        prodll.StuAFN10F3Up.NodeInfo[i].RelayLevel = (byte)(packedInfo & 0xF);
+                        prodll.StuAFN10F3Up.NodeInfo[i].CommunType = (byte)((packedInfo & 0x3800) >> 11);
+                        prodll.StuAFN10F3Up.NodeInfo[i].PhasePosition = (byte)((packedInfo & 0x700) >> 8);
                     });
                 }
             }
@@ -150,22 +150,17 @@ namespace MeterReading.帧格式
             try
             {
                 byte[] tempData = null;
-                byte byteTemp = 0;
                 prodll.StuAFN10F4Up = new AFN10F4Up();
                 SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 1, delegate
                 {
-                    byte tempData_byte = tempData[0];
+                    byte statusByte = tempData[0];
                     // The upper nibble holds the correction code and bits 2, 1 and 0 hold single
                     // flags. Bit 3 is not read.
-                    byteTemp = (byte)((tempData_byte & 0xF0) >> 4);
                     prodll.StuAFN10F4Up.RunStatus = new AFN10F4UPSTATE();
-                    prodll.StuAFN10F4Up.RunStatus.CorrectionCode = byteTemp;
-                    byteTemp = (byte)((tempData_byte & 0x4) >> 2);
-                    prodll.StuAFN10F4Up.RunStatus.NodeEvent = byteTemp;
-                    byteTemp = (byte)((tempData_byte & 0x2) >> 1);
-                    prodll.StuAFN10F4Up.RunStatus.WorkSign = byteTemp;
-                    byteTemp = (byte)((tempData_byte & 0x1));
-                    prodll.StuAFN10F4Up.RunStatus.RouteCompleteSign = byteTemp;
+                    prodll.StuAFN10F4Up.RunStatus.CorrectionCode = (byte)((statusByte & 0xF0) >> 4);
+                    prodll.StuAFN10F4Up.RunStatus.NodeEvent = (byte)((statusByte & 0x4) >> 2);
+                    prodll.StuAFN10F4Up.RunStatus.WorkSign = (byte)((statusByte & 0x2) >> 1);
+                    prodll.StuAFN10F4Up.RunStatus.RouteCompleteSign = (byte)((statusByte & 0x1));
                 });
 
                 SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 2, delegate
@@ -185,22 +180,17 @@ namespace MeterReading.帧格式
 
                 SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 1, delegate
                 {
-                    byte tempData_byte = tempData[0];// 解析每个字节的位
+                    byte switchByte = tempData[0];// 解析每个字节的位
 
                     // Bits 0 to 3 are single flags and bits 6 to 7 form a 2-bit status value from
                     // 0 to 3. Bits 4 and 5 are not read.
-                    byteTemp = (byte)(tempData_byte & 0x1);
                     prodll.StuAFN10F4Up.WorkSwitch = new AFN10F4UPWORK();
-                    prodll.StuAFN10F4Up.WorkSwitch.WorkState = byteTemp;
-                    byteTemp = (byte)((tempData_byte >> 1) & 0x1);
-                    prodll.StuAFN10F4Up.WorkSwitch.RegistEnable = byteTemp;
-                    byteTemp = (byte)((tempData_byte >> 2) & 0x1);
-                    prodll.StuAFN10F4Up.WorkSwitch.EventUploadStatus = byteTemp;
-                    byteTemp = (byte)((tempData_byte >> 3) & 0x1);
-                    prodll.StuAFN10F4Up.WorkSwitch.ZoneDetectEnable = byteTemp;
+                    prodll.StuAFN10F4Up.WorkSwitch.WorkState = (byte)(switchByte & 0x1);
+                    prodll.StuAFN10F4Up.WorkSwitch.RegistEnable = (byte)((switchByte >> 1) & 0x1);
+                    prodll.StuAFN10F4Up.WorkSwitch.EventUploadStatus = (byte)((switchByte >> 2) & 0x1);
+                    prodll.StuAFN10F4Up.WorkSwitch.ZoneDetectEnable = (byte)((switchByte >> 3) & 0x1);
 
-                    byteTemp = (byte)((tempData_byte >> 6) & 0x3);
-                    prodll.StuAFN10F4Up.WorkSwitch.CurrentStatus = byteTemp;
+                    prodll.StuAFN10F4Up.WorkSwitch.CurrentStatus = (byte)((switchByte >> 6) & 0x3);
 
 
                 });
@@ -271,7 +261,6 @@ namespace MeterReading.帧格式
             try
             {
                 byte[] tempData = null;
-                byte byteTemp = 0;
                 prodll.StuAFN10F5Up = new AFN10F5Up();
                 SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 2, delegate
                 {
@@ -297,19 +286,15 @@ namespace MeterReading.帧格式
                         // The packed info uses the same bit layout as the relay route reply. It is
                         // assembled from the low byte first instead of going through a reversed
                         // hex string, and the result is the same.
-                        short tempData_short = (short)(tempData[0] + (tempData[1] << 8));
+                        short packedInfo = (short)(tempData[0] + (tempData[1] << 8));
 
-                        byteTemp = (byte)((tempData_short & 0xF0) >> 4);
-                        prodll.StuAFN10F5Up.NodeInfo[i].SignalQuality = byteTemp;
+                        prodll.StuAFN10F5Up.NodeInfo[i].SignalQuality = (byte)((packedInfo & 0xF0) >> 4);
 
-                        byteTemp = (byte)((tempData_short & 0xF));
-                        prodll.StuAFN10F5Up.NodeInfo[i].RelayLevel = byteTemp;
+                        prodll.StuAFN10F5Up.NodeInfo[i].RelayLevel = (byte)((packedInfo & 0xF));
 
-                        byteTemp = (byte)((tempData_short & 0x3800) >> 11);
-                        prodll.StuAFN10F5Up.NodeInfo[i].CommunType = byteTemp;
+                        prodll.StuAFN10F5Up.NodeInfo[i].CommunType = (byte)((packedInfo & 0x3800) >> 11);
 
-                        byteTemp = (byte)((tempData_short & 0x700) >> 8);
-                        prodll.StuAFN10F5Up.NodeInfo[i].PhasePosition = byteTemp;
+                        prodll.StuAFN10F5Up.NodeInfo[i].PhasePosition = (byte)((packedInfo & 0x700) >> 8);
                     });
 
                 }
@@ -337,7 +322,6 @@ namespace MeterReading.帧格式
             try
             {
                 byte[] tempData = null;
-                byte byteTemp = 0;
                 prodll.StuAFN10F6Up = new AFN10F6Up();
                 SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 2, delegate
                 {
@@ -358,16 +342,12 @@ namespace MeterReading.帧格式
                     });
                     SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 2, delegate
                     {
-                        short tempData_short = (short)(tempData[0] + (tempData[1] << 8));
+                        short packedInfo = (short)(tempData[0] + (tempData[1] << 8));
 
-                        byteTemp = (byte)((tempData_short & 0xF0) >> 4);
-                        prodll.StuAFN10F6Up.NodeInfo[i].SignalQuality = byteTemp;
-                        byteTemp = (byte)((tempData_short & 0xF));
-                        prodll.StuAFN10F6Up.NodeInfo[i].RelayLevel = byteTemp;
-                        byteTemp = (byte)((tempData_short & 0x3800) >> 11);
-                        prodll.StuAFN10F6Up.NodeInfo[i].CommunType = byteTemp;
-                        byteTemp = (byte)((tempData_short & 0x700) >> 8);
-                        prodll.StuAFN10F6Up.NodeInfo[i].PhasePosition = byteTemp;
+                        prodll.StuAFN10F6Up.NodeInfo[i].SignalQuality = (byte)((packedInfo & 0xF0) >> 4);
+                        prodll.StuAFN10F6Up.NodeInfo[i].RelayLevel = (byte)((packedInfo & 0xF));
+                        prodll.StuAFN10F6Up.NodeInfo[i].CommunType = (byte)((packedInfo & 0x3800) >> 11);
+                        prodll.StuAFN10F6Up.NodeInfo[i].PhasePosition = (byte)((packedInfo & 0x700) >> 8);
                     });
                 }
             }
@@ -451,16 +431,16 @@ namespace MeterReading.帧格式
                         {
                             Array.Reverse(tempData);
                             //ID号格式为BCD码
-                            if (prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == (byte)1)
+                            if (prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == 1)
                             {
                                 // The second reverse restores the received byte order, so a BCD ID
                                 // is rendered as it arrived. The other formats are rendered from
                                 // the reversed bytes.
                                 Array.Reverse(tempData);
-                                int flag = 0;
-                                prodll.StuAFN10F7Up.NodeInfo[i].Id = SdkCommon.GetBcdStringFromBuffer(tempData, ref flag, tempData.Length, " ");
+                                int pos = 0;
+                                prodll.StuAFN10F7Up.NodeInfo[i].Id = SdkCommon.GetBcdStringFromBuffer(tempData, ref pos, tempData.Length, " ");
                             }
-                            else if ((prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == (byte)0) || (prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == (byte)2) || (prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == (byte)3))
+                            else if ((prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == 0) || (prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == 2) || (prodll.StuAFN10F7Up.NodeInfo[i].IdStyle == 3))
                             {
                                 prodll.StuAFN10F7Up.NodeInfo[i].Id = SdkCommon.ByteArrayToString(tempData, 16, " ");
                             }
@@ -570,9 +550,9 @@ namespace MeterReading.帧格式
                     SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 5, delegate
                     {
                         PrintAnalyzeDetail(tempData, "节点 " + (i + 1).ToString() + " 网络拓扑信息");
-                        if (ParseTopoInfo(tempData, out ClassNetTopologyInfo cuwln))
+                        if (ParseTopoInfo(tempData, out ClassNetTopologyInfo topoInfo))
                         {
-                            prodll.StuAFN10F21Up.ArrayNetTopologyInfo[i] = cuwln;
+                            prodll.StuAFN10F21Up.ArrayNetTopologyInfo[i] = topoInfo;
                         }
                     });
                 }
@@ -647,9 +627,9 @@ namespace MeterReading.帧格式
                     SdkCommon.Basic_analysis(ref OriginalData, ref tempData, 5, delegate
                     {
                         PrintAnalyzeDetail(tempData, "节点 " + (i + 1).ToString() + " 网络拓扑信息");
-                        if (ParseDualModeTopoInfo(tempData, out DualModeClassNetTopologyInfo mbcuwln))
+                        if (ParseDualModeTopoInfo(tempData, out DualModeClassNetTopologyInfo dualModeTopoInfo))
                         {
-                            prodll.StuAFN10F20Up.ArrayNetTopologyInfo[i] = mbcuwln;
+                            prodll.StuAFN10F20Up.ArrayNetTopologyInfo[i] = dualModeTopoInfo;
                         }
                     });
                 }

@@ -14,7 +14,7 @@ namespace MeterReading.帧格式
      */
     public partial class ProtocolAnalysis
     {
-        #region 相位信息查询---echo,F31:上行通信
+        #region 相位信息查询,F31:上行通信
 
         public bool Analysis_AFN10F31(byte[] byteUnitData, ProtocolDll prodll)   // byteUnitData为数据单元
         {
@@ -33,34 +33,34 @@ namespace MeterReading.帧格式
                 // Each Basic_analysis call is given the length of one field and takes it from data
                 // in frame order. Reordering or removing a call shifts every later field.
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         PrintAnalyzeDetail(tempData, "节点总数量");
 
                         prodll.StuAFN10F31Up.NodeNumber = SdkCommon.ParseBytesToInt(tempData,false);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "节点起始序号 类型=BIN 长度=2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         PrintAnalyzeDetail(tempData, "节点起始序号");
 
                         prodll.StuAFN10F31Up.NodeStartNo = SdkCommon.ParseBytesToInt(tempData,false);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "本次应答的节点数量 类型=BIN 长度=1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                   new XtraForm1.Analysis_basic_delegate(() =>
+                   () =>
                    {
                        PrintAnalyzeDetail(tempData, "本次应答的节点数量");
 
                        prodll.StuAFN10F31Up.RespondNodeCount = tempData[0];
-                   })
+                   }
                );
                 #endregion
 
@@ -78,7 +78,7 @@ namespace MeterReading.帧格式
                 {
                     #region "节点地址 类型=BIN 长度为6"
                     SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             PrintAnalyzeDetail(tempData, "节点地址");
 
@@ -86,16 +86,15 @@ namespace MeterReading.帧格式
                             // callback for the same i depends on it, so the address field must
                             // stay first in each node record.
                             prodll.StuAFN10F31Up.EveryNodeInfo[i] = new ProtocolDll.AFN10F31Up1();
-                            string retStr = string.Empty;
-                            SdkCommon.ParseMACAddress(tempData, out retStr);
+                            SdkCommon.ParseMACAddress(tempData, out string retStr);
                             prodll.StuAFN10F31Up.EveryNodeInfo[i].NodeAddr = retStr;
-                        })
+                        }
                     );
                     #endregion
 
                     #region "节点相位信息 类型=BIN 长度为2"
                     SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             PrintAnalyzeDetail(tempData, "节点相位信息");
 
@@ -134,12 +133,10 @@ namespace MeterReading.帧格式
 
                             // The whole byte is passed along with its split parts, so
                             // GetPhysicalPhase can use either form.
-                            string physicPhase = GetPhysicalPhase(infoByte,phaseInfo, meterType, lineAnomaly, TriphasePhaseSequenceType);
-
-                            prodll.StuAFN10F31Up.EveryNodeInfo[i].NodeInfoSub.PhysicPhase = physicPhase;
+                            prodll.StuAFN10F31Up.EveryNodeInfo[i].NodeInfoSub.PhysicPhase = GetPhysicalPhase(infoByte,phaseInfo, meterType, lineAnomaly, TriphasePhaseSequenceType);
 
                             #endregion
-                        })
+                        }
                     );
                     #endregion
                 }
@@ -160,7 +157,7 @@ namespace MeterReading.帧格式
         }
         #endregion
 
-        #region ID信息查询---echo--部分厂家所含的字节数前多了个字节0x00ff(4个字节)或0xffff(4个字节)
+        #region ID信息查询--部分厂家所含的字节数前多了个字节0x00ff(4个字节)或0xffff(4个字节)
         /// <summary>
         /// 跳转到表箱测试界面查询ID
         /// </summary>
@@ -180,7 +177,7 @@ namespace MeterReading.帧格式
 
                 #region "设备类型 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         // Any device type outside 1 to 6 keeps the text "保留".
                         string devType = "保留";
@@ -207,25 +204,25 @@ namespace MeterReading.帧格式
                         }
 
                         prodll.StuAFN10F40Up.DeviceTypeStr = devType;
-                    })
+                    }
                 );
                 #endregion
 
                 #region "节点地址 类型=BIN 长度为6"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
                         prodll.StuAFN10F40Up.NodeAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "ID类型 类型=BIN 长度为1"
                 //数据格式是2013,但此项在2005版中称为设备类型
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         // For an ID type other than 1 or 2, strIDType keeps its initial empty
                         // string.
@@ -239,16 +236,16 @@ namespace MeterReading.帧格式
                                 break;
                         }
                         prodll.StuAFN10F40Up.IdTypeStr = strIDType;
-                    })
+                    }
                 );
                 #endregion
 
                 #region "ID长度 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN10F40Up.IdLen = tempData[0];
-                    })
+                    }
                 );
                 #endregion
 
@@ -256,7 +253,7 @@ namespace MeterReading.帧格式
                 // The ID field length is the byte read just before it, so IdLen must be set before
                 // this call runs. Its range is 0 to 255.
                 SdkCommon.Basic_analysis(ref data, ref tempData, prodll.StuAFN10F40Up.IdLen,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
@@ -265,7 +262,7 @@ namespace MeterReading.帧格式
                         // from that copy.
                         prodll.StuAFN10F40Up.ByteArrayIDInfo = tempData.ToArray();
                         prodll.StuAFN10F40Up.Id = SdkCommon.ByteArrayToString(prodll.StuAFN10F40Up.ByteArrayIDInfo, 16, " ");
-                    })
+                    }
                 );
                 #endregion
             }
@@ -280,7 +277,7 @@ namespace MeterReading.帧格式
         }
         #endregion
 
-        #region 网络规模查询---echo
+        #region 网络规模查询
         /// <summary>
         /// 找集中器网络规模用到的
         /// </summary>
@@ -297,7 +294,7 @@ namespace MeterReading.帧格式
                 
                 #region "网络规模 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
@@ -306,7 +303,7 @@ namespace MeterReading.帧格式
                         // received byte is the low byte. For example, 0x10 0x00 gives "0010",
                         // which is 16.
                         prodll.StuAFN10F100Up.NetWorkScale = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
-                    })
+                    }
                 );
                 #endregion
             }
@@ -320,7 +317,7 @@ namespace MeterReading.帧格式
         }
         #endregion
 
-        #region 本地通信模块速率查询---echo
+        #region 本地通信模块速率查询
         /// <summary>
         /// 找集中器通信速率用到的,微功率通信模块下所有的微功率从节点信息
         /// </summary>
@@ -337,21 +334,21 @@ namespace MeterReading.帧格式
                 
                 #region "从节电数量 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
                         prodll.StuAFN10F101Up.SlaveNodeCount = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "本次应答的节点数量 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                   new XtraForm1.Analysis_basic_delegate(() =>
+                   () =>
                    {
                        prodll.StuAFN10F101Up.RespondNodeCount = tempData[0];
-                   })
+                   }
                );
                 #endregion
 
@@ -368,20 +365,20 @@ namespace MeterReading.帧格式
 
                         #region "从节点地址 类型=BIN 长度为6"
                         SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                            new XtraForm1.Analysis_basic_delegate(() =>
+                            () =>
                             {
                                 //调转高低位
                                 Array.Reverse(tempData);
 
                                 prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeAddr = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                            })
+                            }
                         );
                         #endregion
 
                         #region "从节点信息 类型=BIN 长度为2"
                         prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo = new ProtocolDll.ClassSubNodeInfo();
                         SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                            new XtraForm1.Analysis_basic_delegate(() =>
+                            () =>
                             {
                                 //调转高低位
                                 Array.Reverse(tempData);
@@ -404,7 +401,7 @@ namespace MeterReading.帧格式
                                 //解析：第二字节，第3,2,1,0位（中继等级）
                                 //当中继等级=0时，表明不需要中继通信，可以直接通信
                                 prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeInfo.RelayLevel = Convert.ToByte(listString[1].Substring(4), 2);
-                            })
+                            }
                         );
                         #endregion
 
@@ -413,7 +410,7 @@ namespace MeterReading.帧格式
 
                         #region "应用程序版本 类型=BIN 长度为2"
                         SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                            new XtraForm1.Analysis_basic_delegate(() =>
+                            () =>
                             {
                                 //调转高低位
                                 Array.Reverse(tempData);
@@ -421,16 +418,16 @@ namespace MeterReading.帧格式
                                 // The version is stored as the integer value of the reversed two
                                 // bytes. For example, 0x02 0x01 gives 0x0102, which is 258.
                                 prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeSoftWareInfo.ApplicationProgramVersion = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
-                            })
+                            }
                         );
                         #endregion
 
                         #region "LoadleadProgram程序版本 类型=BIN 长度为1"
                         SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                            new XtraForm1.Analysis_basic_delegate(() =>
+                            () =>
                             {
                                 prodll.StuAFN10F101Up.SlaveNodeTotalInfo[i].SlaveNodeSoftWareInfo.BootLoaderProgramVersion = tempData[0];
-                            })
+                            }
                         );
                         #endregion
                         #endregion
@@ -450,7 +447,7 @@ namespace MeterReading.帧格式
         }
         #endregion
 
-        #region 本地通信模块版本信息查询---echo
+        #region 本地通信模块版本信息查询
         /// <summary>
         /// 升级本地通信模块后，获取当前模块的版本信息
         /// </summary>
@@ -468,25 +465,25 @@ namespace MeterReading.帧格式
 
                 #region "从节电数量 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
                         prodll.StuAFN10F104Up.SlaveNodeCount = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "本次应答的节点数量 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                   new XtraForm1.Analysis_basic_delegate(() =>
+                   () =>
                    {
                        //调转高低位
                        Array.Reverse(tempData);
                        // The reverse and hex round trip on a single byte leaves its value
                        // unchanged, so this equals tempData[0].
                        prodll.StuAFN10F104Up.RespondNodeCount = Convert.ToByte(SdkCommon.ByteArrayToString(tempData, 16, string.Empty),16);
-                   })
+                   }
                );
                 #endregion
 
@@ -507,20 +504,20 @@ namespace MeterReading.帧格式
 
                     #region "从节点地址 类型=BIN 长度为6"
                     SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
 
                             prodll.StuAFN10F104Up.NodeAddress[i] = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                        })
+                        }
                     );
                     #endregion
 
 
                     #region  类型 类型=BIN 长度为2
                     SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
@@ -528,48 +525,48 @@ namespace MeterReading.帧格式
                             // The four hex digits are split after the second digit. For example,
                             // received bytes 0x01 0x02 give "0201" and then "02.01".
                             prodll.StuAFN10F104Up.StuAfn03F1[i].Version = prodll.StuAFN10F104Up.StuAfn03F1[i].Version.Insert(2, ".");
-                        })
+                        }
                     );
                     #endregion
 
                     #region  注册 类型=BIN 长度为3
                     SdkCommon.Basic_analysis(ref data, ref tempData, 3,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             // The three bytes are printed in reverse order as two-digit hex with
                             // "/" between them. For example, bytes 01 02 03 give "03/02/01".
                             prodll.StuAFN10F104Up.StuAfn03F1[i].VersionDate = tempData[2].ToString("x2") + "/" + tempData[1].ToString("x2") + "/" + tempData[0].ToString("x2");
-                        })
+                        }
                     );
                     #endregion
 
                     #region  厂家代码 类型=BIN 长度为2
                     SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
                             // The two reversed bytes are read as ASCII text. Two zero bytes
                             // produce "\0\0", which is replaced by the text "null" below.
-                            prodll.StuAFN10F104Up.StuAfn03F1[i].VendorCodeStr = SdkCommon.GetAsciiStringByBuffer(tempData.ToArray());
+                            prodll.StuAFN10F104Up.StuAfn03F1[i].VendorCodeStr = SdkCommon.GetAsciiStringByBuffer(tempData);
                             if (prodll.StuAFN10F104Up.StuAfn03F1[i].VendorCodeStr == "\0\0")
                                 prodll.StuAFN10F104Up.StuAfn03F1[i].VendorCodeStr = "null";
-                        })
+                        }
                     );
                     #endregion
 
                     #region  芯片代码 类型=BIN 长度为2
                     SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
                             // This follows the same rule as the vendor code: two zero bytes become
                             // the text "null".
-                            prodll.StuAFN10F104Up.StuAfn03F1[i].ChipCodeStr = SdkCommon.GetAsciiStringByBuffer(tempData.ToArray());
+                            prodll.StuAFN10F104Up.StuAfn03F1[i].ChipCodeStr = SdkCommon.GetAsciiStringByBuffer(tempData);
                             if (prodll.StuAFN10F104Up.StuAfn03F1[i].ChipCodeStr == "\0\0")
                                 prodll.StuAFN10F104Up.StuAfn03F1[i].ChipCodeStr = "null";
-                        })
+                        }
                     );
                     #endregion
                 }
@@ -591,7 +588,7 @@ namespace MeterReading.帧格式
 
         #region F111、F112、F113这三项是宽带载波才有的命令
 
-        #region 多网络信息---echo
+        #region 多网络信息
         /// <summary>
         /// 按数据单元格式解析多网络信息F111
         /// </summary>
@@ -609,33 +606,33 @@ namespace MeterReading.帧格式
 
                 #region "总有效邻居网络节点数量num 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN10F111Up.MultiNetworkNodeTotalNumber = tempData[0];
-                    })
+                    }
                 );
                 #endregion
 
                 #region "本节点N1 短帧帧头中的rf1字段。 类型=BIN 长度为3"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 3,
-                   new XtraForm1.Analysis_basic_delegate(() =>
+                   () =>
                    {
                        //调转高低位
                        Array.Reverse(tempData);
                        prodll.StuAFN10F111Up.ShortNetworkIdOfThisNode = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                   })
+                   }
                );
                 #endregion
 
                 #region "本节点地址 类型=BIN 长度为6"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
 
                         prodll.StuAFN10F111Up.MainNodeAddressOfThisNode = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                    })
+                    }
                 );
                 #endregion
 
@@ -648,13 +645,13 @@ namespace MeterReading.帧格式
                 for (int i = 0; i < prodll.StuAFN10F111Up.MultiNetworkNodeTotalNumber; i++)
                 {
                     SdkCommon.Basic_analysis(ref data, ref tempData, 3,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
 
                             prodll.StuAFN10F111Up.StrArraySnidOfNeighbour[i] = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                        })
+                        }
                     );
                 }
                 #endregion
@@ -670,7 +667,7 @@ namespace MeterReading.帧格式
         }
         #endregion
 
-        #region 宽带载波芯片信息---echo
+        #region 宽带载波芯片信息
         /// <summary>
         /// 按数据单元格式解析宽带载波芯片信息F112
         /// </summary>
@@ -687,32 +684,32 @@ namespace MeterReading.帧格式
 
                 #region "从节电数量 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
                         prodll.StuAFN10F112Up.NodeCount = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "开始序号 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
                         prodll.StuAFN10F112Up.NodeStartNo = Convert.ToInt32(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "本次应答的节点数量 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                   new XtraForm1.Analysis_basic_delegate(() =>
+                   () =>
                    {
                        prodll.StuAFN10F112Up.RespondNodeCount = tempData[0];
-                   })
+                   }
                );
                 #endregion
 
@@ -730,7 +727,7 @@ namespace MeterReading.帧格式
 
                     #region "节点地址 类型=BIN 长度为6"
                     SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
@@ -738,17 +735,17 @@ namespace MeterReading.帧格式
                             // Six bytes fit within a long. "x12" pads the value back to 12
                             // lowercase hex digits, so leading zero bytes are kept.
                             prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeAddr = Convert.ToInt64(SdkCommon.ByteArrayToString(tempData, 16, string.Empty), 16).ToString("x12");
-                        })
+                        }
                     );
                     #endregion
 
                     #region "节点设备类型 类型=BIN 长度为1"
                     SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeDeviceKind = tempData[0];
                             prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeDeviceKindStr = GetExplain_DeviceType_F112(prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeDeviceKind);
-                        })
+                        }
                     );
                     #endregion
 
@@ -761,7 +758,7 @@ namespace MeterReading.帧格式
                     // and 10 the chip, 11 to 15 the device number and 16 to 23 the check code.
                     // Together they cover all 24 bytes.
                     SdkCommon.Basic_analysis(ref data, ref tempData, 24,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
@@ -777,12 +774,11 @@ namespace MeterReading.帧格式
                             */
 
                             //对应突发数据单元表13-1节点4
-                            byte[] nodeData4 = tempData.Skip(3).Take(3).ToArray();
-                            prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.ByteArrayNodeChipNo4 = nodeData4;
+                            prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.ByteArrayNodeChipNo4 = tempData.Skip(3).Take(3).ToArray();
 
 
                             //对应突发数据单元表13-1设备种类kind
-                            prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.DeviceKind = tempData.Skip(6).Take(1).ToArray()[0];
+                            prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.DeviceKind = tempData[6];
                             prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.DeviceKindStr = GetExplain_DeviceType_F112(prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.DeviceKind);
 
 
@@ -795,19 +791,19 @@ namespace MeterReading.帧格式
 
                             prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.DeviceNo = SdkCommon.ByteArrayToString(tempData.Skip(11).Take(5).ToArray(), 16, string.Empty);
                             prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipIdInfo.CheckCode = SdkCommon.ByteArrayToString(tempData.Skip(16).Take(8).ToArray(), 16, string.Empty);
-                        })
+                        }
                    );
                     #endregion
 
                     #region "节点芯片软件版本 类型=BIN 长度为2"
                     SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                        new XtraForm1.Analysis_basic_delegate(() =>
+                        () =>
                         {
                             //调转高低位
                             Array.Reverse(tempData);
 
                             prodll.StuAFN10F112Up.NodeTotalInfo[i].NodeChipSoftWareVerInfo = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                        })
+                        }
                     );
                     #endregion
 
@@ -846,39 +842,39 @@ namespace MeterReading.帧格式
 
                 #region "本地通信实时在线时长 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         // The first received byte is the low byte. For example, 0x34 0x12 gives
                         // 0x1234, which is 4660.
                         prodll.StuAFN13F1Up.CurLocalCommunicationUplineTime = (tempData[1] << 8) + tempData[0];
-                    })
+                    }
                 );
                 #endregion
 
                 #region "通信规约类型 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN13F1Up.CommunicationProType = tempData[0];
-                    })
+                    }
                 );
                 #endregion
                 #region "报文长度 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN13F1Up.PacketLen = tempData[0];
-                    })
+                    }
                 );
                 #endregion
                 #region "报文内容 类型=BIN 长度为n"
                 // The packet content length comes from PacketLen, so that field must be read
                 // first. A PacketLen of 0 asks for a zero-length field.
                 SdkCommon.Basic_analysis(ref data, ref tempData, prodll.StuAFN13F1Up.PacketLen,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN13F1Up.ByteArrayPacketContent = tempData.ToArray();
-                    })
+                    }
                 );
                 #endregion
             }
@@ -894,7 +890,7 @@ namespace MeterReading.帧格式
         #endregion
         #endregion
 
-        #region 路由信息查询---echo
+        #region 路由信息查询
         /// <summary>
         /// 按数据单元格式解析路由请求抄读内容, AFN14F1
         /// </summary>
@@ -911,33 +907,33 @@ namespace MeterReading.帧格式
 
                 #region "通信相位信息 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN14F1Up.CommuPhase = tempData[0];
-                    })
+                    }
                 );
                 #endregion
 
                 #region "节点地址 类型=BIN 长度为6"
                   SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
 
                         prodll.StuAFN14F1Up.NodeAddr = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "节点序号 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         // The first received byte is the low byte. For example, 0x05 0x01 gives
                         // 261.
                         prodll.StuAFN14F1Up.NodeNo = tempData[0] + (tempData[1] << 8);
-                    })
+                    }
                 );
                 #endregion
             }
@@ -952,7 +948,7 @@ namespace MeterReading.帧格式
         }
         #endregion
 
-        #region 请求依通信延时修正通信数据---echo,F3
+        #region 请求依通信延时修正通信数据,F3
         /// <summary>
         /// 按数据单元格式解析请求依通信延时修正通信数据, AFN14F3
         /// </summary>
@@ -970,33 +966,33 @@ namespace MeterReading.帧格式
 
                 #region "节点地址 类型=BIN 长度为6"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 6,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         //调转高低位
                         Array.Reverse(tempData);
 
                         prodll.StuAFN14F3Up.NodeAddr = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
-                    })
+                    }
                 );
                 #endregion
 
                 #region "期望的延时时间 类型=BIN 长度为2"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 2,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         // The first received byte is the low byte. For example, 0xE8 0x03 gives
                         // 1000.
                         prodll.StuAFN14F3Up.ExpectDelayTime = (tempData[1] << 8) + tempData[0];
-                    })
+                    }
                 );
                 #endregion
 
                 #region "抄读命令的长度 类型=BIN 长度为1"
                 SdkCommon.Basic_analysis(ref data, ref tempData, 1,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN14F3Up.ReadInfoLen = tempData[0];
-                    })
+                    }
                 );
                 #endregion
 
@@ -1004,10 +1000,10 @@ namespace MeterReading.帧格式
                 // The read command content length comes from ReadInfoLen, read just before this
                 // field.
                 SdkCommon.Basic_analysis(ref data, ref tempData, prodll.StuAFN14F3Up.ReadInfoLen,
-                    new XtraForm1.Analysis_basic_delegate(() =>
+                    () =>
                     {
                         prodll.StuAFN14F3Up.ByteArrayReadInfoContent = tempData.ToArray();
-                    })
+                    }
                 );
                 #endregion
             }

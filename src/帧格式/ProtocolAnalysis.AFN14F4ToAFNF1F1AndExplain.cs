@@ -13,7 +13,7 @@ namespace MeterReading.帧格式
 
 
 
-        #region NEW PROTOCOL
+        #region AFN14H F4 路由请求交采信息
         /// <summary>
         /// 对外显示接口（交采数据抄读）
         /// </summary>
@@ -66,7 +66,7 @@ namespace MeterReading.帧格式
 
 
 
-        #region  报文解析。
+        #region AFN15H F1 文件传输应答
         
         /// <summary>
         /// 路由请求对时公共回复解析
@@ -176,8 +176,7 @@ namespace MeterReading.帧格式
                 strResult = strOut;
                 if (dataFormat.Contains("."))
                 {
-                    int nIndex;
-                    nIndex = dataFormat.IndexOf('.');
+                    int nIndex = dataFormat.IndexOf('.');
                     // For a negative value, the point goes one place further right to skip the '-'
                     // sign: "-12345" gives "-123.45". Re-adding the '-' after Substring(1) leaves
                     // the string as it was. This branch has no length check, so a short string
@@ -185,8 +184,7 @@ namespace MeterReading.帧格式
                     if (strResult.StartsWith("-"))
                     {
                         strResult = strResult.Insert(nIndex + 1, ".");
-                        var temp = strResult.Substring(1);
-                        strResult = "-" + temp;
+                        strResult = "-" + strResult.Substring(1);
                     }
                     else
                     {
@@ -212,21 +210,19 @@ namespace MeterReading.帧格式
         /// <summary>
         /// 获取物理相位
         /// </summary>
-        /// <param name="bytePhysicPhase"></param>
+        /// <param name="bytePhaseInfoRaw"></param>
         /// <param name="bytePhaseInfo"></param>
         /// <param name="byteMeterType"></param>
         /// <param name="byteLineAnomaly"></param>
         /// <param name="byteTriphasePhaseSequenceType"></param>
         /// <returns></returns>
-        private string GetPhysicalPhase(byte bytePhysicPhase, byte bytePhaseInfo, byte byteMeterType,byte byteLineAnomaly,byte byteTriphasePhaseSequenceType)
+        private string GetPhysicalPhase(byte bytePhaseInfoRaw, byte bytePhaseInfo, byte byteMeterType,byte byteLineAnomaly,byte byteTriphasePhaseSequenceType)
         {
-            // The checks run in order, and the first match wins. A physical phase of 7 or 0x0F
-            // reports "ABC" before the meter type or line state is looked at.
+            // The checks run in order, and the first match wins. A raw phase info byte of 7 or
+            // 0x0F reports "ABC" before the meter type or line state is looked at.
             try
             {
-                string strResult = string.Empty;
-
-                if (bytePhysicPhase == 7 || bytePhysicPhase == 0x0F)
+                if (bytePhaseInfoRaw == 7 || bytePhaseInfoRaw == 0x0F)
                 {
                     return "ABC";
                 }
@@ -362,7 +358,7 @@ namespace MeterReading.帧格式
                 // Skip/Take never yields null, so the null checks never trigger. A short input
                 // instead gives fewer bytes, and the Substring or index that follows throws into
                 // the catch.
-                byteData = byteInput.Skip(0).Take(2).ToArray();
+                byteData = byteInput.Take(2).ToArray();
                 if (byteData != null)
                 {
                     // The two bytes are little-endian. After reversing, the high byte's bits come
@@ -370,13 +366,13 @@ namespace MeterReading.帧格式
                     // significant first. Example: 34 12 becomes 0x1234 = 0001 0010 0011 0100, so
                     // ModuleType is 1 and NodeFlag is 0x234 = 564.
                     Array.Reverse(byteData);
-                    var bitStyle = SdkCommon.GetBitStringFormByte(byteData[0]);
-                    bitStyle += SdkCommon.GetBitStringFormByte(byteData[1]);
+                    var bitString = SdkCommon.GetBitStringFormByte(byteData[0]);
+                    bitString += SdkCommon.GetBitStringFormByte(byteData[1]);
 
                     // NodeFlag is the low 12 bits and ModuleType the top 4 bits of the 16-bit
                     // value.
-                    topoInfo.NodeFlag = Convert.ToInt32(bitStyle.Substring(4, 12), 2);
-                    topoInfo.ModuleType = Convert.ToInt32(bitStyle.Substring(0, 4), 2);
+                    topoInfo.NodeFlag = Convert.ToInt32(bitString.Substring(4, 12), 2);
+                    topoInfo.ModuleType = Convert.ToInt32(bitString.Substring(0, 4), 2);
                 }
 
                 byteData = byteInput.Skip(2).Take(2).ToArray();
@@ -393,9 +389,7 @@ namespace MeterReading.帧格式
                 {
                     // Byte 4 packs channel, role and level. It is handed to ParseDualModeNodeInfo, and
                     // NodeInfo is only assigned when that parse succeeds.
-                    byte topo = byteData[0];
-                    DualModeClassNodeInfo nodeInfo = new DualModeClassNodeInfo(); 
-                    if(ParseDualModeNodeInfo(topo,out nodeInfo))
+                    if(ParseDualModeNodeInfo(byteData[0], out DualModeClassNodeInfo nodeInfo))
                     {
                         topoInfo.NodeInfo = nodeInfo;
                     }
@@ -425,12 +419,12 @@ namespace MeterReading.帧格式
             { 
                 // Bit 7 is the channel, bits 6–4 the role and bits 3–0 the level. Example: 0x52 =
                 // 0101 0010 gives channel 0, role 5 and level 2.
-                var bitStyle = SdkCommon.GetBitStringFormByte(topo);
+                var bitString = SdkCommon.GetBitStringFormByte(topo);
                 nodeInfo = new DualModeClassNodeInfo
                 {
-                    NetChannel = Convert.ToInt32(bitStyle.Substring(0, 1), 2),
-                    NetRole = Convert.ToInt32(bitStyle.Substring(1, 3), 2),
-                    NetLevel = Convert.ToInt32(bitStyle.Substring(4, 4), 2)
+                    NetChannel = Convert.ToInt32(bitString.Substring(0, 1), 2),
+                    NetRole = Convert.ToInt32(bitString.Substring(1, 3), 2),
+                    NetLevel = Convert.ToInt32(bitString.Substring(4, 4), 2)
                 };
                 lret = true;
             }
@@ -462,7 +456,7 @@ namespace MeterReading.帧格式
             { 
                 // Little-endian, so bytes 34 12 give NodeFlag 0x1234 = 4660. Skip/Take never
                 // returns null; a short input throws below and returns false.
-                byteData = byteInput.Skip(0).Take(2).ToArray();
+                byteData = byteInput.Take(2).ToArray();
                 if (byteData != null)
                 {
                     Array.Reverse(byteData);
@@ -481,9 +475,7 @@ namespace MeterReading.帧格式
                 byteData = byteInput.Skip(4).Take(1).ToArray();
                 if (byteData != null)
                 {
-                    byte topo = byteData[0];
-                    ClassNodeInfo nodeInfo = new ClassNodeInfo();
-                    if (ParseNodeInfo(topo, out nodeInfo))
+                    if (ParseNodeInfo(byteData[0], out ClassNodeInfo nodeInfo))
                     {
                         topoInfo.NodeInfo = nodeInfo;
                     }
@@ -515,11 +507,11 @@ namespace MeterReading.帧格式
 
                 // The high nibble is the role and the low nibble the level. Example: 0x42 gives
                 // role 4 and level 2.
-                var bitStyle = SdkCommon.GetBitStringFormByte(topo);
+                var bitString = SdkCommon.GetBitStringFormByte(topo);
                 nodeInfo = new ClassNodeInfo
                 {
-                    NetRole = Convert.ToInt32(bitStyle.Substring(0, 4), 2),
-                    NetLevel = Convert.ToInt32(bitStyle.Substring(4, 4), 2)
+                    NetRole = Convert.ToInt32(bitString.Substring(0, 4), 2),
+                    NetLevel = Convert.ToInt32(bitString.Substring(4, 4), 2)
                 };
                 lret = true;
             }
@@ -1003,18 +995,17 @@ namespace MeterReading.帧格式
             try
             {
                 string strOut = string.Empty;
-                byte byteHas = byteInput;
 
                 // Only bits 0–2 are read, so higher bits never change the result. With none of
                 // these set, a single message is returned instead of the list.
-                if ((byteHas & 0x07) == 0)
+                if ((byteInput & 0x07) == 0)
                 {
                     return "电表不支持或者正在识别中";
                 }
 
                 // Each phase always gives one ';'-ended slot, present or not, so the output always
                 // has three fields. Example: 0x05 gives "A相;;C相;".
-                if ((byteHas & 0x01) == 0x01)
+                if ((byteInput & 0x01) == 0x01)
                 {
                     strOut += "A相;";
                 }
@@ -1023,7 +1014,7 @@ namespace MeterReading.帧格式
                     strOut += ";";
                 }
 
-                if (((byteHas >> 1) & 0x01) == 0x01)
+                if (((byteInput >> 1) & 0x01) == 0x01)
                 {
                     strOut += "B相;";
                 }
@@ -1032,7 +1023,7 @@ namespace MeterReading.帧格式
                     strOut += ";";
                 }
 
-                if (((byteHas >> 2) & 0x01) == 0x01)
+                if (((byteInput >> 2) & 0x01) == 0x01)
                 {
                     strOut += "C相;";
                 }
@@ -1058,8 +1049,7 @@ namespace MeterReading.帧格式
         {
             try
             {
-                var byteAfter = byteInput;
-                switch (byteAfter)
+                switch (byteInput)
                 {
                     case 0x00:
                         return "单相表";
@@ -1086,10 +1076,9 @@ namespace MeterReading.帧格式
             try
             {
                 string strOut = string.Empty;
-                byte byteAfter = byteInput;
                 // The line-anomaly text depends on the meter type: value 1 with a meter type other
                 // than 0 or 1 gives an empty string.
-                switch (byteAfter)
+                switch (byteInput)
                 {
                     case 0x00:
                         strOut = "无异常或不支持识别";
@@ -1126,11 +1115,9 @@ namespace MeterReading.帧格式
         {
             try
             {
-                var byteAfter = byteInput;
-
                 // 0–5 are the six phase orders, with 0 as the normal order. 6 is a neutral/live
                 // reversal, not an order.
-                switch (byteAfter)
+                switch (byteInput)
                 {
                     case 0:
                         return "ABC(正常相序)";
@@ -1298,10 +1285,9 @@ namespace MeterReading.帧格式
                 // Bits 0, 1 and 2 are read in turn, for active routing, node monitoring and
                 // broadcast. Each bit prints "supported" when it is 1. Higher bits are ignored.
                 var strOut = string.Empty;
-                byte byteResult = byteInput;
 
                 strOut += "路由主动抄表:";
-                if ((byteResult & 0x01) == 0x00)
+                if ((byteInput & 0x01) == 0x00)
                 {
                     strOut += "不支持提供传输延时参数;";
                 }
@@ -1311,7 +1297,7 @@ namespace MeterReading.帧格式
                 }
 
                 strOut += "从节点监控:";
-                if (((byteResult >> 1) & 0x01) == 0x00)
+                if (((byteInput >> 1) & 0x01) == 0x00)
                 {
                     strOut += "不支持提供传输延时参数;";
                 }
@@ -1321,7 +1307,7 @@ namespace MeterReading.帧格式
                 }
 
                 strOut += "广播:";
-                if (((byteResult >> 2) & 0x01) == 0x00)
+                if (((byteInput >> 2) & 0x01) == 0x00)
                 {
                     strOut += "不支持提供传输延时参数;";
                 }
@@ -1349,10 +1335,9 @@ namespace MeterReading.帧格式
             try
             {
                 var strOut = string.Empty;
-                byte byteResult = byteInput;
 
                 strOut += "A相:";
-                if ((byteResult & 0x01) == 0x00)
+                if ((byteInput & 0x01) == 0x00)
                 {
                     strOut += "未掉电;";
                 }
@@ -1362,7 +1347,7 @@ namespace MeterReading.帧格式
                 }
 
                 strOut += "B相:";
-                if (((byteResult >> 1) & 0x01) == 0x00)
+                if (((byteInput >> 1) & 0x01) == 0x00)
                 {
                     strOut += "未掉电;";
                 }
@@ -1372,7 +1357,7 @@ namespace MeterReading.帧格式
                 }
 
                 strOut += "C相:";
-                if (((byteResult >> 2) & 0x01) == 0x00)
+                if (((byteInput >> 2) & 0x01) == 0x00)
                 {
                     strOut += "未掉电;";
                 }
@@ -1400,12 +1385,11 @@ namespace MeterReading.帧格式
             {
                 // Bit 0 is checked first and wins when both bits are set. With neither set, ";" is
                 // returned.
-                byte byteFather = byteInput;
-                if ((byteFather & 0x01) == 0x01)
+                if ((byteInput & 0x01) == 0x01)
                 {
                     return "通信模块自主切换特抄节点;";
                 }
-                else if (((byteFather >> 1) & 0x01) == 0x01)
+                else if (((byteInput >> 1) & 0x01) == 0x01)
                 {
                     return "集中器发起通知通信模块切换待抄节点;";
                 }

@@ -332,7 +332,7 @@ namespace MeterReading.帧格式
                                     pro376.form1.DisplayOutPut(pro376.StrFrameDivideLineShort + "档案中从节点主动注册个数：" + pro376.form1.exist_list.Count);
                                     for (int i = 0; i < pro376.form1.exist_list.Count; i++)
                                     {
-                                        pro376.form1.DisplayOutPut("第" + (i + 1) + "个从节点地址：" + pro376.form1.exist_list[i].ToString());
+                                        pro376.form1.DisplayOutPut("第" + (i + 1) + "个从节点地址：" + pro376.form1.exist_list[i]);
                                     }
                                     pro376.form1.DisplayOutPut(pro376.StrFrameDivideLineShort + "未在档案中从节点主动注册个数：" + pro376.form1.nonexist_list.Count);
                                     for (int i = 0; i < pro376.form1.nonexist_list.Count; i++)
@@ -353,7 +353,7 @@ namespace MeterReading.帧格式
                                             exist = false;
                                             for (int j = 0; j < pro376.form1.exist_list.Count; j++)
                                             {
-                                                if (pro376.form1.exist_list[j].ToString() == pro376.form1.dataTable.Rows[i]["ColumnAddress"].ToString())
+                                                if (pro376.form1.exist_list[j] == pro376.form1.dataTable.Rows[i]["ColumnAddress"].ToString())
                                                 {
                                                     exist = true;
                                                     break;
@@ -828,8 +828,7 @@ namespace MeterReading.帧格式
                 // Exceptions are logged and their text is returned as the result instead of being
                 // rethrown. The caller has to tell a failure from a summary by its content.
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                string re = ex.ToString();
-                return re;
+                return ex.ToString();
             }
             finally
             {

@@ -1447,7 +1447,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议组帧函数触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议组帧函数触发异常: " + ex.Message.ToString());
                 return null;
             }
         }
@@ -1491,7 +1491,7 @@ namespace MeterReading.帧格式
             catch(Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议配置信息域组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议配置信息域组帧异常: " + ex.Message.ToString());
             }
         }
 
@@ -1508,7 +1508,7 @@ namespace MeterReading.帧格式
             pMeterAddr = pMeterAddr.PadLeft(12, '0');
             // Control code 0x11 with no data gives a four-byte data field that holds only the
             // identifier.
-            return SetPacketByStrDataUnit(pMeterAddr, 17/*0x11*/, "00010000", null, 0);
+            return SetPacketByStrDataUnit(pMeterAddr, (byte)ControlCode.Get, "00010000", null, 0);
         }
 
         /// <summary>
@@ -1527,7 +1527,7 @@ namespace MeterReading.帧格式
             lbyData.AddRange(byPassword);
             // The same identifier is used as in the plain read, but with control code 0x91 and
             // data appended.
-            return SetPacketByStrDataUnit(pMeterAddr, 145/*0x91*/, "00010000", lbyData.ToArray(), lbyData.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, (byte)ControlCode.GetResponse, "00010000", lbyData.ToArray(), lbyData.Count);
         }
 
         /// <summary>
@@ -1613,7 +1613,7 @@ namespace MeterReading.帧格式
                 // written. Header bytes and the address keep their plain values.
                 for (int i = 10; i < varPos; i++)
                 {
-                    pacDataSent[i] += (0x33);
+                    pacDataSent[i] += 0x33;
                 }
                 // The checksum covers the frame from the first 0x68 up to the last data byte,
                 // after the 0x33 offset. So it must be computed after that loop.
@@ -1656,13 +1656,13 @@ namespace MeterReading.帧格式
                 {
                     // Scanning jumps straight to the next 0x68 start byte. Bytes before it are
                     // counted as skipped by FindRightFrame3762.
-                    int indexSecondTag = listByteData.FindIndex(x => x == (byte)0x68);
+                    int indexFirstTag = listByteData.FindIndex(x => x == 0x68);
                     // The loop ends when no start byte is left. Any trailing bytes without a 0x68
                     // are dropped.
-                    if (indexSecondTag == -1)
+                    if (indexFirstTag == -1)
                         break;
 
-                    bFindOneFrame = FindRightFrame3762(list376_2Frame, ref listByteData, indexSecondTag, ref nCurPos);
+                    bFindOneFrame = FindRightFrame3762(list376_2Frame, ref listByteData, indexFirstTag, ref nCurPos);
                     if (!bFindOneFrame)
                     {
                         // If the candidate at the start byte fails the checks, only that one byte
@@ -1690,7 +1690,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("645协议校验多条3762报文的正确性✔并分帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议校验多条3762报文的正确性✔并分帧异常: " + ex.Message.ToString());
             }
 
             return iWholeFrameSum;
@@ -1761,7 +1761,7 @@ namespace MeterReading.帧格式
                             return false;
                         // The length is little-endian and counts the whole frame, from 0x68 to
                         // 0x16. For example, bytes 0F 00 give 15.
-                        nFrameLen = (ushort)(arrayInput[1] + (arrayInput[2] << 8));
+                        nFrameLen = arrayInput[1] + (arrayInput[2] << 8);
                         // A length below 3 cannot hold its own header, so the index arithmetic
                         // below would fall outside the frame.
                         if (nFrameLen < 3)
@@ -1787,26 +1787,26 @@ namespace MeterReading.帧格式
                     if (condition)
                     {
                         // The checksum is the byte just before the 0x16 end mark.
-                        byte byteSum1 = arrayInput[nFrameLen - 2];
-                        byte byteSum2 = 0;
-                        if (!SumCheck(arrayInput, nFrameLen, ref byteSum2))
+                        byte byteSumInFrame = arrayInput[nFrameLen - 2];
+                        byte byteSumCalculated = 0;
+                        if (!SumCheck(arrayInput, nFrameLen, ref byteSumCalculated))
                             return false;
 
-                        if (byteSum1 == byteSum2)
+                        if (byteSumInFrame == byteSumCalculated)
                         {
                             bRecognizeSuccess = true;
                             arrayResultFrame = new byte[nFrameLen];
                             Array.Copy(arrayInput, 0, arrayResultFrame, 0, nFrameLen);
                             // nPos is advanced by the frame length only on success.
-                            nPos = nPos + (nFrameLen);
+                            nPos = nPos + nFrameLen;
                         }
                         else
                         {
                             // strError is filled only for a checksum mismatch. Other rejections
                             // leave it unchanged.
                             strError = StrFrameDivideLineShort + " 单帧校验和错误！！\r\n";
-                            strError += "帧内 校验和 为: " + byteSum1.ToString("X2") + "\r\n";
-                            strError += "计算 校验和 为: " + byteSum2.ToString("X2") + "\r\n";
+                            strError += "帧内 校验和 为: " + byteSumInFrame.ToString("X2") + "\r\n";
+                            strError += "计算 校验和 为: " + byteSumCalculated.ToString("X2") + "\r\n";
                             strError += "其报文为: " + SdkCommon.ByteArrayToString(arrayInput, 16, " ");
                         }
                     }
@@ -1815,7 +1815,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("识别3762帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("识别3762帧异常: " + ex.Message.ToString());
             }
             return bRecognizeSuccess;
         }
@@ -1849,7 +1849,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议计算校验和异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议计算校验和异常: " + ex.Message.ToString());
             }
 
             return bCheck;
@@ -1972,7 +1972,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析得到控制域时异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析得到控制域时异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -1991,33 +1991,33 @@ namespace MeterReading.帧格式
                 {
                     // On the uplink only a source and a destination address are read. No relay
                     // addresses are read here.
-                    byte[] byteArraySrcAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
-                    if (byteArraySrcAddr == null || byteArraySrcAddr.Length == 0)
+                    byte[] byteArrayAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
+                    if (byteArrayAddr == null || byteArrayAddr.Length == 0)
                         return false;
 
                     if (IsAnalyze3762Frame)
                     {
-                        StrFrameSect += "[源地址] " + SdkCommon.ByteArrayToString(byteArraySrcAddr, 16, " ") + "\r\n";
+                        StrFrameSect += "[源地址] " + SdkCommon.ByteArrayToString(byteArrayAddr, 16, " ") + "\r\n";
                     }
 
                     // The address is reversed so it displays with its highest byte first. The raw
                     // bytes shown in StrFrameSect stay in wire order.
-                    Array.Reverse(byteArraySrcAddr);
-                    classAddrField.SourceAddr = SdkCommon.ByteArrayToString(byteArraySrcAddr, 16, string.Empty);
+                    Array.Reverse(byteArrayAddr);
+                    classAddrField.SourceAddr = SdkCommon.ByteArrayToString(byteArrayAddr, 16, string.Empty);
 
                     skipCount = skipCount + 6;
 
-                    byteArraySrcAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
-                    if (byteArraySrcAddr == null || byteArraySrcAddr.Length == 0)
+                    byteArrayAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
+                    if (byteArrayAddr == null || byteArrayAddr.Length == 0)
                         return false;
 
                     if (IsAnalyze3762Frame)
                     {
-                        StrFrameSect += "[目的地址] " + SdkCommon.ByteArrayToString(byteArraySrcAddr, 16, " ") + "\r\n";
+                        StrFrameSect += "[目的地址] " + SdkCommon.ByteArrayToString(byteArrayAddr, 16, " ") + "\r\n";
                     }
 
-                    Array.Reverse(byteArraySrcAddr);
-                    classAddrField.DestinationAddr = SdkCommon.ByteArrayToString(byteArraySrcAddr, 16, string.Empty);
+                    Array.Reverse(byteArrayAddr);
+                    classAddrField.DestinationAddr = SdkCommon.ByteArrayToString(byteArrayAddr, 16, string.Empty);
                     skipCount = skipCount + 6;
 
                     if (IsAnalyze3762Frame)
@@ -2032,7 +2032,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析地址域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析地址域异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -2049,9 +2049,9 @@ namespace MeterReading.帧格式
             {
                 if (RInfoDownlineVal.CommunicationModuleTag != 0)
                 {
-                    byte[] byteArraySrcAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
-                    Array.Reverse(byteArraySrcAddr);
-                    classAddrField.SourceAddr = SdkCommon.ByteArrayToString(byteArraySrcAddr, 16, string.Empty);
+                    byte[] byteArrayAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
+                    Array.Reverse(byteArrayAddr);
+                    classAddrField.SourceAddr = SdkCommon.ByteArrayToString(byteArrayAddr, 16, string.Empty);
                     skipCount = skipCount + 6;
 
                     // This is cleared so relay addresses from an earlier frame do not appear in
@@ -2064,17 +2064,17 @@ namespace MeterReading.帧格式
                         classAddrField.StrArrayRelayAddr = new string[RInfoDownlineVal.RelayLevel];
                         for (int i = 0; i < RInfoDownlineVal.RelayLevel; i++)
                         {
-                            byteArraySrcAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
-                            Array.Reverse(byteArraySrcAddr);
-                            classAddrField.StrArrayRelayAddr[i] = SdkCommon.ByteArrayToString(byteArraySrcAddr, 16, string.Empty);
+                            byteArrayAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
+                            Array.Reverse(byteArrayAddr);
+                            classAddrField.StrArrayRelayAddr[i] = SdkCommon.ByteArrayToString(byteArrayAddr, 16, string.Empty);
                             skipCount = skipCount + 6;
                         }
                     }
 
-                    byteArraySrcAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
-                    Array.Reverse(byteArraySrcAddr);
+                    byteArrayAddr = byteRemainFrame.Skip(skipCount).Take(6).ToArray();
+                    Array.Reverse(byteArrayAddr);
                     skipCount = skipCount + 6;
-                    classAddrField.DestinationAddr = SdkCommon.ByteArrayToString(byteArraySrcAddr, 16, string.Empty);
+                    classAddrField.DestinationAddr = SdkCommon.ByteArrayToString(byteArrayAddr, 16, string.Empty);
                     if (IsAnalyze3762Frame)
                     {
                         StrResultSection += StrFrameDivideLine + "地址域\r\n";
@@ -2095,7 +2095,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析下行地址域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析下行地址域异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -2110,12 +2110,12 @@ namespace MeterReading.帧格式
         {
             try
             {
-                byte[] byteDirBit = byteRemainFrame.Skip(4).Take(1).ToArray();
-                if (byteDirBit != null && byteDirBit.Length > 0)
+                byte[] byteRInfo0 = byteRemainFrame.Skip(4).Take(1).ToArray();
+                if (byteRInfo0 != null && byteRInfo0.Length > 0)
                 {
                     // Without addresses the AFN follows 0x68, two length bytes, the control byte
                     // and six R bytes, which puts it at offset 10.
-                    if ((byteDirBit[0] & 0x04) == 0x00)
+                    if ((byteRInfo0[0] & 0x04) == 0x00)
                     {
                         byte[] byteAFN = byteRemainFrame.Skip(10).Take(1).ToArray();
                         if (byteAFN == null || byteAFN.Length == 0)
@@ -2125,7 +2125,7 @@ namespace MeterReading.帧格式
                         // IsAnalyze3762Frame is false.
                         StrFrameSect += "[功能码] " + SdkCommon.ByteArrayToString(byteAFN, 16, " ") + "\r\n";
                     }
-                    else if ((byteDirBit[0] & 0x04) == 0x04)
+                    else if ((byteRInfo0[0] & 0x04) == 0x04)
                     {
                         // With addresses it follows the address field (12 bytes, and on the
                         // downlink 6 more for each relay level), where skipCount now stands.
@@ -2215,7 +2215,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析AFN功能码异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析AFN功能码异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -2229,10 +2229,10 @@ namespace MeterReading.帧格式
         {
             try
             {
-                byte[] byteDirBit = byteRemainFrame.Skip(4).Take(1).ToArray();
-                if (byteDirBit != null && byteDirBit.Length > 0)
+                byte[] byteRInfo0 = byteRemainFrame.Skip(4).Take(1).ToArray();
+                if (byteRInfo0 != null && byteRInfo0.Length > 0)
                 {
-                    if ((byteDirBit[0] & 0x04) == 0x00)
+                    if ((byteRInfo0[0] & 0x04) == 0x00)
                     {
                         byte[] byteFn = byteRemainFrame.Skip(11).Take(2).ToArray();
                         if (byteFn != null && byteFn.Length > 0)
@@ -2241,7 +2241,7 @@ namespace MeterReading.帧格式
                             StrFrameSect += "[信息类标识] " + SdkCommon.ByteArrayToString(byteFn, 16, " ") + "\r\n";
                         }
                     }
-                    else if ((byteDirBit[0] & 0x04) == 0x04)
+                    else if ((byteRInfo0[0] & 0x04) == 0x04)
                     {
                         byte[] byteFn = byteRemainFrame.Skip(skipCount).Take(2).ToArray();
                         if (byteFn != null && byteFn.Length > 0)
@@ -2266,7 +2266,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析Fn触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析Fn触发异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -2277,7 +2277,7 @@ namespace MeterReading.帧格式
         /// </summary>
         private int GetFn(byte[] byteArray)
         {
-            int out_Int = -1;
+            int fn = -1;
             try
             {
                 // With fewer than two bytes the result stays -1.
@@ -2285,26 +2285,26 @@ namespace MeterReading.帧格式
                 {
                     // Math.Log base 2 gives a whole number only when DT1 has exactly one bit set,
                     // and the cast drops any fraction.
-                    out_Int = (int)Math.Log(byteArray[0], 2) + 1 + int.Parse(byteArray[1].ToString()) * 8;
+                    fn = (int)Math.Log(byteArray[0], 2) + 1 + byteArray[1] * 8;
                 }
             }
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议获取Fn异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议获取Fn异常: " + ex.Message.ToString());
             }
-            return out_Int;
+            return fn;
         }
 
                         
         /// <summary>
         /// 3762解析入口函数
         /// </summary>
-        /// <param name="comdate"></param>
+        /// <param name="frame"></param>
         /// <param name="pro376"></param>
         /// <param name="boardInfoTrunBCD"></param>
         /// <returns></returns>
-        public string Analysis376_2(byte[] comdate, ProtocolDll pro376, string boardInfoTrunBCD = "1")
+        public string Analysis376_2(byte[] frame, ProtocolDll pro376, string boardInfoTrunBCD = "1")
         {
             int nAFNVal_Recv = 0;
             int nFnVal_Recv = 0;
@@ -2315,41 +2315,41 @@ namespace MeterReading.帧格式
 
             try
             {             
-                if (comdate == null || comdate.Length == 0)
+                if (frame == null || frame.Length == 0)
                     return "错误报文";
 
-                if (!Analysis_FrameHead(comdate, ref skipCount))
+                if (!Analysis_FrameHead(frame, ref skipCount))
                     return "报文头部错误";
 
-                if (!Analysis_FrameLen(comdate, ref skipCount))
+                if (!Analysis_FrameLen(frame, ref skipCount))
                     return "解析到报文长度错误";
 
-                if (!Analysis_CtrlField(comdate, ref skipCount))
+                if (!Analysis_CtrlField(frame, ref skipCount))
                     return "控制域错误";
 
                 // The direction bit decides which R layout and which address layout apply. The two
                 // directions use different bit positions in R.
                 if (CtrlFieldVal.DIR == 1)
                 {
-                    if (!Analysis_RInfoUpline(comdate, ref skipCount))
+                    if (!Analysis_RInfoUpline(frame, ref skipCount))
                         return "上行信息域错误";
-                    if (!Analysis_AddrUpline(comdate, ref skipCount))
+                    if (!Analysis_AddrUpline(frame, ref skipCount))
                         return "地址域错误";
                 }
                 else
                 {
-                    if (!Analysis_RInfoDownline(comdate, ref skipCount))
+                    if (!Analysis_RInfoDownline(frame, ref skipCount))
                         return "下行的信息域错误";
-                    if (!Analysis_AddrDownline(comdate, ref skipCount))
+                    if (!Analysis_AddrDownline(frame, ref skipCount))
                         return "目的地址错误";
                 }
 
                 // Without an address field AFN and Fn are found by fixed offsets inside the frame;
                 // with one they follow it.
-                if (!Analysis_AFN(comdate, ref skipCount))
+                if (!Analysis_AFN(frame, ref skipCount))
                     return "AFN错误";
 
-                if (!Analysis_Fn(comdate, ref skipCount))
+                if (!Analysis_Fn(frame, ref skipCount))
                     return "FN错误";
 
                 // These are copied to locals so that the values reach ProAnalysis even after a
@@ -2357,29 +2357,29 @@ namespace MeterReading.帧格式
                 nAFNVal_Recv = AFNVal_Recv;
                 nFnVal_Recv = FnVal_Recv;
 
-                // From here on, comdate starts at the data unit and still ends with the checksum
+                // From here on, frame starts at the data unit and still ends with the checksum
                 // and 0x16.
-                comdate = comdate.Skip(skipCount).ToArray();
+                frame = frame.Skip(skipCount).ToArray();
 
                 if (IsAnalyze3762Frame)
                 {
                     // The last two bytes are the checksum and the end mark. Everything before them
                     // is the data unit.
-                    byte[] byteCentent = comdate.Take(comdate.Length - 2).ToArray();
-                    if (byteCentent != null && byteCentent.Length > 0)
+                    byte[] byteSection = frame.Take(frame.Length - 2).ToArray();
+                    if (byteSection != null && byteSection.Length > 0)
                     {
-                        StrFrameSect += "[报文内容] " + SdkCommon.ByteArrayToString(byteCentent, 16, " ") + "\r\n";
+                        StrFrameSect += "[报文内容] " + SdkCommon.ByteArrayToString(byteSection, 16, " ") + "\r\n";
 
-                        byteCentent = comdate.Skip(comdate.Length - 2).Take(1).ToArray();
-                        if (byteCentent != null && byteCentent.Length > 0)
+                        byteSection = frame.Skip(frame.Length - 2).Take(1).ToArray();
+                        if (byteSection != null && byteSection.Length > 0)
                         {
-                            StrFrameSect += "[校验和] " + SdkCommon.ByteArrayToString(byteCentent, 16, " ") + "\r\n";
+                            StrFrameSect += "[校验和] " + SdkCommon.ByteArrayToString(byteSection, 16, " ") + "\r\n";
                         }
 
-                        byteCentent = comdate.Skip(comdate.Length - 1).Take(1).ToArray();
-                        if (byteCentent != null && byteCentent.Length > 0)
+                        byteSection = frame.Skip(frame.Length - 1).Take(1).ToArray();
+                        if (byteSection != null && byteSection.Length > 0)
                         {
-                            StrFrameSect += "[报文尾部] " + SdkCommon.ByteArrayToString(byteCentent, 16, " ") + "\r\n";
+                            StrFrameSect += "[报文尾部] " + SdkCommon.ByteArrayToString(byteSection, 16, " ") + "\r\n";
                         }
                     }
                 }
@@ -2387,7 +2387,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析函数接口异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析函数接口异常: " + ex.Message.ToString());
             }
 
             if (IsAnalyze3762Frame)
@@ -2397,8 +2397,8 @@ namespace MeterReading.帧格式
 
             // The checksum and end mark are removed before detailed decoding, so ProAnalysis gets
             // only the data unit. This line also runs after an exception in the try block.
-            comdate = comdate.Take(comdate.Length - 2).ToArray();
-            return ProAnalysis.Analysis376_2(comdate, pro376, nAFNVal_Recv, nFnVal_Recv, boardInfoTrunBCD);
+            frame = frame.Take(frame.Length - 2).ToArray();
+            return ProAnalysis.Analysis376_2(frame, pro376, nAFNVal_Recv, nFnVal_Recv, boardInfoTrunBCD);
         }
 
         /// <summary>
@@ -2425,7 +2425,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析报文头部异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析报文头部异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -2466,7 +2466,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析报文长度异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析报文长度异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -2639,7 +2639,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析下行信息域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析下行信息域异常: " + ex.Message.ToString());
                 return false;
             }
         }
@@ -2837,7 +2837,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                (form1).DoDisplayToRichBox("3762协议解析上行信息域R异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析上行信息域R异常: " + ex.Message.ToString());
                 return false;
             }
         }

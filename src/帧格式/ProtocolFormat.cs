@@ -95,7 +95,7 @@ namespace MeterReading.帧格式
                 // returns false, nothing is appended here, so the frame loses the whole R field.
                 bool needR = SetRSection(pro376);
 
-                if (needR == true)
+                if (needR)
                 {
                     for (int i = 0; i < pro376.ProPara.ByteArrayRinfo.Length; i++)
                     {
@@ -206,8 +206,8 @@ namespace MeterReading.帧格式
             {
                 // Fn is encoded as one bit within a group of eight plus a group number. Example:
                 // Fn 1 gives 0x01, 0x00; Fn 9 gives 0x01, 0x01; Fn 48 gives 1 << 7 = 0x80, then 47
-                // / 8 = 5. Convert.ToInt16 throws for values outside the short range.
-                int fnId = Convert.ToInt16(pro376.ProPara.Fn);
+                // / 8 = 5.
+                int fnId = pro376.ProPara.Fn;
                 frame.Add((byte)(1 << ((fnId - 1) % 8)));
                 frame.Add((byte)((fnId - 1) / 8));
             }
@@ -229,10 +229,6 @@ namespace MeterReading.帧格式
         /// <returns></returns>
         public List<byte> Format_Data(List<byte> frame, ProtocolDll pro376)
         {
-            // A snapshot taken before the data field is appended. Later appends to frame do not
-            // change it.
-            byte[] frame1 = frame.ToArray();
-
             try
             {
                 // Dispatch on AFN and then Fn. A combination without a case adds no data bytes,
@@ -242,7 +238,7 @@ namespace MeterReading.帧格式
                 switch (pro376.ProPara.Afn)
                 {
                     //AFN = 0	确认和否认
-                    case 0x00:
+                    case AFN00H_CMD.AFN:
                         // Fn values other than 1 and 2 under AFN 0x00 add no data.
                         if (pro376.ProPara.Fn == 1)
                         {
@@ -257,7 +253,7 @@ namespace MeterReading.帧格式
                     case 0x01:
                         break;
                     //数据转发
-                    case 0x02:
+                    case AFN02H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //转发通信协议数据帧
@@ -272,44 +268,44 @@ namespace MeterReading.帧格式
                     case 0x12:
                         break;
                     //路由数据
-                    case 0x13:
+                    case AFN13H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //监控从节点
-                            case 1: Format_Data_Afn13F1(frame, pro376); break;
+                            case AFN13H.F1: Format_Data_Afn13F1(frame, pro376); break;
                             default:
                                 break;
                         }
                         break;
                     //请求实时主动上报
-                    case 0x14:
+                    case AFN14H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //路由抄读
-                            case 1: Format_Data_Afn14F1(frame, pro376); break;
+                            case AFN14H.F1: Format_Data_Afn14F1(frame, pro376); break;
                             //路由请求集中
-                            case 2: Format_Data_Afn14F2(frame, pro376); break;
+                            case AFN14H.F2: Format_Data_Afn14F2(frame, pro376); break;
                             //请求依通信延迟修正通信数据
-                            case 3: Format_Data_Afn14F3(frame, pro376); break;
+                            case AFN14H.F3: Format_Data_Afn14F3(frame, pro376); break;
                             //路由请求交采信息(A 相电流、电压、有功功率等)
-                            case 4: Format_Data_Afn14F4(frame, pro376); break;
+                            case AFN14H.F4: Format_Data_Afn14F4(frame, pro376); break;
                         }
                         break;
                     //文件传输
-                    case 0x15:
+                    case AFN15H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //国网传输文件
-                            case 1: Format_Data_Afn15F1(frame, pro376); break;
+                            case AFN15H.F1: Format_Data_Afn15F1(frame, pro376); break;
                         }
                         break;
 
                     //透明转发命令-并发抄表
-                    case 0xF1:
+                    case AFNF1H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //并发抄表
-                            case 1: Format_Data_AfnF1F1(frame, pro376); break;
+                            case AFNF1H.F1: Format_Data_AfnF1F1(frame, pro376); break;
                         }
                         break;
                     //南网320M协议
@@ -324,11 +320,11 @@ namespace MeterReading.帧格式
 
 
                     //下行 宽带载波
-                    case 0xF3:
+                    case AFNF3H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //限制CCO发射功率
-                            case 48: Format_Data_Afn03F48(frame, pro376); break;
+                            case AFNF3H.F48: Format_Data_Afn03F48(frame, pro376); break;
                             //读取CCO发射功率   
                             case 49: Format_Data_Afn03F48(frame, pro376); break;
 
@@ -380,15 +376,15 @@ namespace MeterReading.帧格式
 
 
                     //配置参数
-                    case 0x03:
+                    case AFN03H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //查询从节点侦听信息
-                            case 3: Format_Data_Afn03F3(frame, pro376); break;
+                            case AFN03H.F3: Format_Data_Afn03F3(frame, pro376); break;
 
-                            case 6: Format_Data_Afn03F6(frame, pro376); break; 
-                            case 9: Format_Data_Afn03F9(frame, pro376); break; 
-                            case 11: Format_Data_Afn03F11(frame, pro376); break; 
+                            case AFN03H.F6: Format_Data_Afn03F6(frame, pro376); break; 
+                            case AFN03H.F9: Format_Data_Afn03F9(frame, pro376); break; 
+                            case AFN03H.F11: Format_Data_Afn03F11(frame, pro376); break; 
                             default:
                                 break;
                         }
@@ -438,36 +434,36 @@ namespace MeterReading.帧格式
                         }
                         break;
                     //查询
-                    case 0x10:
+                    case AFN10H_CMD.AFN:
                         switch (pro376.ProPara.Fn)
                         {
                             //查询从节点信息
-                            case 2: Format_Data_Afn10F2(frame, pro376); break;
+                            case AFN10H.F2: Format_Data_Afn10F2(frame, pro376); break;
                             //查询指定从节点的上一级中继路由信息
-                            case 3: Format_Data_Afn10F3(frame, pro376); break;
+                            case AFN10H.F3: Format_Data_Afn10F3(frame, pro376); break;
 
                             //查询未抄读成功的从节点信息
-                            case 5: Format_Data_Afn10F5(frame, pro376); break;
+                            case AFN10H.F5: Format_Data_Afn10F5(frame, pro376); break;
                             //查询主动注册的从节点信息
-                            case 6: Format_Data_Afn10F6(frame, pro376); break;
+                            case AFN10H.F6: Format_Data_Afn10F6(frame, pro376); break;
                             //查询从节点ID 号信息
-                            case 7: Format_Data_Afn10F7(frame, pro376); break;
+                            case AFN10H.F7: Format_Data_Afn10F7(frame, pro376); break;
 
                             //查询HPLC载波模块从节点信息
-                            case 20: Format_Data_Afn10F20(frame, pro376); break;
+                            case AFN10H.F20: Format_Data_Afn10F20(frame, pro376); break;
                             //查询网络拓扑关系
-                            case 21: Format_Data_Afn10F21(frame, pro376); break;
+                            case AFN10H.F21: Format_Data_Afn10F21(frame, pro376); break;
                             //查询相线信息
-                            case 31: Format_Data_Afn10F31(frame, pro376); break;
+                            case AFN10H.F31: Format_Data_Afn10F31(frame, pro376); break;
                             //查询设备ID信息  
-                            case 40: Format_Data_Afn10F40(frame, pro376); break;
+                            case AFN10H.F40: Format_Data_Afn10F40(frame, pro376); break;
 
                             //查询微功率无线从节点信息
-                            case 101: Format_Data_Afn10F101(frame, pro376); break;
+                            case AFN10H.F101: Format_Data_Afn10F101(frame, pro376); break;
                             //查询HPLC载波模块节点信息
-                            case 104: Format_Data_Afn10F104(frame, pro376); break;
+                            case AFN10H.F104: Format_Data_Afn10F104(frame, pro376); break;
                             //查询宽带载波芯片信息
-                            case 112: Format_Data_Afn10F112(frame, pro376); break;
+                            case AFN10H.F112: Format_Data_Afn10F112(frame, pro376); break;
 
                             default:
                                 break;
@@ -552,20 +548,19 @@ namespace MeterReading.帧格式
                 // Adds 4 for the bytes about to be attached: 0x68, two length bytes, and 0x16. The
                 // list already holds the checksum, so the total covers the whole frame. Example:
                 // 20 bytes in the list gives 24, written as 0x18, 0x00.
-                int lenh = frame.Count + 4;
-                // Despite the names, lenfh holds the low byte and lenfl holds the high byte. The
-                // low byte is inserted first, at index 1.
-                int lenfh = lenh & 0xff;
-                int lenfl = lenh >> 8;
+                int frameLen = frame.Count + 4;
+                // The low byte is inserted first, at index 1.
+                int lenLow = frameLen & 0xff;
+                int lenHigh = frameLen >> 8;
 
                 // The inserts must stay at indexes 0, 1 and 2 in this order, so that the head is
                 // first and the length follows it low byte first.
-                frame.Insert(0, (byte)0x68);
-                // Convert.ToByte throws when lenh >> 8 exceeds 255, that is for frames of 65536
+                frame.Insert(0, 0x68);
+                // Convert.ToByte throws when frameLen >> 8 exceeds 255, that is for frames of 65536
                 // bytes or more. The catch then leaves the frame without an end byte and possibly
                 // without length bytes.
-                frame.Insert(1, Convert.ToByte(lenfh));
-                frame.Insert(2, Convert.ToByte(lenfl));
+                frame.Insert(1, Convert.ToByte(lenLow));
+                frame.Insert(2, Convert.ToByte(lenHigh));
                 frame.Add(0x16);
             }
             catch (Exception ex)
@@ -594,9 +589,7 @@ namespace MeterReading.帧格式
                 pro376.ProPara.ByteArrayRinfo = new byte[6];
 
 
-                int inTemp;
-
-                inTemp = 0;
+                int inTemp = 0;
                 // Byte 0: route flag in bit 0, attached node flag in bit 1, communication module
                 // flag in bit 2, collision test in bit 3, relay level in bits 4 to 7. Fields wider
                 // than their slot spill into the neighbouring bits and are truncated by the byte
@@ -838,8 +831,7 @@ namespace MeterReading.帧格式
                 frame.Add(0x04);
                 for (int i = 0; i < 6; i++)
                 {
-                    // byte.Parse(i.ToString()) gives the value i, so the bytes are 0x00 to 0x05.
-                    frame.Add(byte.Parse(i.ToString())); //频段
+                    frame.Add((byte)i); //频段
                 }
 
             }
@@ -1220,10 +1212,8 @@ namespace MeterReading.帧格式
 
             try
             {
-                byte[] tempData = null;
-
                 // One 6-byte slave address, reversed to low byte first.
-                tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F3Down.SlaveNodeAddr, 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F3Down.SlaveNodeAddr, 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 6, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     Array.Reverse(tempData);
@@ -1248,12 +1238,10 @@ namespace MeterReading.帧格式
 
             try
             {
-                byte[] tempData = null;
-
                 // "x4" pads the number to four hex digits, and reversing the parsed buffer puts
                 // the low byte first. Example: 300 gives "012c", which goes out as 2C 01. Numbers
                 // above 0xFFFF produce more digits than the 2-byte field.
-                tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F5Down.SlaveNodeNO.ToString("x4"), 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F5Down.SlaveNodeNO.ToString("x4"), 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 2, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     Array.Reverse(tempData);
@@ -1283,10 +1271,8 @@ namespace MeterReading.帧格式
 
             try
             {
-                byte[] tempData = null;
-
                 // Same 2-byte low-byte-first start number as F5. Example: 1 gives 01 00.
-                tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F6Down.SlaveNodeNO.ToString("x4"), 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F6Down.SlaveNodeNO.ToString("x4"), 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 2, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     Array.Reverse(tempData);
@@ -1312,10 +1298,8 @@ namespace MeterReading.帧格式
         {
             try
             {
-                byte[] tempData = null;
-
                 // "X4" uses upper-case hex digits; the parsed bytes are the same as with "x4".
-                tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F7Down.SlaveNodeStartNo.ToString("X4"), 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN10F7Down.SlaveNodeStartNo.ToString("X4"), 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 2, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     Array.Reverse(tempData);
@@ -1387,12 +1371,11 @@ namespace MeterReading.帧格式
         {
             try
             {
-                byte[] tempData = null;
                 // BitConverter writes in machine byte order, which is little endian on the Windows
                 // hosts .NET Framework runs on. So no Array.Reverse is needed here, unlike the
                 // hex-string paths. The size check is 2, so NodeStartNo is expected to be a 2-byte
                 // value.
-                tempData = BitConverter.GetBytes(pro376.StuAFN10F31Down.NodeStartNo);
+                byte[] tempData = BitConverter.GetBytes(pro376.StuAFN10F31Down.NodeStartNo);
                 SdkCommon.Basic_check_enough_space(ref tempData, 2, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     frame.AddRange(tempData);
@@ -1489,10 +1472,9 @@ namespace MeterReading.帧格式
         {
             try
             {
-                byte[] tempData = null;
                 // BitConverter output is already little endian, so it is appended without
                 // reversal. The size check expects 2 bytes.
-                tempData = BitConverter.GetBytes(pro376.StuAFN10F112Down.NodeBegin);
+                byte[] tempData = BitConverter.GetBytes(pro376.StuAFN10F112Down.NodeBegin);
                 SdkCommon.Basic_check_enough_space(ref tempData, 2, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     frame.AddRange(tempData);
@@ -1585,12 +1567,10 @@ namespace MeterReading.帧格式
         {
             try
             {
-                byte[] tempData = null;
-
                 // Layout: target address, relay level, then each relay address, all 6 bytes
                 // reversed. The relay level byte is written as set and is not derived from the
                 // array length.
-                tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN11F3Down.NodeAddr, 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN11F3Down.NodeAddr, 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 6, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     Array.Reverse(tempData);
@@ -1664,14 +1644,13 @@ namespace MeterReading.帧格式
             try
             {
                 byte[] tempData = null;
-                string timeTemp = string.Empty;
                 // DateTime.Parse uses the current culture, so the accepted StartDateTime text
                 // depends on the machine settings.
                 DateTime tempDt = DateTime.Parse(pro376.StuAFN11F5Down.StartDateTime);
                 // Decimal digits are later read as hex, which turns each pair into BCD. Example:
                 // 2024-03-05 14:30:00 gives "240305143000", which goes out reversed as 00 30 14 05
                 // 03 24, seconds first and a two-digit year last.
-                timeTemp = tempDt.Year.ToString("d4").Substring(2) + tempDt.Month.ToString("d2") + tempDt.Day.ToString("d2") + tempDt.Hour.ToString("d2") + tempDt.Minute.ToString("d2") + tempDt.Second.ToString("d2");
+                string timeTemp = tempDt.Year.ToString("d4").Substring(2) + tempDt.Month.ToString("d2") + tempDt.Day.ToString("d2") + tempDt.Hour.ToString("d2") + tempDt.Minute.ToString("d2") + tempDt.Second.ToString("d2");
                 tempData = SdkCommon.HexStringToBuffer(timeTemp, 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 6, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
@@ -1710,11 +1689,9 @@ namespace MeterReading.帧格式
         {
             try
             {
-                byte[] tempData = null;
-
                 // The network size is sent as two bytes, low byte first, through "X4". Example:
                 // 512 gives "0200", which goes out as 00 02.
-                tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN11F100Down.NetworkModel.ToString("X4"), 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(pro376.StuAFN11F100Down.NetworkModel.ToString("X4"), 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 2, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     Array.Reverse(tempData);
@@ -1746,7 +1723,7 @@ namespace MeterReading.帧格式
                 frame.Add(0x06);
                 for (int i = 0; i < 6; i++)
                 {
-                    frame.Add(byte.Parse(i.ToString())); //频段
+                    frame.Add((byte)i); //频段
                     frame.Add(pro376.StuAFN05F48Down.BandSendPower[i]); //功率
                 }
 
@@ -1779,14 +1756,14 @@ namespace MeterReading.帧格式
                 // The check byte covers exactly the first 24 bytes. A shorter buffer throws
                 // IndexOutOfRangeException here, before anything is appended, and the method
                 // returns null.
-                byte crc8 = SYS_STOR_GetFieldCheckSum(tempData, 24);
+                byte checkSum = SYS_STOR_GetFieldCheckSum(tempData, 24);
                 SdkCommon.Basic_check_enough_space(ref tempData, 24, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     frame.AddRange(tempData);
                 });
                 // The check byte follows the 24 asset bytes with no reversal; the ASCII order is
                 // kept.
-                frame.Add(crc8);
+                frame.Add(checkSum);
 
                 return frame;
             }
@@ -1800,20 +1777,20 @@ namespace MeterReading.帧格式
         /// <summary>
         /// Check byte = (byte sum + byte XOR) XOR 0x5A over the first len bytes, with the sum
         /// wrapping modulo 256. Example: bytes 0x01 and 0x02 give sum 3 and XOR 3, so 6 ^ 0x5A =
-        /// 0x5C. len must not exceed Chipid.Length.
+        /// 0x5C. len must not exceed data.Length.
         /// </summary>
-        public byte SYS_STOR_GetFieldCheckSum(byte[] Chipid, int len)
+        public byte SYS_STOR_GetFieldCheckSum(byte[] data, int len)
         {
-            byte Cdata = 0;
-            byte Cchk = 0;
+            byte sum = 0;
+            byte xor = 0;
 
             for (int i = 0; i < len; i++)
             {
-                Cdata += Chipid[i];
-                Cchk ^= Chipid[i];
+                sum += data[i];
+                xor ^= data[i];
             }
 
-            byte check = (byte)(Cdata + Cchk);
+            byte check = (byte)(sum + xor);
             check ^= 0x5A;
             return check;
         }
@@ -1896,7 +1873,7 @@ namespace MeterReading.帧格式
             try
             {
                 byte[] tempData = null;
-                byte dataContentLenth = 0x00;
+                byte dataContentLength = 0x00;
                 frame.Add(pro376.StuAFN14F1Down.ReadSign);
                 frame.Add(pro376.StuAFN14F1Down.CommunicationDelayRelatedSign);
                
@@ -1905,12 +1882,12 @@ namespace MeterReading.帧格式
                     // The length byte is derived from the content, with the cast keeping only the
                     // low eight bits. Content of exactly 256 bytes gives 0, and then no content is
                     // appended.
-                    dataContentLenth = (byte)pro376.StuAFN14F1Down.ByteArrayPacketContent.Length;
+                    dataContentLength = (byte)pro376.StuAFN14F1Down.ByteArrayPacketContent.Length;
                 }
 
-                frame.Add(dataContentLenth);
+                frame.Add(dataContentLength);
 
-                if (dataContentLenth > 0x00)
+                if (dataContentLength > 0x00)
                 {
                     tempData = pro376.StuAFN14F1Down.ByteArrayPacketContent;
                     SdkCommon.Basic_form_empty(ref tempData, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), () => frame.AddRange(tempData));
@@ -2143,9 +2120,8 @@ namespace MeterReading.帧格式
 
             try
             {
-                byte[] tempData = null;
                 string temp = strAddr.Trim().Replace(" ", string.Empty);
-                tempData = SdkCommon.HexStringToBuffer(temp, 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(temp, 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 6, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), delegate ()
                 {
                     // 逆序发送

@@ -13,13 +13,11 @@ namespace MeterReading.帧格式
             try
             {
 
-                byte[] tempData = null;
-
                 // Spaces are stripped before parsing so an address typed as grouped hex pairs
                 // parses the same as one unbroken hex string.
-                var listAddr = strAddr.Trim().Replace(" ", string.Empty);
+                var addr = strAddr.Trim().Replace(" ", string.Empty);
 
-                tempData = SdkCommon.HexStringToBuffer(listAddr, 16);
+                byte[] tempData = SdkCommon.HexStringToBuffer(addr, 16);
                 SdkCommon.Basic_check_enough_space(ref tempData, 6, SdkCommon.GetFileName(), SdkCommon.GetLineNumber(), () =>
                 {
                     // Reversed so the lowest byte of the typed address comes first in the frame.

@@ -45,7 +45,7 @@ namespace MeterReading
                 {
                     // Only the first byte is the control code. It is parsed on its own so that
                     // EnumADD shows whether an address field follows.
-                    var list = new List<byte> { byteData.Take(1).ToArray()[0] };
+                    var list = new List<byte> { byteData[0] };
 
                     //控制码C
                     r = classBaseFrameInSouthSc.ClassCtrlCode.ParseData(list);
@@ -66,7 +66,7 @@ namespace MeterReading
                     }
 
                     //用户数据区（AFN）和数据标识
-                    afn = byteData.Take(1).ToArray()[0];
+                    afn = byteData[0];
 
                     //数据标识DI   *前4字节是一个标识DI  CA用户采集表计号  +  040D检测点的状态 + E200 +8B01 
                     var dataDI = byteData.Skip(2).Take(4).ToArray();
@@ -111,7 +111,7 @@ namespace MeterReading
                 byteData = byteData.Skip(3).ToArray();
                 if (byteData != null && byteData.Length > 1)
                 {
-                    var list = new List<byte> { byteData.Take(1).ToArray()[0] };
+                    var list = new List<byte> { byteData[0] };
 
                     //控制码C
                     r = classBaseFrameInSouthSc.ClassCtrlCode.ParseData(list);
@@ -131,7 +131,7 @@ namespace MeterReading
 
                     // The seq is the byte right after the AFN. A frame that ends at the AFN throws
                     // here and the method returns false.
-                    seq = byteData.Skip(1).Take(1).ToArray()[0];
+                    seq = byteData[1];
                     r = true;
                 }
             }
@@ -192,7 +192,7 @@ namespace MeterReading
             var classProtocolInSouthSc = new ClassProtocolInSouthSC();
 
             //初始化  构建报文时
-            var r = classProtocolInSouthSc.InitialWhenBuildFrame();
+            classProtocolInSouthSc.InitialWhenBuildFrame();
 
             var d = classProtocolInSouthSc.ClassSendFrameInSC;
             d.ClassAppDataArea.AfnCode = afn;

@@ -424,7 +424,7 @@ namespace MeterReading.帧格式
             /// Two bytes, low byte first, so the remaining time ranges from 0 to 65535 in whatever
             /// unit the module reports.
             /// </summary>
-            public int RemainderTime;
+            public int RemainingTime;
         }
 
         public Struct_03_E8030311_Dn Struct_03_E8030311_DnObj;

@@ -100,7 +100,7 @@ namespace MeterReading.帧格式
                 return false;
             AfnCode = byteData[0];
             Seq = byteData[1];
-            DiStr = string.Concat(byteData.Skip(2).Take(4).Reverse().Select(b => b.ToString("X2")));
+            DiStr = SdkCommon.ByteArrayToString(byteData.Skip(2).Take(4).Reverse().ToArray());
             ByteArrayDiContent = byteData.Skip(6).Take(byteData.Count - 8).ToArray();
             return true;
         }

@@ -39,7 +39,6 @@ namespace MeterReading.帧格式
         /// <returns></returns>
         public bool InitialWhenBuildFrame()
         {
-            bool bInitRst = false;
             try
             {
                 ClassSendFrameInSC = new ClassBaseFrameInSouthSC();
@@ -86,17 +85,17 @@ namespace MeterReading.帧格式
                 {
                     listByte.Add(ClassBaseFrameInSouthSC.PacketHead);//添加帧头68
 
-                    listByte.AddRange(ClassSendFrameInSC.ClassCtrlCode.GetData().ToArray());//添加控制码
+                    listByte.AddRange(ClassSendFrameInSC.ClassCtrlCode.GetData());//添加控制码
 
                     //添加地址域 当EnumADD是带地址域时
                     if (ClassSendFrameInSC.ClassCtrlCode.EnumADD == EnumADD.Yes)
                     {
-                        listByte.AddRange(ClassSendFrameInSC.ClassAddrField.GetData().ToArray());//添加地址域或者地址域+帧序列域
+                        listByte.AddRange(ClassSendFrameInSC.ClassAddrField.GetData());//添加地址域或者地址域+帧序列域
                     }
 
                     BuildDIContentByAFNAndDI();//根据AFN、DI构建DI内容
 
-                    listByte.AddRange(ClassSendFrameInSC.ClassAppDataArea.GetData().ToArray());//添加报文域+附加域
+                    listByte.AddRange(ClassSendFrameInSC.ClassAppDataArea.GetData());//添加报文域+附加域
 
                     //添加校验和
                     Byte byCheck = SdkCommon.SumCheck(listByte.ToArray(), 1, listByte.Count - 1);//跳过帧头，对其后的全部字节求和
@@ -687,7 +686,7 @@ namespace MeterReading.帧格式
                     return false;
 
                 //判断帧头是否是104
-                if ((arrayInput.Length < 1) || (arrayInput[0] != 0x68))
+                if ((arrayInput.Length < 1) || (arrayInput[0] != ClassBaseFrameInSouthSC.PacketHead))
                 {
                     return false;
                 }
@@ -720,7 +719,7 @@ namespace MeterReading.帧格式
                         return false;
                     // The tail is looked for exactly at the position the length field implies, not
                     // by scanning, so a 0x16 inside the data is never mistaken for the end.
-                    if (arrayInput[nLenVal - 1] == 0x16)     //判断报文的帧尾是否是 0x16
+                    if (arrayInput[nLenVal - 1] == ClassBaseFrameInSouthSC.PacketEnd)     //判断报文的帧尾是否是 0x16
                         bIsContinue = true;
                 }
 
@@ -790,10 +789,7 @@ namespace MeterReading.帧格式
             bool bFlag = false; //判断报文是否正确
 
             int totalSkipCount = 0; //记录所有需要跳过的字节数
-            int tempSkipCount = 0;	//记录片段需要跳过的字节数
 
-            string strtemp = string.Empty;
-            int count = 0;
             try
             {
                 list_dataChar.AddRange(byteFrame); //把这次收到的数据放入到list_dataChar中
@@ -802,16 +798,10 @@ namespace MeterReading.帧格式
                     // indexFind is the first 0x68 in what is left of the buffer. When none
                     // remains, the loop ends and any remaining bytes are not counted in
                     // totalSkipCount.
-                    indexFind = list_dataChar.FindIndex(new Predicate<byte>(x => x == (0x68))); //找到数据帧头
-                    if ((indexFind = list_dataChar.FindIndex(new Predicate<byte>(x => x == (0x68)))) == -1) //-1表示没有找到 
+                    if ((indexFind = list_dataChar.FindIndex(new Predicate<byte>(x => x == ClassBaseFrameInSouthSC.PacketHead))) == -1) //-1表示没有找到 
                     {
                         break; ////当没有找到时，退出
                     }
-
-
-                    strtemp = SdkCommon.ByteArrayToString(list_dataChar.ToArray(), 16, " ");
-                    count = list_dataChar.Count;
-
 
 
                     // On success FindRightFrameCsg has already removed the leading junk and the
@@ -825,7 +815,6 @@ namespace MeterReading.帧格式
                         // totalSkipCount grows by one so the position still matches the original
                         // buffer.
                         list_dataChar = list_dataChar.Skip(1).ToList();
-                        tempSkipCount = totalSkipCount;
                         totalSkipCount++;
                     }
                     else
@@ -868,11 +857,10 @@ namespace MeterReading.帧格式
 
                 bool bFlag = false;
 
-                byte[] byteDataTemp = null;
                 // The candidate frame and the returned remainder both start at the found 0x68. The
                 // bytes before it are discarded and counted in skipCount even when no frame is
                 // recognized.
-                byteDataTemp = listByteData.Skip(indexfirstTag).ToArray();
+                byte[] byteDataTemp = listByteData.Skip(indexfirstTag).ToArray();
 
                 listByteData = listByteData.Skip(indexfirstTag).ToList();
                 skipCount = skipCount + indexfirstTag;
@@ -983,7 +971,7 @@ namespace MeterReading.帧格式
                 else
                     bParseRst = true;
                 // A frame without an address field passes this stage unchanged.
-                ;//不带地址域时，解析结果为OK
+                //不带地址域时，解析结果为OK
             }
             catch (System.Exception ex)
             {
@@ -1014,7 +1002,7 @@ namespace MeterReading.帧格式
                     {
                         List<byte> listTemp = new List<byte>();
 
-                        listTemp.Add(byteRemainData.Take(1).ToArray()[0]); //传进控制码域
+                        listTemp.Add(byteRemainData[0]); //传进控制码域
 
                         bParseRst = ClassReceiveFrameInSC.ClassCtrlCode.ParseData(listTemp); //调用南网控制域解析
 
@@ -1046,23 +1034,22 @@ namespace MeterReading.帧格式
                     return;
 
                 //解析长度
-                byte[] arrLenth = byteRemainData.Take(2).ToArray();
-                if (arrLenth != null && arrLenth.Length == 2)
+                byte[] arrLength = byteRemainData.Take(2).ToArray();
+                if (arrLength != null && arrLength.Length == 2)
                 {
                     // The wire order is little-endian. After the reverse the bytes are high-first,
                     // which Convert2ByteToInt expects.
-                    Array.Reverse(arrLenth); //转换为正常的
+                    Array.Reverse(arrLength); //转换为正常的
 
-                    ClassReceiveFrameInSC.Len = Convert2ByteToInt(arrLenth);
+                    ClassReceiveFrameInSC.Len = Convert2ByteToInt(arrLength);
 
                     // The declared length must equal the whole buffer. This is the only step that
                     // sets bParseRst to true, and the later stages depend on it.
                     if (ClassReceiveFrameInSC.Len == byteData.Length)
                         bParseRst = true;
-                    ; //解析成功
+                    //解析成功
 
                 }
-                ;
             }
             catch (System.Exception ex)
             {
@@ -1317,18 +1304,18 @@ namespace MeterReading.帧格式
                                         ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040204_UpObj.ReportTaskNum = SdkCommon.ParseBytesToInt(tempData, true);
                                     });
 
-                                    int num = 0;
+                                    int taskIdCount = 0;
                                     if (tempDataRemain != null)
                                     {
                                         // Whatever follows the 2-byte count is treated as a list
                                         // of 2-byte task IDs. For example, 6 remaining bytes give
                                         // 3 IDs, and an odd trailing byte is ignored. The count
                                         // field itself is not used to size the list.
-                                        num = tempDataRemain.Length / 2;
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040204_UpObj.TaskIdList = new ClassDTByAFNDI.Struct_02_E8040204_Up1[num];
+                                        taskIdCount = tempDataRemain.Length / 2;
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040204_UpObj.TaskIdList = new ClassDTByAFNDI.Struct_02_E8040204_Up1[taskIdCount];
                                     }
 
-                                    for (int i = 0; i < num; i++)
+                                    for (int i = 0; i < taskIdCount; i++)
                                     {
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
@@ -1365,18 +1352,18 @@ namespace MeterReading.帧格式
                                         };
                                     });
 
-                                    int num = 0;
+                                    int addressCount = 0;
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                     {
                                         Array.Reverse(tempData);
-                                        num = SdkCommon.ParseBytesToInt(tempData, true);
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DestinationAddressNum = num;
+                                        addressCount = SdkCommon.ParseBytesToInt(tempData, true);
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_02_E8040205_UpObj.DestinationAddressNum = addressCount;
                                     });
 
                                     // The array is sized from the 2-byte count read just above. If
-                                    // that read found too few bytes, num stays 0.
-                                    ClassDTByAFNDI.Struct_02_E8040205_Up2[] structObj = new ClassDTByAFNDI.Struct_02_E8040205_Up2[num];
-                                    for (int j = 0; j < num; j++)
+                                    // that read found too few bytes, addressCount stays 0.
+                                    ClassDTByAFNDI.Struct_02_E8040205_Up2[] structObj = new ClassDTByAFNDI.Struct_02_E8040205_Up2[addressCount];
+                                    for (int j = 0; j < addressCount; j++)
                                     {
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 6, () =>
@@ -1459,14 +1446,12 @@ namespace MeterReading.帧格式
 
                                     // Two NUL characters mean the code is blank, and "null" is
                                     // shown instead.
-                                    bool isEmpty1 = ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VendorCodeStr == "\0\0";
-                                    if (isEmpty1)
+                                    if (ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VendorCodeStr == "\0\0")
                                     {
                                         ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VendorCodeStr = "null";
                                     }
 
-                                    bool isEmpty2 = ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.ChipCodeStr == "\0\0";
-                                    if (isEmpty2)
+                                    if (ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.ChipCodeStr == "\0\0")
                                     {
                                         ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.ChipCodeStr = "null";
                                     }
@@ -1487,8 +1472,7 @@ namespace MeterReading.帧格式
                                         ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.Version = SdkCommon.ByteArrayToString(tempData, 16, string.Empty);
                                     });
 
-                                    string MessageBody = "版本：" + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VersionDate + " " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.Version + " 厂商 " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VendorCodeStr + " 芯片 " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.ChipCodeStr;
-                                    form1.ShowVersionInfo(MessageBody);
+                                    form1.ShowVersionInfo("版本：" + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VersionDate + " " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.Version + " 厂商 " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.VendorCodeStr + " 芯片 " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8000301_UpObj.ChipCodeStr);
                                     bParseRst = true;
                                     break;
                                 }
@@ -1654,15 +1638,15 @@ namespace MeterReading.帧格式
 
                             case "E8000305":
                                 {
-                                    int NumStu0 = 0;
+                                    int totalNodeCount = 0;
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                     {
                                         Array.Reverse(tempData);
-                                        NumStu0 = SdkCommon.ParseBytesToInt(tempData, true);
+                                        totalNodeCount = SdkCommon.ParseBytesToInt(tempData, true);
                                     });
                                     // The maximum shown is a fixed text and is not read from the
                                     // reply.
-                                    form1.ShowNodeNum("节点总数量:" + NumStu0.ToString() + " 支持最大节点数量:1016");
+                                    form1.ShowNodeNum("节点总数量:" + totalNodeCount.ToString() + " 支持最大节点数量:1016");
 
                                     bParseRst = true;
                                     break;
@@ -1848,8 +1832,8 @@ namespace MeterReading.帧格式
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                     {
                                         Array.Reverse(tempData);
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainderTime = SdkCommon.ParseBytesToInt(tempData, true);
-                                        form1.DisplayOutPut("剩余时长: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainderTime.ToString());
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainingTime = SdkCommon.ParseBytesToInt(tempData, true);
+                                        form1.DisplayOutPut("剩余时长: " + ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040310_UpObj.RemainingTime.ToString());
                                     });
 
                                     bParseRst = true;
@@ -1981,13 +1965,13 @@ namespace MeterReading.帧格式
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040312_UpObj.NodeInfo[i].VendorsCode = SdkCommon.GetAsciiStringByBuffer(tempData).ToString();
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040312_UpObj.NodeInfo[i].VendorsCode = SdkCommon.GetAsciiStringByBuffer(tempData);
                                         });
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 2, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040312_UpObj.NodeInfo[i].ChipCode = SdkCommon.GetAsciiStringByBuffer(tempData).ToString();
+                                            ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_03_E8040312_UpObj.NodeInfo[i].ChipCode = SdkCommon.GetAsciiStringByBuffer(tempData);
                                         });
 
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 3, () =>
@@ -2133,7 +2117,7 @@ namespace MeterReading.帧格式
                                     });
 
                                     struct_03_E8040313_UpObj.AssetInfoList = new List<ClassDTByAFNDI.Struct_03_E8040313_Up1>();
-                                    int num = 0;
+                                    int valueLength = 0;
                                     // Information elements are read as ID, length and value until
                                     // the content runs out. The value size comes from the ID table
                                     // below, not from the length byte.
@@ -2156,7 +2140,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 1;
                                                     struct_03_E8040313_Up1.StrFieldName = "厂商代码";
-                                                    num = 2;
+                                                    valueLength = 2;
                                                     break;
                                                 }
 
@@ -2164,7 +2148,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 2;
                                                     struct_03_E8040313_Up1.StrFieldName = "软件版本信息(模块)";
-                                                    num = 2;
+                                                    valueLength = 2;
                                                     break;
                                                 }
 
@@ -2172,7 +2156,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 3;
                                                     struct_03_E8040313_Up1.StrFieldName = "Bootloader版本号";
-                                                    num = 1;
+                                                    valueLength = 1;
                                                     break;
                                                 }
 
@@ -2180,7 +2164,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 1;
                                                     struct_03_E8040313_Up1.StrFieldName = "芯片厂商代码";
-                                                    num = 2;
+                                                    valueLength = 2;
                                                     break;
                                                 }
 
@@ -2188,7 +2172,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 4;
                                                     struct_03_E8040313_Up1.StrFieldName = "固件发布日期(模块)";
-                                                    num = 3;
+                                                    valueLength = 3;
                                                     break;
                                                 }
 
@@ -2196,7 +2180,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 3;
                                                     struct_03_E8040313_Up1.StrFieldName = "模块出厂MAC地址";
-                                                    num = 6;
+                                                    valueLength = 6;
                                                     break;
                                                 }
 
@@ -2204,7 +2188,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 2;
                                                     struct_03_E8040313_Up1.StrFieldName = "硬件版本信息(模块)";
-                                                    num = 2;
+                                                    valueLength = 2;
                                                     break;
                                                 }
 
@@ -2212,7 +2196,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 4;
                                                     struct_03_E8040313_Up1.StrFieldName = "硬件发布日期(模块)";
-                                                    num = 3;
+                                                    valueLength = 3;
                                                     break;
                                                 }
 
@@ -2220,7 +2204,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 2;
                                                     struct_03_E8040313_Up1.StrFieldName = "软件版本号(芯片)";
-                                                    num = 2;
+                                                    valueLength = 2;
                                                     break;
                                                 }
 
@@ -2228,7 +2212,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 4;
                                                     struct_03_E8040313_Up1.StrFieldName = "软件发布日期(芯片)";
-                                                    num = 3;
+                                                    valueLength = 3;
                                                     break;
                                                 }
 
@@ -2236,7 +2220,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 2;
                                                     struct_03_E8040313_Up1.StrFieldName = "硬件版本号(芯片)";
-                                                    num = 2;
+                                                    valueLength = 2;
                                                     break;
                                                 }
 
@@ -2244,7 +2228,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 4;
                                                     struct_03_E8040313_Up1.StrFieldName = "硬件发布日期(芯片)";
-                                                    num = 3;
+                                                    valueLength = 3;
                                                     break;
                                                 }
 
@@ -2252,7 +2236,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 2;
                                                     struct_03_E8040313_Up1.StrFieldName = "应用程序版本号";
-                                                    num = 2;
+                                                    valueLength = 2;
                                                     break;
                                                 }
 
@@ -2260,7 +2244,7 @@ namespace MeterReading.帧格式
                                                 {
                                                     struct_03_E8040313_Up1.NFormatType = 5;
                                                     struct_03_E8040313_Up1.StrFieldName = "资产编码";
-                                                    num = 24;
+                                                    valueLength = 24;
                                                     break;
                                                 }
                                         }
@@ -2269,7 +2253,7 @@ namespace MeterReading.帧格式
                                         // reversed, 2 BCD of the first two bytes, 3 hex reversed,
                                         // 4 decimal reversed, 5 hex turned into ASCII. 0 keeps
                                         // only the raw bytes.
-                                        SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, num, () =>
+                                        SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, valueLength, () =>
                                         {
                                             struct_03_E8040313_Up1.InfoElementData = tempData.ToArray();
                                             if (struct_03_E8040313_Up1.NFormatType != 0)
@@ -2556,9 +2540,9 @@ namespace MeterReading.帧格式
                                             string strDi645 = string.Empty; //数据标识,十六进制数值
                                             ClassLike645Deal sc = new ClassLike645Deal();
                                             int nDataLen = 0;
-                                            for (int i8 = 0; i8 < struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemNum; i8++)
+                                            for (int itemIndex = 0; itemIndex < struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemNum; itemIndex++)
                                             {
-                                                struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8] = new ClassDTByAFNDI.Struct_05_E8050501_Up5();
+                                                struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex] = new ClassDTByAFNDI.Struct_05_E8050501_Up5();
                                                 List<ClassLike645Deal.ThreePhaseMeterReadItemFFS> threePhaseMeterReadItem = new List<ClassLike645Deal.ThreePhaseMeterReadItemFFS>();
 
                                                 strDi645 = string.Empty;
@@ -2585,14 +2569,14 @@ namespace MeterReading.帧格式
                                                             //把几个FF条款中的基本数据块的数据内容长度加起来.
                                                             for (int i = 0; i < threePhaseMeterReadItem[0].StrArrayDi.Length; i++)
                                                             {
-                                                                nDataLen = nDataLen + sc.Get645DataItemLen(threePhaseMeterReadItem[0].StrArrayDi[i].ToString());
+                                                                nDataLen = nDataLen + sc.Get645DataItemLen(threePhaseMeterReadItem[0].StrArrayDi[i]);
                                                             }
                                                         }
                                                         else
                                                         {
                                                             nDataLen = sc.Get645DataItemLen(strDi645);
                                                         }
-                                                        struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Did = uint.Parse(strDiSc, System.Globalization.NumberStyles.AllowHexSpecifier);
+                                                        struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Did = uint.Parse(strDiSc, System.Globalization.NumberStyles.AllowHexSpecifier);
                                                     }
                                                 });
 
@@ -2602,18 +2586,18 @@ namespace MeterReading.帧格式
                                                     {
                                                         //对于FF,则需要解析出多个数据标识,因为会有多个645基本数据块含在其中.
                                                         int len = nDataLen / threePhaseMeterReadItem[0].StrArrayDi.Length;
-                                                        for (int j2 = 0; j2 < threePhaseMeterReadItem[0].StrArrayDi.Length; j2++)
+                                                        for (int j = 0; j < threePhaseMeterReadItem[0].StrArrayDi.Length; j++)
                                                         {
                                                             SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, len, () =>
                                                             {
                                                                 //处理成一个个1大项
-                                                                sc.Get645PureDataContentInSingleDataRegion(tempData.ToArray(), threePhaseMeterReadItem[0].StrArrayDi[j2].ToString(), out stu_DataItemContent_obj);
-                                                                struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data + stu_DataItemContent_obj.StrValue + ";";
+                                                                sc.Get645PureDataContentInSingleDataRegion(tempData.ToArray(), threePhaseMeterReadItem[0].StrArrayDi[j], out stu_DataItemContent_obj);
+                                                                struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data + stu_DataItemContent_obj.StrValue + ";";
                                                             });
 
                                                         }
                                                         //去掉最后的";"，再以逗号分隔各点
-                                                        struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data.TrimEnd(new char[] { ';' }) + ",";
+                                                        struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data.TrimEnd(new char[] { ';' }) + ",";
                                                     }
                                                     else
                                                     {
@@ -2621,12 +2605,12 @@ namespace MeterReading.帧格式
                                                         {
                                                             //处理成一个个1大项
                                                             sc.Get645PureDataContentInSingleDataRegion(tempData.ToArray(), strDi645, out stu_DataItemContent_obj);
-                                                            struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data + stu_DataItemContent_obj.StrValue + ",";
+                                                            struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data + stu_DataItemContent_obj.StrValue + ",";
                                                         });
 
                                                     }
                                                 }
-                                                struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[i8].Data.TrimEnd(new char[] { ',' });
+                                                struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data = struct_05_E8050501_UpObj.LoadCurveGatherAndStorage.ReadDataItemInfo.DataItemResults[itemIndex].Data.TrimEnd(new char[] { ',' });
                                             }
                                         }
                                     }
@@ -2647,16 +2631,16 @@ namespace MeterReading.帧格式
                             case "E8050502": //数据主动上报
                                 {
                                     ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050502_UpObj = new ClassDTByAFNDI.Struct_05_E8050502_Up();
-                                    byte num3 = 0;
+                                    byte dataLength = 0;
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 1, () =>
                                     {
-                                        num3 = tempData[0];
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050502_UpObj.DataLength = num3;
+                                        dataLength = tempData[0];
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050502_UpObj.DataLength = dataLength;
                                     });
 
                                     byte byteFlag = 0;
                                     string strMsg = string.Empty;
-                                    SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, num3, () =>
+                                    SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, dataLength, () =>
                                     {
                                         ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050502_UpObj.DataContent = SdkCommon.ByteArrayToHexString(tempData, string.Empty);
                                         byteFlag = tempData[0];
@@ -2711,22 +2695,22 @@ namespace MeterReading.帧格式
                             case "E8050503":
                                 {
                                     ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050503_UpObj = new ClassDTByAFNDI.Struct_05_E8050503_Up();
-                                    byte num2 = 0;
+                                    byte reportNodeNum = 0;
                                     SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 1, () =>
                                     {
-                                        num2 = tempData[0];
-                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050503_UpObj.ReportNodeNum = num2;
-                                        form1.DisplayOutPut("上报从节点数量: " + num2.ToString());
+                                        reportNodeNum = tempData[0];
+                                        ClassReceiveFrameInSC.ClassDTByAFNDI.Struct_05_E8050503_UpObj.ReportNodeNum = reportNodeNum;
+                                        form1.DisplayOutPut("上报从节点数量: " + reportNodeNum.ToString());
                                     });
 
-                                    ClassDTByAFNDI.Struct_05_E8050503_Up1[] struct_05_E8050503_Up1 = new ClassDTByAFNDI.Struct_05_E8050503_Up1[num2];
-                                    for (int i7 = 0; i7 < num2; i7++)
+                                    ClassDTByAFNDI.Struct_05_E8050503_Up1[] struct_05_E8050503_Up1 = new ClassDTByAFNDI.Struct_05_E8050503_Up1[reportNodeNum];
+                                    for (int i = 0; i < reportNodeNum; i++)
                                     {
                                         SdkCommon.Basic_analysis(ref tempDataRemain, ref tempData, 6, () =>
                                         {
                                             Array.Reverse(tempData);
-                                            struct_05_E8050503_Up1[i7] = new ClassDTByAFNDI.Struct_05_E8050503_Up1() { NodeAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty) };
-                                            form1.DisplayOutPut("从节点" + (i7 + 1) + "地址: " + struct_05_E8050503_Up1[i7].NodeAddress);
+                                            struct_05_E8050503_Up1[i] = new ClassDTByAFNDI.Struct_05_E8050503_Up1() { NodeAddress = SdkCommon.ByteArrayToString(tempData, 16, string.Empty) };
+                                            form1.DisplayOutPut("从节点" + (i + 1) + "地址: " + struct_05_E8050503_Up1[i].NodeAddress);
                                         });
 
                                     }
@@ -3062,13 +3046,13 @@ namespace MeterReading.帧格式
         /// Compares the sequence numbers of the last sent and last received data areas. Both frames
         /// must exist.
         /// </summary>
-        public bool JudgeSEQIsEquale()
+        public bool JudgeSeqIsEqual()
         {
-            bool isEqule = false;
+            bool isEqual = false;
             if (ClassReceiveFrameInSC.ClassAppDataArea.Seq == ClassSendFrameInSC.ClassAppDataArea.Seq)
-                isEqule = true;
+                isEqual = true;
 
-            return isEqule;
+            return isEqual;
         }
 
         #endregion
@@ -3087,18 +3071,17 @@ namespace MeterReading.帧格式
         {
             try
             {
-                string strDescripton = string.Empty;
-                byte bt1 = byteInput;
+                string strDescription = string.Empty;
                 // If none of the three low bits is set, the phase is unsupported or still being
                 // identified.
-                if ((byte)(bt1 & 0x07) == 0x00)
+                if ((byteInput & 0x07) == 0x00)
                     return "电表不支持或者正在识别中";
 
                 // Each of bits 0 to 2 adds its phase name or an empty slot. For example, 0x05
                 // gives "A相;;C相;".
-                strDescripton = (bt1 & 0x01) != 0x01 ? (strDescripton + ";") : (strDescripton + "A相;");
-                strDescripton = (bt1 >> 1 & 0x01) != 0x01 ? (strDescripton + ";") : (strDescripton + "B相;");
-                return (bt1 >> 2 & 0x01) != 0x01 ? (strDescripton + ";") : (strDescripton + "C相;");
+                strDescription = (byteInput & 0x01) != 0x01 ? (strDescription + ";") : (strDescription + "A相;");
+                strDescription = (byteInput >> 1 & 0x01) != 0x01 ? (strDescription + ";") : (strDescription + "B相;");
+                return (byteInput >> 2 & 0x01) != 0x01 ? (strDescription + ";") : (strDescription + "C相;");
             }
             catch (System.Exception ex)
             {

@@ -63,24 +63,19 @@ namespace MeterReading
                 switch (dataItem)
                 {
                     case "9010"://当前正向有功电能
-                        P645_9010_Down _9010Dwon = P645_9010_Down.Create(staMac);
-                        frameContent = _9010Dwon.GetData();
+                        frameContent = P645_9010_Down.Create(staMac).GetData();
                         break;
                     case "902F":
-                        P645_902F_Down _902FDwon = P645_902F_Down.Create(staMac);
-                        frameContent = _902FDwon.GetData();
+                        frameContent = P645_902F_Down.Create(staMac).GetData();
                         break;
                     case "B611":
-                        P645_B611_Down _B611Dwon = P645_B611_Down.Create(staMac);
-                        frameContent = _B611Dwon.GetData();
+                        frameContent = P645_B611_Down.Create(staMac).GetData();
                         break;
                     case "901F":
-                        P645_901F_Down _901FDwon = P645_901F_Down.Create(staMac);
-                        frameContent = _901FDwon.GetData();
+                        frameContent = P645_901F_Down.Create(staMac).GetData();
                         break;
                     case "B621":
-                        P645_B621_Down _B621Dwon = P645_B621_Down.Create(staMac);
-                        frameContent = _B621Dwon.GetData();
+                        frameContent = P645_B621_Down.Create(staMac).GetData();
                         break;
                     default:
                         break;
@@ -111,68 +106,53 @@ namespace MeterReading
                     case "00010000"://当前正向有功电能
                         // This builder gets an empty second argument, while the 02020100 and
                         // 02010100 families get their item code.
-                        P645_00010000_Down _00010000Dwon = P645_00010000_Down.Create(staMac, "");
-                        frameContent = _00010000Dwon.GetData();
+                        frameContent = P645_00010000_Down.Create(staMac, "").GetData();
                         break;
                     case "0206FF00":
-                        P645_0206FF00_Down _0206FF00Dwon = P645_0206FF00_Down.Create(staMac);
-                        frameContent = _0206FF00Dwon.GetData();
+                        frameContent = P645_0206FF00_Down.Create(staMac).GetData();
                         break;
                     case "02020100":
-                        P645_02020100_Down _02020100Dwon = P645_02020100_Down.Create(staMac, "02020100");
-                        frameContent = _02020100Dwon.GetData();
+                        frameContent = P645_02020100_Down.Create(staMac, "02020100").GetData();
                         break;
                     case "02020200":
                         // Reuses the 02020100 builder class with a different code, so the 02020100
                         // class must accept 02020200 and 02020300 as well.
-                        P645_02020100_Down _02020200Dwon = P645_02020100_Down.Create(staMac, "02020200");
-                        frameContent = _02020200Dwon.GetData();
+                        frameContent = P645_02020100_Down.Create(staMac, "02020200").GetData();
                         break;
                     case "02020300":
-                        P645_02020100_Down _02020300Dwon = P645_02020100_Down.Create(staMac, "02020300");
-                        frameContent = _02020300Dwon.GetData();
+                        frameContent = P645_02020100_Down.Create(staMac, "02020300").GetData();
                         break;
                     case "0001FF00"://当前正向有功电能块
-                        P645_0001FF00_Down _0001FF00Dwon = P645_0001FF00_Down.Create(staMac);
-                        frameContent = _0001FF00Dwon.GetData();
+                        frameContent = P645_0001FF00_Down.Create(staMac).GetData();
                         break;
                     case "02010100":
                         // Same pattern: the 02010100 class serves 02010100, 02010200 and 02010300.
-                        P645_02010100_Down _02010100Dwon1 = P645_02010100_Down.Create(staMac, "02010100");
-                        frameContent = _02010100Dwon1.GetData();
+                        frameContent = P645_02010100_Down.Create(staMac, "02010100").GetData();
                         break;
                     case "02010200":
-                        P645_02010100_Down _02010100Dwon2 = P645_02010100_Down.Create(staMac, "02010200");
-                        frameContent = _02010100Dwon2.GetData();
+                        frameContent = P645_02010100_Down.Create(staMac, "02010200").GetData();
                         break;
                     case "02010300":
-                        P645_02010100_Down _02010100Dwon3 = P645_02010100_Down.Create(staMac, "02010300");
-                        frameContent = _02010100Dwon3.GetData();
+                        frameContent = P645_02010100_Down.Create(staMac, "02010300").GetData();
                         break;
                     case "02800001":
-                        P645_02800001_Down _02800001Dwon = P645_02800001_Down.Create(staMac);
-                        frameContent = _02800001Dwon.GetData();
+                        frameContent = P645_02800001_Down.Create(staMac).GetData();
                         break;
                     case "0002FF00":
-                        P645_0002FF00_Down _0002FF00Dwon = P645_0002FF00_Down.Create(staMac);
-                        frameContent = _0002FF00Dwon.GetData();
+                        frameContent = P645_0002FF00_Down.Create(staMac).GetData();
                         break;
                     case "0202FF00":
-                        P645_0202FF00_Down _0202FF00Dwon = P645_0202FF00_Down.Create(staMac);
-                        frameContent = _0202FF00Dwon.GetData();
+                        frameContent = P645_0202FF00_Down.Create(staMac).GetData();
                         break;
                     case "0201FF00":
-                        P645_0201FF00_Down _0201FF00Dwon = P645_0201FF00_Down.Create(staMac);
-                        frameContent = _0201FF00Dwon.GetData();
+                        frameContent = P645_0201FF00_Down.Create(staMac).GetData();
                         break;
                     case "04000102":
                         // Both 04000102 and 04000101 pass an empty second argument, like 00010000.
-                        P645_04000102_Down _0400102Dwon = P645_04000102_Down.Create(staMac, "");
-                        frameContent = _0400102Dwon.GetData();
+                        frameContent = P645_04000102_Down.Create(staMac, "").GetData();
                         break;
                     case "04000101":
-                        P645_04000101_Down _0400101Dwon = P645_04000101_Down.Create(staMac, "");
-                        frameContent = _0400101Dwon.GetData();
+                        frameContent = P645_04000101_Down.Create(staMac, "").GetData();
                         break;
                     default:
                         break;

@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
-using System.Numerics;
-using DevExpress.XtraEditors;
-using NPOI;
-using NPOI.SS.Util;
-using NPOI.XSSF.Util;
-using NPOI.HSSF.UserModel;
-using NPOI.HSSF.Util;
 using MeterReading.帧格式;
 
 namespace MeterReading
@@ -56,8 +48,7 @@ namespace MeterReading
             {
                 P645_9010_Down pro = new P645_9010_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_9010_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_9010_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -72,7 +63,6 @@ namespace MeterReading
                 P645_9010_Up pro = new P645_9010_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0;
                 // Whole buffer parsed as a single frame. Unlike the later parsers, this one does
                 // not split off several frames first.
@@ -100,8 +90,7 @@ namespace MeterReading
             {
                 P645_902F_Down pro = new P645_902F_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_902F_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_902F_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -116,7 +105,6 @@ namespace MeterReading
                 P645_902F_Up pro = new P645_902F_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0;
                 if (c.Parse645UplinePacket(data, out strTest, ref n, "1", false))
                 {
@@ -142,8 +130,7 @@ namespace MeterReading
             {
                 P645_B611_Down pro = new P645_B611_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_B611_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_B611_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -158,7 +145,6 @@ namespace MeterReading
                 P645_B611_Up pro = new P645_B611_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0;
                 if (c.Parse645UplinePacket(data, out strTest, ref n, "1", false))
                 {
@@ -184,8 +170,7 @@ namespace MeterReading
             {
                 P645_901F_Down pro = new P645_901F_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_901F_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_901F_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -200,7 +185,6 @@ namespace MeterReading
                 P645_901F_Up pro = new P645_901F_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0;
                 if (c.Parse645UplinePacket(data, out strTest, ref n, "1", false))
                 {
@@ -227,8 +211,7 @@ namespace MeterReading
             {
                 P645_B621_Down pro = new P645_B621_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_B621_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_B621_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -243,7 +226,6 @@ namespace MeterReading
                 P645_B621_Up pro = new P645_B621_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0;
                 if (c.Parse645UplinePacket(data, out strTest, ref n, "1", false))
                 {
@@ -275,13 +257,11 @@ namespace MeterReading
                 ClassProtocol645 c = new ClassProtocol645();
                 if (string.IsNullOrEmpty(strValue))
                 {
-                    byte[] buff = c.Build_Stu_00010000_Downline(pMeterAddr);
-                    pro.Data = buff.ToArray();
+                    pro.Data = c.Build_Stu_00010000_Downline(pMeterAddr).ToArray();
                 }
                 else//组合有功、无功或者正向有功总电能
                 {
-                    byte[] buff = c.Build_Stu_00010000_Downline_91(pMeterAddr, strValue);
-                    pro.Data = buff.ToArray();
+                    pro.Data = c.Build_Stu_00010000_Downline_91(pMeterAddr, strValue).ToArray();
                 }
                 return pro;
             }
@@ -298,7 +278,6 @@ namespace MeterReading
                 P645_00010000_Up pro = new P645_00010000_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -330,8 +309,7 @@ namespace MeterReading
             {
                 P645_0001FF00_Down pro = new P645_0001FF00_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_0001FF00_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_0001FF00_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -347,7 +325,6 @@ namespace MeterReading
                 P645_0001FF00_Up pro = new P645_0001FF00_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -379,8 +356,7 @@ namespace MeterReading
             {
                 P645_0206FF00_Down pro = new P645_0206FF00_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_0206FF00_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_0206FF00_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -395,7 +371,6 @@ namespace MeterReading
                 P645_0206FF00_Up pro = new P645_0206FF00_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -426,8 +401,7 @@ namespace MeterReading
             {
                 P645_02020100_Down pro = new P645_02020100_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_02020100_Downline(pMeterAddr, dataItem);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_02020100_Downline(pMeterAddr, dataItem).ToArray();
                 return pro;
             }
         }
@@ -442,7 +416,6 @@ namespace MeterReading
                 P645_02020100_Up pro = new P645_02020100_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -472,8 +445,7 @@ namespace MeterReading
             {
                 P645_02010100_Down pro = new P645_02010100_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_02010100_Downline(pMeterAddr, dataItem);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_02010100_Downline(pMeterAddr, dataItem).ToArray();
                 return pro;
             }
         }
@@ -487,7 +459,6 @@ namespace MeterReading
                 P645_02010100_Up pro = new P645_02010100_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -517,8 +488,7 @@ namespace MeterReading
             {
                 P645_02800001_Down pro = new P645_02800001_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_02800001_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_02800001_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -532,7 +502,6 @@ namespace MeterReading
                 P645_02800001_Up pro = new P645_02800001_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -562,8 +531,7 @@ namespace MeterReading
             {
                 P645_0002FF00_Down pro = new P645_0002FF00_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_0002FF00_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_0002FF00_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -578,7 +546,6 @@ namespace MeterReading
                 P645_0002FF00_Up pro = new P645_0002FF00_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -608,8 +575,7 @@ namespace MeterReading
             {
                 P645_0202FF00_Down pro = new P645_0202FF00_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_0202FF00_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_0202FF00_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -623,7 +589,6 @@ namespace MeterReading
                 P645_0202FF00_Up pro = new P645_0202FF00_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -653,8 +618,7 @@ namespace MeterReading
             {
                 P645_0201FF00_Down pro = new P645_0201FF00_Down();
                 ClassProtocol645 c = new ClassProtocol645();
-                byte[] buff = c.Build_Stu_0201FF00_Downline(pMeterAddr);
-                pro.Data = buff.ToArray();
+                pro.Data = c.Build_Stu_0201FF00_Downline(pMeterAddr).ToArray();
                 return pro;
             }
         }
@@ -668,7 +632,6 @@ namespace MeterReading
                 P645_0201FF00_Up pro = new P645_0201FF00_Up() { Data = data };
                 ClassProtocol645 c = new ClassProtocol645();
                 string strTest = string.Empty;
-                ClassProtocol645 classProtocol645 = new ClassProtocol645();
                 int n = 0, sfindex = 0;
                 var content = data;
                 string res = string.Empty;
@@ -959,7 +922,7 @@ namespace MeterReading
             public ushort TaskTimeout;
             public byte BusinessCode;
             public byte ByteFunctionCode;
-            public byte Times;
+            public byte CollectInterval;
             public byte MeterType;
             public string StartTime;
             public byte CollectionCount;
@@ -972,8 +935,8 @@ namespace MeterReading
                 a.FrameContent = b;
                 // The address field comes from StaMac and CcoMac, set through
                 // Common_SetHasAddrField.
-                var classProtocol3762 = Common_InitialClassProtocol(2, "E8020201", a.Seq);
-                var frame = classProtocol3762.ClassSendFrameInSC;
+                var classProtocol = Common_InitialClassProtocol(2, "E8020201", a.Seq);
+                var frame = classProtocol.ClassSendFrameInSC;
                 Common_SetHasAddrField(a.StaMac, a.CcoMac, frame);
                 var dt = frame.ClassDTByAFNDI;
                 // TaskId and TimeOut use BitConverter, so they follow machine byte order (least
@@ -995,8 +958,8 @@ namespace MeterReading
                     BusinessCode = a.BusinessCode,
                     FeatureCodes = a.ByteFunctionCode
                 };
-                // Times feeds both the gather interval here and GatherTimeInterval below.
-                struDnData.GatherInterval.Gather = a.Times;
+                // CollectInterval feeds both the gather interval here and GatherTimeInterval below.
+                struDnData.GatherInterval.Gather = a.CollectInterval;
 
                 // The read-items block is filled from fields that only the ReadDataItem overload
                 // of Create sets. With the other overloads these stay at their defaults, and Did
@@ -1004,12 +967,12 @@ namespace MeterReading
                 struDnData.Struct_ReadDataItems.MeterType = a.MeterType;
                 struDnData.Struct_ReadDataItems.StartTime = a.StartTime;
                 struDnData.Struct_ReadDataItems.GatherNum = a.CollectionCount;
-                struDnData.Struct_ReadDataItems.GatherTimeInterval = a.Times;
+                struDnData.Struct_ReadDataItems.GatherTimeInterval = a.CollectInterval;
                 struDnData.Struct_ReadDataItems.DataItemNum = a.DataItemCount;
                 struDnData.Struct_ReadDataItems.DataIdentity = a.Did;
 
                 dt.Struct_02_E8020201_DnObj = struDnData;
-                a.Data = (classProtocol3762.GetData().ToArray());
+                a.Data = (classProtocol.GetData().ToArray());
                 return a;
             }
 
@@ -1019,7 +982,7 @@ namespace MeterReading
             public static PcsgAddUnicastReadMeterTaskDown Create(string ccoMac, string staMac, int protocolType,
                 ushort taskId, byte taskLevel, byte taskTransferFlag, ushort taskTimeout, byte taskResFlag = 0x01)
             {
-                var pcsg = new PcsgAddUnicastReadMeterTaskDown()
+                return new PcsgAddUnicastReadMeterTaskDown()
                 {
                     Seq = Pfc++,
                     CcoMac = ccoMac,
@@ -1031,7 +994,6 @@ namespace MeterReading
                     TaskResponseFlag = taskResFlag,
                     TaskTimeout = taskTimeout
                 };
-                return pcsg;
             }
 
             /// <summary>
@@ -1039,7 +1001,7 @@ namespace MeterReading
             /// </summary>
             public static PcsgAddUnicastReadMeterTaskDown Create(string ccoMac, ReadDataItem readDataItem)
             {
-                var pcsg = new PcsgAddUnicastReadMeterTaskDown()
+                return new PcsgAddUnicastReadMeterTaskDown()
                 {
                     Seq = Pfc++,
                     StaMac = readDataItem.StaMac,
@@ -1049,7 +1011,7 @@ namespace MeterReading
                     TaskTransferFlag = readDataItem.TaskTransferFlag,
                     TaskResponseFlag = readDataItem.TaskResponseFlag,
                     TaskTimeout = readDataItem.TaskTimeout,
-                    Times = readDataItem.SetCollectInterval,
+                    CollectInterval = readDataItem.SetCollectInterval,
                     ByteFunctionCode = 0x02,
                     BusinessCode = 0x02,
                     MeterType = readDataItem.MeterType,
@@ -1058,16 +1020,15 @@ namespace MeterReading
                     DataItemCount = readDataItem.DataItemCount,
                     Did = readDataItem.DID
                 };
-                return pcsg;
             }
 
             /// <summary>
             /// 添加单播抄表任务
             /// </summary>
             public static PcsgAddUnicastReadMeterTaskDown Create(string ccoMac, string staMac, ushort taskId,
-                byte taskLevel, byte taskTransferFlag, ushort taskTimeout, byte times, byte taskResonseFlag, string type)
+                byte taskLevel, byte taskTransferFlag, ushort taskTimeout, byte collectInterval, byte taskResponseFlag, string type)
             {
-                var pcsg = new PcsgAddUnicastReadMeterTaskDown()
+                return new PcsgAddUnicastReadMeterTaskDown()
                 {
                     Seq = Pfc++,
                     StaMac = staMac,
@@ -1075,22 +1036,21 @@ namespace MeterReading
                     TaskId = taskId,
                     TaskLevel = taskLevel,
                     TaskTransferFlag = taskTransferFlag,
-                    TaskResponseFlag = taskResonseFlag,
+                    TaskResponseFlag = taskResponseFlag,
                     TaskTimeout = taskTimeout,
-                    Times = times,
+                    CollectInterval = collectInterval,
                     ByteFunctionCode = 0x01,
                     BusinessCode = 0x02
                 };
-                return pcsg;
             }
 
             /// <summary>
             /// 添加单播抄表任务
             /// </summary>
             public static PcsgAddUnicastReadMeterTaskDown Create(string ccoMac, string staMac, ushort taskId,
-                byte taskLevel, byte taskTransferFlag, ushort taskTimeout, byte taskResFlag, byte bussinessCode)
+                byte taskLevel, byte taskTransferFlag, ushort taskTimeout, byte taskResFlag, byte businessCode)
             {
-                var pcsg = new PcsgAddUnicastReadMeterTaskDown()
+                return new PcsgAddUnicastReadMeterTaskDown()
                 {
                     Seq = Pfc++,
                     CcoMac = ccoMac,
@@ -1100,9 +1060,8 @@ namespace MeterReading
                     TaskTransferFlag = taskTransferFlag,
                     TaskResponseFlag = taskResFlag,
                     TaskTimeout = taskTimeout,
-                    BusinessCode = bussinessCode
+                    BusinessCode = businessCode
                 };
-                return pcsg;
             }
         }
         #endregion
@@ -1189,14 +1148,14 @@ namespace MeterReading
                 var classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 // Drops the century digits: "yyyyMMddHHmmss" is 14 characters and Substring(2)
                 // keeps YYMMDDhhmmss, 12 digits. Years are therefore sent modulo 100.
-                string ss = dt.ToString("yyyyMMddHHmmss");
-                ss = ss.Substring(2);
+                string timeText = dt.ToString("yyyyMMddHHmmss");
+                timeText = timeText.Substring(2);
                 // Read as hex, each pair of decimal digits becomes one BCD byte, six in all.
                 // Reversing puts seconds first and the two-digit year last.
-                byte[] arr2 = SdkCommon.HexStringToBuffer(ss, 16).ToArray().Reverse().ToArray();
+                byte[] bcdTime = SdkCommon.HexStringToBuffer(timeText, 16).Reverse().ToArray();
                 classDtAfnDi.Struct_06_E8060601_DnObj = new ClassDTByAFNDI.Struct_06_E8060601_Dn
                 {
-                    NowDateTime = arr2,
+                    NowDateTime = bcdTime,
                 };
                 pcsg.Data = (classProtocol.GetData().ToArray());
                 return pcsg;
@@ -1242,18 +1201,18 @@ namespace MeterReading
                     Seq = seqVal
                 };
                 var classProtocol = Common_InitialClassProtocol(0, "E8010001", pcsg.Seq);
-                var classProtocol3762Call = classProtocol.ClassSendFrameInSC;
+                var frame = classProtocol.ClassSendFrameInSC;
 
                 // Replaces the default control code: this frame is marked as coming from the slave
                 // station, downlink, with no address field.
-                classProtocol3762Call.ClassCtrlCode = new ClassCtrlCodeInSc
+                frame.ClassCtrlCode = new ClassCtrlCodeInSc
                 {
                     EnumPRM = EnumPRM.FromSlaveStation,
                     EnumDIR = EnumDIR.Downline,
                     EnumADD = EnumADD.No
                 };
 
-                var classDtAfnDi = classProtocol3762Call.ClassDTByAFNDI;
+                var classDtAfnDi = frame.ClassDTByAFNDI;
                 classDtAfnDi.Struct_00_E8010001DnObj = new ClassDTByAFNDI.Struct_00_E8010001_Dn
                 {
                     //上行报文预计延时上行时间
@@ -1296,10 +1255,10 @@ namespace MeterReading
         public class PcsgDeleteSlaveNodeAddrDown : Pcsg_base
         {
             /// <summary>
-            /// stu0Param is sent as the count as given. It is not derived from addrArray, so the
+            /// nodeCount is sent as the count as given. It is not derived from addrArray, so the
             /// caller must keep the two equal.
             /// </summary>
-            public static PcsgDeleteSlaveNodeAddrDown Create(byte stu0Param, string[] addrArray)
+            public static PcsgDeleteSlaveNodeAddrDown Create(byte nodeCount, string[] addrArray)
             {
                 PcsgDeleteSlaveNodeAddrDown pcsg = new PcsgDeleteSlaveNodeAddrDown
                 {
@@ -1309,7 +1268,7 @@ namespace MeterReading
                 var classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 classDtAfnDi.Struct_04_E8020403_DnObj = new ClassDTByAFNDI.Struct_04_E8020403_Dn
                 {
-                    NodeCount = stu0Param,  //从节点地址组数量
+                    NodeCount = nodeCount,  //从节点地址组数量
                     NodeArray = addrArray
                 };
                 pcsg.Data = (classProtocol.GetData().ToArray());
@@ -1354,8 +1313,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(2, "E8020202", pcsg.Seq);
-                var classProtocolCall = classProtocol.ClassSendFrameInSC;
-                var classDtAfnDi = classProtocolCall.ClassDTByAFNDI;
+                var classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 classDtAfnDi.Struct_02_E8020202_DnObj = new ClassDTByAFNDI.Struct_02_E8020202_Dn
                 {
                     TaskId = SdkCommon.HexStringToBuffer(taskId.ToString("x4"), 16)
@@ -1398,8 +1356,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(2, "E8030204", pcsg.Seq);
-                var classProtocolCall = classProtocol.ClassSendFrameInSC;
-                var classDtAfnDi = classProtocolCall.ClassDTByAFNDI;
+                var classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 classDtAfnDi.Struct_02_E8030204_DnObj = new ClassDTByAFNDI.Struct_02_E8030204_Dn
                 {
                     StartIndex = SdkCommon.HexStringToBuffer(startIndex.ToString("x4"), 16),
@@ -1424,8 +1381,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(2, "E8030205", pcsg.Seq);
-                var classProtocolCall = classProtocol.ClassSendFrameInSC;
-                var classDtAfnDi = classProtocolCall.ClassDTByAFNDI;
+                var classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 classDtAfnDi.Struct_02_E8030205_DnObj = new ClassDTByAFNDI.Struct_02_E8030205_Dn
                 {
                     TaskId = SdkCommon.HexStringToBuffer(taskId.ToString("x4"), 16)
@@ -1522,8 +1478,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(3, "E8030304", pcsg.Seq);
-                var classProtocol3762call = classProtocol.ClassSendFrameInSC;
-                var dt = classProtocol3762call.ClassDTByAFNDI;
+                var dt = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 dt.Struct_03_E8030304_DnObj =
                     new ClassDTByAFNDI.Struct_03_E8030304_Dn
                     {
@@ -1585,8 +1540,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(3, "E8030308", pcsg.Seq);
-                var classProtocol3762call = classProtocol.ClassSendFrameInSC;
-                var dt = classProtocol3762call.ClassDTByAFNDI;
+                var dt = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 dt.Struct_03_E8030308_DnObj =
                     new ClassDTByAFNDI.Struct_03_E8030308_Dn { NodeAddress = SdkCommon.HexStringToBuffer(address, 16) };
                 pcsg.Data = (classProtocol.GetData().ToArray());
@@ -1609,8 +1563,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(3, "E8030313", pcsg.Seq);
-                var classProtocol3762call = classProtocol.ClassSendFrameInSC;
-                var dt = classProtocol3762call.ClassDTByAFNDI;
+                var dt = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 dt.Struct_03_E8030313_DnObj =
                     new ClassDTByAFNDI.Struct_03_E8030313_Dn
                     {
@@ -1655,8 +1608,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(3, "E803030D", pcsg.Seq);
-                var classProtocol3762call = classProtocol.ClassSendFrameInSC;
-                var dt = classProtocol3762call.ClassDTByAFNDI;
+                var dt = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
 
                 dt.Struct_03_E803030D_DnObj =
                     new ClassDTByAFNDI.Struct_03_E803030D_Dn
@@ -1702,8 +1654,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(4, "E8020490", pcsg.Seq);
-                var classProtocol3762call = classProtocol.ClassSendFrameInSC;
-                var dt = classProtocol3762call.ClassDTByAFNDI;
+                var dt = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 dt.Struct_04_E8020490_DnObj = new ClassDTByAFNDI.Struct_04_E8020490_Dn
                 {
                     Band = band
@@ -1727,8 +1678,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(4, "E8020401", pcsg.Seq);
-                var classProtocol3762call = classProtocol.ClassSendFrameInSC;
-                var dt = classProtocol3762call.ClassDTByAFNDI;
+                var dt = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 dt.Struct_04_E8020401_DnObj = new ClassDTByAFNDI.Struct_04_E8020401_Dn
                 {
                     CCO = SdkCommon.HexStringToBuffer(address, 16)
@@ -1752,8 +1702,7 @@ namespace MeterReading
                     Seq = Pfc++
                 };
                 var classProtocol = Common_InitialClassProtocol(4, "E8020404", pcsg.Seq);
-                var classProtocol3762call = classProtocol.ClassSendFrameInSC;
-                var dt = classProtocol3762call.ClassDTByAFNDI;
+                var dt = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 dt.Struct_04_E8020404_DnObj = new ClassDTByAFNDI.Struct_04_E8020404_Dn
                 {
                     Flag = flag
@@ -1871,8 +1820,7 @@ namespace MeterReading
                     Seq = 0x54
                 };
                 var classProtocol = Common_InitialClassProtocol(7, "E8020701", pcsg.Seq);
-                var classProtocolCall = classProtocol.ClassSendFrameInSC;
-                ClassDTByAFNDI classDtAfnDi = classProtocolCall.ClassDTByAFNDI;
+                ClassDTByAFNDI classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 // Copies field by field into a new struct rather than storing the caller's struct.
                 classDtAfnDi.Struct_07_E8020701_DnObj = new ClassDTByAFNDI.Struct_07_E8020701_Dn
                 {
@@ -1904,8 +1852,7 @@ namespace MeterReading
                     Seq = 0x56
                 };
                 var classProtocol = Common_InitialClassProtocol(7, "E8020702", pcsg.Seq);
-                var classProtocolCall = classProtocol.ClassSendFrameInSC;
-                ClassDTByAFNDI classDtAfnDi = classProtocolCall.ClassDTByAFNDI;
+                ClassDTByAFNDI classDtAfnDi = classProtocol.ClassSendFrameInSC.ClassDTByAFNDI;
                 classDtAfnDi.Struct_07_E8020702_DnObj = new ClassDTByAFNDI.Struct_07_E8020702_Dn
                 {
                     FileSegmentIndex = struct_07_E8020702_Dn.FileSegmentIndex,
@@ -1959,15 +1906,15 @@ namespace MeterReading
                 if (confirm)
                 {
                     protocol3762.StuAFN00F1Down = new ProtocolDll.AFN00F1();
-                    buff = protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, 0x00, 0x01, protocol3762, 0, 0, pro.Pid).ToArray();
+                    buff = protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, AFN00H_CMD.AFN, AFN00H.F1, protocol3762, 0, 0, pro.Pid).ToArray();
                 }
                 else
                 {
                     protocol3762.StuAFN00F2Down = new ProtocolDll.AFN00F2();
                     protocol3762.StuAFN00F2Down.ErrorStatusWord = Convert.ToInt32(errorStatus);
-                    buff = protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, 0x00, 0x02, protocol3762, 0, 0, pro.Pid).ToArray();
+                    buff = protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCResponse, 0x03, null, null, AFN00H_CMD.AFN, AFN00H.F2, protocol3762, 0, 0, pro.Pid).ToArray();
                 }
-                pro.Data = (buff.ToArray());
+                pro.Data = buff;
                 return pro;
             }
         }
@@ -1986,7 +1933,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F1_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN, AFN03H.F1, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2072,7 +2019,7 @@ namespace MeterReading
                 };
                 // The address-field flag here is 1, so the two reversed MACs are written into the
                 // frame.
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac, 02, 1, protocol3762, 0, 1, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac, AFN02H_CMD.AFN, 1, protocol3762, 0, 1, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2090,8 +2037,8 @@ namespace MeterReading
                 var pro = new P3762_AFN03F2_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x02, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F2, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2116,7 +2063,7 @@ namespace MeterReading
                         NodeNumber = nodeNumber
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x03, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN, AFN03H.F3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2133,7 +2080,7 @@ namespace MeterReading
                 var pro = new P3762_AFN03F4_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x04, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN, AFN03H.F4, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2150,7 +2097,7 @@ namespace MeterReading
                 var pro = new P3762_AFNF3F48_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF3, 0x30, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFNF3H_CMD.AFN, AFNF3H.F48, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2167,7 +2114,7 @@ namespace MeterReading
                 var pro = new P3762_AFNF3F49_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0xF3, 0x31, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFNF3H_CMD.AFN, 0x31, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2283,8 +2230,8 @@ namespace MeterReading
                 var pro = new P3762_AFN03F5_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x05, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F5, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2308,8 +2255,8 @@ namespace MeterReading
                         DurationTime = durationTime
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x06, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F6, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2326,8 +2273,8 @@ namespace MeterReading
                 var pro = new P3762_AFN03F7_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x07, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F7, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2344,8 +2291,8 @@ namespace MeterReading
                 var pro = new P3762_AFN03F8_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x08, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F8, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2370,7 +2317,7 @@ namespace MeterReading
                     // Byte cast: a message longer than 255 bytes gets a wrapped length.
                     protocol3762.StuAFN03F9Down.MessageLength = (byte)(byteArrayMessageData.Length);
                 }
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03, 0x09, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN, AFN03H.F9, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2390,8 +2337,8 @@ namespace MeterReading
                 var pro = new P3762_AFN03F10_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x0A, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F10, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2414,8 +2361,8 @@ namespace MeterReading
                         AfnFunctionCode = bAFNFunctionCode
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x0B, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F11, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2432,8 +2379,8 @@ namespace MeterReading
                 var pro = new P3762_Afn03F12_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x0C, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F12, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2450,8 +2397,8 @@ namespace MeterReading
                 var pro = new P3762_Afn03F16_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x10, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F16, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2471,8 +2418,8 @@ namespace MeterReading
                 var pro = new P3762_Afn03F17_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x11, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F17, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2489,8 +2436,8 @@ namespace MeterReading
                 var pro = new P3762_Afn03F18_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x12, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F18, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2512,8 +2459,8 @@ namespace MeterReading
                 var pro = new P3762_Afn03F100_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x03,
-                    0x64, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN03H_CMD.AFN,
+                    AFN03H.F100, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2880,7 +2827,7 @@ namespace MeterReading
                 var pro = new P3762_AFN10F1_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x01, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F1, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2905,7 +2852,7 @@ namespace MeterReading
                         SendFrameCount = sendFrameCount
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x02, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F2, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -2933,8 +2880,8 @@ namespace MeterReading
                             SlaveNodeAddr = slaveNodeAddr
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
-                    0x03, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN,
+                    AFN10H.F3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2951,8 +2898,8 @@ namespace MeterReading
                 var pro = new P3762_Afn10F4_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
-                    0x04, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN,
+                    AFN10H.F4, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -2976,7 +2923,7 @@ namespace MeterReading
                         TotalSlaveNodeNum = totalSlaveNodeNum
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x05, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F5, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3000,8 +2947,8 @@ namespace MeterReading
                         TotalSlaveNodeNum = totalSlaveNodeNum
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
-                    0x06, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN,
+                    AFN10H.F6, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3028,8 +2975,8 @@ namespace MeterReading
                         SlaveNodeNum = count
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10,
-                    0x07, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN,
+                    AFN10H.F7, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3049,7 +2996,7 @@ namespace MeterReading
                 var pro = new P3762_Afn10F9_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x09, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F9, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3074,7 +3021,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x14, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F20, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3102,7 +3049,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x15, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F21, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3131,7 +3078,7 @@ namespace MeterReading
                             NodeNumber = nNodeNumber
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x1F, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F31, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3157,7 +3104,7 @@ namespace MeterReading
                             IdType = IdType
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x28, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F40, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3174,7 +3121,7 @@ namespace MeterReading
                 var pro = new P3762_Afn10F100_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x64, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F100, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3199,7 +3146,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x65, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F101, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3224,7 +3171,7 @@ namespace MeterReading
                             NodeNumber = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x68, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F104, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3241,7 +3188,7 @@ namespace MeterReading
                 var pro = new P3762_Afn10F111_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x6F, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F111, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3269,7 +3216,7 @@ namespace MeterReading
                             SendFrameCount = count
                         }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x10, 0x70, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN10H_CMD.AFN, AFN10H.F112, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3281,8 +3228,8 @@ namespace MeterReading
             /// <summary>
             /// Sends a node with its relay level and relay address list, AFN 11H, Fn 3.
             /// </summary>
-            public static P3762_Afn11F3_down Create(string strNodeAddr, byte adapterLevel,
-                string[] strAdpaterSubnodeAddr)
+            public static P3762_Afn11F3_down Create(string strNodeAddr, byte relayLevel,
+                string[] strRelaySubNodeAddr)
             {
                 var pro = new P3762_Afn11F3_down() { Pid = Pfc++ };
 
@@ -3291,8 +3238,8 @@ namespace MeterReading
                     StuAFN11F3Down = new ProtocolDll.AFN11F3Down
                     {
                         NodeAddr = strNodeAddr,
-                        RelayLevel = adapterLevel,
-                        StrArrayRelaySubNodeAddr = strAdpaterSubnodeAddr
+                        RelayLevel = relayLevel,
+                        StrArrayRelaySubNodeAddr = strRelaySubNodeAddr
                     }
                 };
                 pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11, 0x3, protocol3762, 0, 0, pro.Pid).ToArray());
@@ -3339,7 +3286,7 @@ namespace MeterReading
             /// AFN 11H, Fn 5. The start time is passed as a string.
             /// </summary>
             public static P3762_Afn11F5_down Create(string strStartDateTime, Int16 shDurationTime,
-                byte slaveNodeRetransTime, byte radomWaitTimeSliceCount)
+                byte slaveNodeRetransTime, byte randomWaitTimeSliceCount)
             {
                 var pro = new P3762_Afn11F5_down() { Pid = Pfc++ };
 
@@ -3350,7 +3297,7 @@ namespace MeterReading
                         StartDateTime = strStartDateTime,
                         DurationTime = shDurationTime,
                         SlaveNodeRetransTime = slaveNodeRetransTime,
-                        RandomWaitTimeSliceCount = radomWaitTimeSliceCount
+                        RandomWaitTimeSliceCount = randomWaitTimeSliceCount
                     }
                 };
                 pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x11,
@@ -3532,12 +3479,12 @@ namespace MeterReading
                 if (a.HasAddrField == true)
                 {
                     a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac,
-                        tmpStaMac, 0x13, 0x1, protocol3762, 0, 1, a.Pid).ToArray());
+                        tmpStaMac, AFN13H_CMD.AFN, AFN13H.F1, protocol3762, 0, 1, a.Pid).ToArray());
                 }
                 else
                 {
-                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x13,
-                        0x1, protocol3762, 0, 0, a.Pid).ToArray());
+                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN13H_CMD.AFN,
+                        AFN13H.F1, protocol3762, 0, 0, a.Pid).ToArray());
                 }
 
                 return a;
@@ -3548,7 +3495,7 @@ namespace MeterReading
             public static P3762_Afn13F1_down Create(string ccoMac, string staMac, int protocolType,
                 bool hasAddrFieldFlag, byte delayRelativeSign = 0x00)
             {
-                var p3762down = new P3762_Afn13F1_down
+                return new P3762_Afn13F1_down
                 {
                     Pid = Pfc++,
                     CcoMac = ccoMac,
@@ -3557,7 +3504,6 @@ namespace MeterReading
                     HasAddrField = hasAddrFieldFlag,
                     DelayRelativeSign = delayRelativeSign
                 };
-                return p3762down;
             }
         }
         #endregion
@@ -3601,7 +3547,7 @@ namespace MeterReading
                     Array.Reverse(tmpStaMac);
                 }
 
-                ProtocolDll pro = new ProtocolDll
+                ProtocolDll protocol3762 = new ProtocolDll
                 {
                     StuAFN14F1Down =
                         new ProtocolDll.AFN14F1Down
@@ -3615,14 +3561,14 @@ namespace MeterReading
                 // Without an address field the MACs are ignored entirely.
                 if (a.HasAddrField == false)
                 {
-                    a.Data = (pro.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x1,
-                        pro, 0, 0,
+                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN14H_CMD.AFN, AFN14H.F1,
+                        protocol3762, 0, 0,
                         a.Pid).ToArray());
                 }
                 else
                 {
-                    a.Data = (pro.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac,
-                        0x14, 0x1, pro, 0, 1, a.Pid).ToArray());
+                    a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, tmpCcoMac, tmpStaMac,
+                        AFN14H_CMD.AFN, AFN14H.F1, protocol3762, 0, 1, a.Pid).ToArray());
                 }
                 return a;
             }
@@ -3633,7 +3579,7 @@ namespace MeterReading
                 List<byte[]> listByteAttachedNodeAddr, bool hasAddrFieldFlag = false, string ccoMac = "",
                 byte communicationDelayRelatedSign = 0x00)
             {
-                P3762_Afn14F1_down pro = new P3762_Afn14F1_down
+                return new P3762_Afn14F1_down
                 {
                     Pid = Pfc++,
                     StaMac = staMac,
@@ -3644,7 +3590,6 @@ namespace MeterReading
                     CommunicationDelayRelatedSign = communicationDelayRelatedSign,
                     ReadSign = readSign
                 };
-                return pro;
             }
         }
         #endregion
@@ -3664,7 +3609,7 @@ namespace MeterReading
                 var pro = new P3762_AFN14F2_down() { Pid = Pfc++ };
 
                 var protocol3762 = new ProtocolDll();
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x2, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN14H_CMD.AFN, AFN14H.F2, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3691,8 +3636,8 @@ namespace MeterReading
                     protocol3762.StuAFN14F3Down.DataLen = (byte)byteArrayCorrectCommunicationDataContent.Length;
                 }
                 protocol3762.StuAFN14F3Down.ByteArrayCorrectCommunicationDataContent = byteArrayCorrectCommunicationDataContent;
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14,
-                    0x3, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN14H_CMD.AFN,
+                    AFN14H.F3, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }
@@ -3720,7 +3665,7 @@ namespace MeterReading
                         ByteArrayDataItemContent = byteArrayDataItemContent
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x14, 0x4, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN14H_CMD.AFN, AFN14H.F4, protocol3762, 0, 0, pro.Pid).ToArray());
 
                 return pro;
             }
@@ -3769,12 +3714,12 @@ namespace MeterReading
                 if (a.HasAddrField == true)
                 {
                     a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive,
-                        0x03, tmpCcoMac, tmpStaMac, 0xF1, 0x01, protocol3762, 0, 1, a.Pid).ToArray());
+                        0x03, tmpCcoMac, tmpStaMac, AFNF1H_CMD.AFN, AFNF1H.F1, protocol3762, 0, 1, a.Pid).ToArray());
                 }
                 else
                 {
                     a.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive,
-                        0x03, null, null, 0xF1, 0x01, protocol3762, 0, 0, a.Pid).ToArray());
+                        0x03, null, null, AFNF1H_CMD.AFN, AFNF1H.F1, protocol3762, 0, 0, a.Pid).ToArray());
                 }
 
                 return a;
@@ -3786,7 +3731,7 @@ namespace MeterReading
             public static P3762_AfnF1F1_down Create(string ccoMac, string staMac, int protocolType,
                 bool hasAddrFieldFlag)
             {
-                var p3762down = new P3762_AfnF1F1_down
+                return new P3762_AfnF1F1_down
                 {
                     Pid = Pfc++,
                     CcoMac = ccoMac,
@@ -3794,7 +3739,6 @@ namespace MeterReading
                     ProtocolType = protocolType,
                     HasAddrField = hasAddrFieldFlag
                 };
-                return p3762down;
             }
         }
         #endregion
@@ -3880,8 +3824,8 @@ namespace MeterReading
                         FileData = afn15F1Down.FileData
                     }
                 };
-                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x15,
-                    0x1, protocol3762, 0, 0, pro.Pid).ToArray());
+                pro.Data = (protocol3762.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN15H_CMD.AFN,
+                    AFN15H.F1, protocol3762, 0, 0, pro.Pid).ToArray());
                 return pro;
             }
         }

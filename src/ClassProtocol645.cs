@@ -304,7 +304,6 @@ namespace MeterReading
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                string strEx = ex.ToString();
                 // Any failure, such as a malformed hex address or DI, yields null, so callers must
                 // check before sending.
                 return null;
@@ -338,7 +337,7 @@ namespace MeterReading
             Array.Reverse(bcdTemp);
             list.AddRange(bcdTemp);
 
-            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "00010000", list.ToArray(), list.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "00010000", list.ToArray(), list.Count);
 
         }
 
@@ -423,7 +422,7 @@ namespace MeterReading
             Array.Reverse(bcdTemp);
             list.AddRange(bcdTemp);
 
-            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "04000102", list.ToArray(), list.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "04000102", list.ToArray(), list.Count);
 
         }
         public byte[] Build_Stu_04000101_Downline_91(string pMeterAddr, string strValue)
@@ -436,7 +435,7 @@ namespace MeterReading
             Array.Reverse(bcdTemp);
             list.AddRange(bcdTemp);
 
-            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "04000101", list.ToArray(), list.ToArray().Length);
+            return SetPacketByStrDataUnit(pMeterAddr, 0x91, "04000101", list.ToArray(), list.Count);
 
         }
         public byte[] Build_Stu_04000101_Downline(string pMeterAddr)
@@ -543,7 +542,6 @@ namespace MeterReading
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                string strEx = ex.ToString();
                 return null;
             }
         }
@@ -554,20 +552,19 @@ namespace MeterReading
         /// 检查多帧
         /// </summary>
         /// <param name="byteFrame"></param>
-        /// <param name="list376_2Frame"></param>
+        /// <param name="list645Frame"></param>
         /// <param name="nWholeFramePos"></param>
         /// <param name="strError"></param>
-        public void Check645FrameOnMultiplePacket(ref byte[] byteFrame, ref List<byte[]> list376_2Frame, ref int nWholeFramePos, ref string strError)
+        public void Check645FrameOnMultiplePacket(ref byte[] byteFrame, ref List<byte[]> list645Frame, ref int nWholeFramePos, ref string strError)
         {
             // The output list is always replaced, so frames from an earlier call are discarded.
-            list376_2Frame = new List<byte[]>();
+            list645Frame = new List<byte[]>();
             List<byte> listAddFrame = new List<byte>();
             // Each pass looks for the first 0x68 in what remains. When none is left, the loop ends
             // and any trailing bytes are dropped.
             int indexfirstTag = -1;		//首个68的下标
             bool isbGetRight = false;	//确认得到正确的一帧电表表明数据
-            int nMeterCout = 0;
-            int preNum = 0;
+            int consumedCount = 0;
             try
             {
                 listAddFrame.AddRange(byteFrame);
@@ -578,36 +575,32 @@ namespace MeterReading
                 while (listAddFrame.Count > 0)
                 {
                     indexfirstTag = listAddFrame.FindIndex(x => x == 0x68);
-                    indexfirstTag = listAddFrame.FindIndex(x => x == 0x68);
                     if (indexfirstTag == -1)
                     {
                         break;
                     }
-                    string strTest = SdkCommon.ByteArrayToString(listAddFrame.ToArray(), 16, " ");
-                    int qqq = listAddFrame.Count;
 
                     //最近的68处理
-                    isbGetRight = FindRightFrame645(list376_2Frame, ref listAddFrame, indexfirstTag, ref nMeterCout);
+                    isbGetRight = FindRightFrame645(list645Frame, ref listAddFrame, indexfirstTag, ref consumedCount);
                     if (!isbGetRight)
                     {
                         // A failed candidate only skips the one 0x68 byte, so a real frame
                         // starting inside the rejected span can still be found.
                         listAddFrame = listAddFrame.Skip(1).ToList();
-                        preNum = nMeterCout;
-                        // nMeterCout counts every byte consumed from the input: skipped junk,
+                        // consumedCount counts every byte consumed from the input: skipped junk,
                         // rejected 0x68 bytes and accepted frames.
-                        nMeterCout++;
+                        consumedCount++;
                     }
                     else
                     {
-                        nWholeFramePos = nMeterCout;
+                        nWholeFramePos = consumedCount;
                     }
                 }
                 // nWholeFramePos ends just after the last frame found; without a frame the
                 // caller's value is left unchanged.
                 if (isbGetRight)
                 {
-                    nWholeFramePos = nMeterCout;
+                    nWholeFramePos = consumedCount;
                 }
             }
             catch (Exception exc)
@@ -663,8 +656,8 @@ namespace MeterReading
         {
             // Accepts a frame only when it starts at a 0x68, its length byte fits the buffer, byte
             // 11+L is 0x16, and the checksum matches. Anything before the first 0x68 is ignored.
-            Boolean isRecoginzed = false;
-            Boolean isTempRecoginzeed = false;
+            Boolean isRecognized = false;
+            Boolean isStepOk = false;
             int nMsgLen = 0;
             int indexfirstTag = 0;
             bool haveFoundFirstTag = false;
@@ -697,12 +690,12 @@ namespace MeterReading
                     {
                         return false;
                     }
-                    isTempRecoginzeed = true;
+                    isStepOk = true;
 
                     //续判断
-                    if (isTempRecoginzeed)
+                    if (isStepOk)
                     {
-                        isTempRecoginzeed = false;
+                        isStepOk = false;
                         // Bytes 0 to 9 (head, address, second head, control, length) must be
                         // present before the length byte can be read.
                         if (arrayInput.Length < 10)
@@ -711,11 +704,11 @@ namespace MeterReading
                         }
 
                         nMsgLen = arrayInput[9];
-                        isTempRecoginzeed = true;   //数据域长度判断
+                        isStepOk = true;   //数据域长度判断
                     }
-                    if (isTempRecoginzeed)
+                    if (isStepOk)
                     {
-                        isTempRecoginzeed = false;
+                        isStepOk = false;
                         // The end byte sits at 11+L. For example, L = 4 needs at least 16 bytes.
                         if (arrayInput.Length <= 11 + nMsgLen)
                         {
@@ -724,13 +717,13 @@ namespace MeterReading
                         else
                         {
                             if (arrayInput[11 + nMsgLen] == 0x16)
-                                isTempRecoginzeed = true;
+                                isStepOk = true;
                         }
                     }
 
-                    if (isTempRecoginzeed)
+                    if (isStepOk)
                     {
-                        isTempRecoginzeed = false;
+                        isStepOk = false;
                         Byte bOriginalSumCheck = arrayInput[nMsgLen + 10];
                         Byte bNewSumCheck = 0x00;
                         //计算校验和帧格式部分[00 11][FEFEFEFE 68 1A 10 34 43 11 CC][06 01 03 35 33 33 33]
@@ -738,7 +731,7 @@ namespace MeterReading
 
                         if (bOriginalSumCheck == bNewSumCheck)
                         {
-                            isRecoginzed = true;
+                            isRecognized = true;
                             // Only the frame itself is returned, L + 12 bytes. For example, L = 4
                             // gives 16 bytes, and any trailing bytes are excluded.
                             arrayResultFrame = arrayInput.Take(nMsgLen + 12).ToArray();
@@ -748,7 +741,7 @@ namespace MeterReading
                         }
                         else if (arrayInput.Length == 20 && bOriginalSumCheck == 0x3A && bNewSumCheck == 0x8C)
                         {
-                            isRecoginzed = true;
+                            isRecognized = true;
                             arrayResultFrame = arrayInput.Take(nMsgLen + 12).ToArray();
                             nPos = nPos + (nMsgLen + 12);
                         }
@@ -765,12 +758,11 @@ namespace MeterReading
             catch (Exception exc)
             {
                 LogManage.WriteToErrorLogAsLog4Net(exc);
-                string strEx = exc.ToString();
             }
             finally
             {
             }
-            return isRecoginzed;
+            return isRecognized;
         }
         #endregion
 
@@ -789,8 +781,6 @@ namespace MeterReading
             Byte bFactSumCheck = 0;
             Byte bLen = 0;
             string strOut = string.Empty;
-            string strNLArea = string.Empty;
-            string strResultOut = string.Empty;
             int nCount = 10;
             StrucRecv.AddressStr = string.Empty;
             StrucRecv.IsSupported = true;
@@ -806,42 +796,42 @@ namespace MeterReading
             {
                 // For a frame starting at ii, the second 0x68 is at ii+7 and the length byte is at
                 // ii+9.
-                int nLen = ii + 7;
-                int index = nLen + 2;
+                int secondHeadPos = ii + 7;
+                int lenBytePos = secondHeadPos + 2;
                 // Candidates are tried in increasing order. Once the header no longer fits, no
                 // later start position can fit either.
-                if (byteArrayInputs.Count() < nLen + 1 || byteArrayInputs.Count() < index + 1)
+                if (byteArrayInputs.Length < secondHeadPos + 1 || byteArrayInputs.Length < lenBytePos + 1)
                 {
                     break;
                 }
                 if (byteArrayInputs[ii] != 0x68)
                 { continue; }
-                if (byteArrayInputs[nLen] != 0x68)
+                if (byteArrayInputs[secondHeadPos] != 0x68)
                 { continue; }
-                int nLenForData = byteArrayInputs[index];
+                int nLenForData = byteArrayInputs[lenBytePos];
 
                 // Offset of the 0x16 end byte relative to ii: 9 + L + 2. For example, L = 6 puts
                 // it at ii+17.
-                int nCountPos = 9 + nLenForData + 2;
+                int endOffset = 9 + nLenForData + 2;
                 // A frame that claims more data than was received ends the scan. No later 0x68 is
                 // tried.
-                if (byteArrayInputs.Count() < nCountPos + 1 + ii)
+                if (byteArrayInputs.Length < endOffset + 1 + ii)
                 {
                     break;
                 }
 
-                if (byteArrayInputs[nCountPos + ii] != 0x16)
+                if (byteArrayInputs[endOffset + ii] != 0x16)
                 { continue; }
 
-                byte[] byteRealFrame = new byte[nCountPos + 1];
-                Array.Copy(byteArrayInputs, ii, byteRealFrame, 0, nCountPos + 1);
+                byte[] byteRealFrame = new byte[endOffset + 1];
+                Array.Copy(byteArrayInputs, ii, byteRealFrame, 0, endOffset + 1);
                 bLen = byteRealFrame[9];
                 bFactSumCheck = byteRealFrame[10 + bLen];
                 bTemp = 0;
                 // Sum of bytes 0 .. 9+L modulo 256.
-                for (int bChkBuf = 0; bChkBuf < bLen + 10; bChkBuf++)
+                for (int k = 0; k < bLen + 10; k++)
                 {
-                    bTemp += byteRealFrame[bChkBuf];
+                    bTemp += byteRealFrame[k];
                 }
                 //0XFE68 CE 1834080200CE 10474446104C5A5A44434243 3205 1205 3754 16
                 //[fe fe fe fe 68] [20 06 12 08 00 02] [68] [CE] [0E] [33 34 30 30 42] [A6 34 34 30 35 31 32 30 30 30 30 43 31 37 38 41 43 32 30 31 41 35 42]
@@ -876,7 +866,6 @@ namespace MeterReading
 
                 StrucRecv.ControlCode = byteRealFrame[8];
 
-                strResultOut = strResultOut + StrucRecv.AddressStr + ";";
                 outStr = outStr + StrucRecv.AddressStr + ";";
                 StrucRecv.ByteArrayDataRegion = new byte[StrucRecv.DataRegionLength];
 
@@ -887,9 +876,9 @@ namespace MeterReading
                 //无数据域的报文识别
                 if (pCC != ControlCode.GetID)
                 {
-                    for (Byte bOr = 0; bOr < StrucRecv.DataRegionLength; bOr++)
+                    for (Byte k = 0; k < StrucRecv.DataRegionLength; k++)
                     {
-                        StrucRecv.ByteArrayDataRegion[bOr] = (Byte)(byteRealFrame[10 + bOr] - 0x33);
+                        StrucRecv.ByteArrayDataRegion[k] = (Byte)(byteRealFrame[10 + k] - 0x33);
                     }
                 }
 
@@ -909,10 +898,10 @@ namespace MeterReading
                             // Fallback when the identifier is not configured: the raw data bytes
                             // (still carrying +0x33) are reversed and shown as hex.
                             // Offsets 9 and 10 are taken in the frame itself, after any wake-up bytes.
-                            Byte TotalLength = byteRealFrame.Skip(9).Take(1).ToArray()[0];
-                            Byte[] SetReturn = byteRealFrame.Skip(10).Take(TotalLength).ToArray();
-                            Array.Reverse(SetReturn);
-                            outStr = SdkCommon.ByteArrayToString(SetReturn, 16, string.Empty);//否则按照简单数据解析
+                            Byte dataLen = byteRealFrame[9];
+                            Byte[] rawData = byteRealFrame.Skip(10).Take(dataLen).ToArray();
+                            Array.Reverse(rawData);
+                            outStr = SdkCommon.ByteArrayToString(rawData, 16, string.Empty);//否则按照简单数据解析
                         }
                         strOut = outStr;
                         break;
@@ -928,11 +917,11 @@ namespace MeterReading
                         if (!Get6452007PureDataContent(ref byteArrayInputs, ref outStr, nCount, StrucRecv.DataIdStr, StrucRecv.ByteArrayDataRegion, StrucRecv.AddressStr) && !isShaanXiCurveData)         //规约没有不认识的数据项编码
                         {
                             // The decoded region is reversed and shown as hex.
-                            Byte[] SetReturn = StrucRecv.ByteArrayDataRegion.ToArray(); //TotalLength
-                            if (SetReturn != null && SetReturn.Length != 0)
+                            Byte[] rawData = StrucRecv.ByteArrayDataRegion.ToArray(); //dataLen
+                            if (rawData != null && rawData.Length != 0)
                             {
-                                Array.Reverse(SetReturn);
-                                outStr = SdkCommon.ByteArrayToHexString(SetReturn, string.Empty);//否则按照简单数据解析
+                                Array.Reverse(rawData);
+                                outStr = SdkCommon.ByteArrayToHexString(rawData, string.Empty);//否则按照简单数据解析
                             }
                         }
                         strOut = outStr;
@@ -952,7 +941,6 @@ namespace MeterReading
             }
 
             // The final outStr is strOut, so the address-prefixed text built above is replaced.
-            strOut = strNLArea + strOut;
             outStr = strOut;
             return bResult;
         }
@@ -1002,7 +990,7 @@ namespace MeterReading
                             // The value starts after the 2-byte identifier and is read as
                             // datalength BCD bytes.
                             int pos = 2;
-                            strOut = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref pos, Convert.ToInt32(datalength));
+                            strOut = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref pos, datalength);
                             //需求项目:功率因数（反向有功功率因数）、无功功率、有功功率，是负值时需要处理
                             switch (strDi)
                             {
@@ -1055,8 +1043,7 @@ namespace MeterReading
                                     // minus sign. For example, "-1500" with index 1 gives
                                     // "-1.500".
                                     strOutTemp = strOutTemp.Insert(index2 + 1, ".");   //先插入小数位1为
-                                    string instr = strOutTemp.Substring(1);//截除负号
-                                    strOutTemp = "-" + instr;
+                                    strOutTemp = "-" + strOutTemp.Substring(1);//截除负号
                                 }
                                 else
                                 {
@@ -1077,8 +1064,8 @@ namespace MeterReading
                             // Both parts are read one after another from the decoded region after
                             // the 2-byte identifier, and nCountPos advances past the first part.
                             nCountPos = 2;
-                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength1), string.Empty).ToString();
-                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength2), string.Empty).ToString();
+                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, formatLength1, string.Empty);
+                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, formatLength2, string.Empty);
                             temp1 = SdkCommon.GetFormatStr(arraySps[0], temp1);
                             temp2 = SdkCommon.GetFormatStr(arraySps[1], temp2);
                             strOut = temp1 + ";" + temp2;
@@ -1123,7 +1110,7 @@ namespace MeterReading
             string strFormat = string.Empty;
             string itemDI = string.Empty;
             bool isSigned = false;
-            int protocolCode = 0;
+            int wildCard = 0;
 
             // A missing identifier shows a message box. Decoding is therefore blocked on the UI
             // until it is dismissed.
@@ -1136,7 +1123,7 @@ namespace MeterReading
                 strFormat = objInfo.ItemFormat;
                 itemDI = objInfo.ItemDI;
                 isSigned = objInfo.HasSignDigit;
-                protocolCode = objInfo.WildCard;
+                wildCard = objInfo.WildCard;
 
                 //数据项有效
                 if (datalength > 0)
@@ -1171,8 +1158,8 @@ namespace MeterReading
                                     {
                                         continue;
                                     }
-                                    string SetReturn3 = SdkCommon.GetBcdStringFromBuffer_New(byteDataRegion, nCountPos, Convert.ToInt32(datalength), string.Empty);
-                                    strOutTemp = DealSingleDataStyle(SetReturn3, strFormat, strDi);
+                                    string bcdValue = SdkCommon.GetBcdStringFromBuffer_New(byteDataRegion, nCountPos, datalength, string.Empty);
+                                    strOutTemp = DealSingleDataStyle(bcdValue, strFormat, strDi);
 
                                     switch (strDi)
                                     {
@@ -1180,7 +1167,7 @@ namespace MeterReading
                                             // wildcard 1 labels the values total, A, B, C.
                                             // Wildcard 2 labels them A, B, C. Any further values
                                             // keep their bare text.
-                                            if (protocolCode == 1)
+                                            if (wildCard == 1)
                                             {
                                                 switch (ii)
                                                 {
@@ -1198,7 +1185,7 @@ namespace MeterReading
                                                         break;
                                                 }
                                             }
-                                            if (protocolCode == 2)
+                                            if (wildCard == 2)
                                             {
                                                 switch (ii)
                                                 {
@@ -1216,7 +1203,7 @@ namespace MeterReading
                                             // wildcard 3 labels value 0 as the total and value n
                                             // as rate n. For example, five values give total and
                                             // rates 1 to 4.
-                                            if (protocolCode == 3)
+                                            if (wildCard == 3)
                                             {
                                                 strOutTemp = ii == 0 ? "总:" + strOutTemp + strUnit + ";" : "费率" + ii.ToString() + ":" + strOutTemp + strUnit + ";";
                                             }
@@ -1232,8 +1219,8 @@ namespace MeterReading
                             {
                                 // The single value starts after the 4-byte identifier.
                                 int pos = 4;
-                                strOut = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref pos, Convert.ToInt32(datalength));
-                                strOutTemp = strOut = DealSingleDataStyle(strOut, strFormat, strDi);
+                                strOut = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref pos, datalength);
+                                strOut = DealSingleDataStyle(strOut, strFormat, strDi);
 
                                 strOut = strOut + " " + strUnit;
                             }
@@ -1247,8 +1234,8 @@ namespace MeterReading
                             // As in the 1997 decoder, both parts are read from the decoded region,
                             // here after the 4-byte identifier.
                             nCountPos = 4;
-                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength1), string.Empty).ToString();
-                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, Convert.ToInt32(formatLength2), string.Empty).ToString();
+                            string temp1 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, formatLength1, string.Empty);
+                            string temp2 = SdkCommon.GetBcdStringFromBuffer(byteDataRegion, ref nCountPos, formatLength2, string.Empty);
                             temp1 = SdkCommon.GetFormatStr(arraySps[0], temp1);
                             temp2 = SdkCommon.GetFormatStr(arraySps[1], temp2);
                             strOut = temp1 + ";" + temp2;
@@ -1352,8 +1339,7 @@ namespace MeterReading
                     if (strResultOut.StartsWith("-"))
                     {
                         strResultOut = strResultOut.Insert(index + 1, ".");   //先插入小数位1为
-                        string instr = strResultOut.Substring(1);//截除负号
-                        strResultOut = "-" + instr;
+                        strResultOut = "-" + strResultOut.Substring(1);//截除负号
                     }
                     else if (strResultOut.Length > index)
                     {
@@ -1395,8 +1381,7 @@ namespace MeterReading
                     if (isStartWithSub)
                     {
                         strResultOut = strResultOut.Insert(index + 1, ".");   //先插入小数位1为
-                        string instr = strResultOut.Substring(1);//截除负号
-                        strResultOut = "-" + instr;
+                        strResultOut = "-" + strResultOut.Substring(1);//截除负号
                     }
                     else
                     {
@@ -1445,7 +1430,7 @@ namespace MeterReading
                     objInfo645.ItemName = item.Attribute("name").Value;
                     objInfo645.ItemUnit = item.Attribute("dataUnit").Value;
                     objInfo645.ReadOrSetFlag = Convert.ToInt32(item.Attribute("rw").Value);
-                    objInfo645.HasSignDigit = (item.Attribute("type").Value.ToString() == "1" ? true : false);
+                    objInfo645.HasSignDigit = item.Attribute("type").Value == "1";
                     // Every attribute read here must be present, and sjcd, rw and wildcard must be
                     // integers, or the whole entry becomes the default object.
                     objInfo645.WildCard = Convert.ToInt32(item.Attribute("wildcard").Value);
@@ -1455,7 +1440,6 @@ namespace MeterReading
             catch (Exception exc)
             {
                 LogManage.WriteToErrorLogAsLog4Net(exc);
-                string strSomeThing = exc.ToString();
             }
             finally
             {

@@ -24,10 +24,9 @@ namespace MeterReading.ToolingTools
             {
                 int p = 0;
 
-                int LEN16 = 0;
-                int i = 0;
+                int checksumStart = 0;
                 int j = 0;
-                byte framelen = 0;
+                byte checksum = 0;
                 List<byte> lisBuf = new List<byte>();
 
                 // The fixed 256-byte buffer takes 10 header bytes, the data, the checksum and the
@@ -35,10 +34,10 @@ namespace MeterReading.ToolingTools
                 // below logs and reports.
                 byte[] pFrameBuf = new byte[256];
 
-                LEN16 = p;
+                checksumStart = p;
 
-                // LEN16 is 0, so the checksum starts at this first 0x68. Anything placed before
-                // it, such as wake-up bytes, would have to stay outside the summed range.
+                // checksumStart is 0, so the checksum starts at this first 0x68. Anything placed
+                // before it, such as wake-up bytes, would have to stay outside the summed range.
                 pFrameBuf[p++] = 0x68;
                 lisBuf.Add(0x68);
 
@@ -51,7 +50,6 @@ namespace MeterReading.ToolingTools
 
 
                 //地址域
-                j = 0;
                 // Exactly 6 address bytes are read. A shorter addr array throws here.
                 for (j = 0; j < 6; j++)
                 {
@@ -78,15 +76,15 @@ namespace MeterReading.ToolingTools
                 }
 
                 //计算校验和
-                for (j = LEN16; j < p; j++)
+                for (j = checksumStart; j < p; j++)
                 {
                     // The checksum is the byte sum of everything from the first 0x68 through the
                     // last data byte, modulo 256. For example, bytes 0x68 and 0xA0 sum to 0x108,
                     // which is kept as 0x08.
-                    framelen += pFrameBuf[j];
+                    checksum += pFrameBuf[j];
                 }
-                pFrameBuf[p++] = framelen;
-                lisBuf.Add(framelen);
+                pFrameBuf[p++] = checksum;
+                lisBuf.Add(checksum);
 
                 pFrameBuf[p] = 0x16;
                 lisBuf.Add(0x16);
@@ -114,15 +112,14 @@ namespace MeterReading.ToolingTools
             {
                 int p = 0;
 
-                int LEN16 = 0;
-                int i = 0;
+                int checksumStart = 0;
                 int j = 0;
-                byte framelen = 0;
+                byte checksum = 0;
                 List<byte> lisBuf = new List<byte>();
 
                 byte[] pFrameBuf = new byte[256];
 
-                LEN16 = p;
+                checksumStart = p;
 
                 pFrameBuf[p++] = 0x68;
                 lisBuf.Add(0x68);
@@ -133,7 +130,6 @@ namespace MeterReading.ToolingTools
                 lisBuf.AddRange(addr1);
 
                 //地址域
-                j = 0;
                 for (j = 0; j < 6; j++)
                 {
                     pFrameBuf[p++] = addr1[j];
@@ -157,12 +153,12 @@ namespace MeterReading.ToolingTools
                 }
 
                 //计算校验和
-                for (j = LEN16; j < p; j++)
+                for (j = checksumStart; j < p; j++)
                 {
-                    framelen += pFrameBuf[j];
+                    checksum += pFrameBuf[j];
                 }
-                pFrameBuf[p++] = framelen;
-                lisBuf.Add(framelen);
+                pFrameBuf[p++] = checksum;
+                lisBuf.Add(checksum);
 
                 pFrameBuf[p] = 0x16;
                 lisBuf.Add(0x16);
@@ -234,7 +230,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x94;
                 frameFormat.DataLen = 0x00;
@@ -287,7 +283,7 @@ namespace MeterReading.ToolingTools
                 byte[] operatorCodeArr = SdkCommon.strToHexByte(OperatorCodeStr.PadLeft(8, '0'));
                 // Spaces are removed and the text is taken as ASCII, so two characters fill the 2
                 // value bytes. Longer text overflows the 14-byte array, and Array.Copy throws.
-                byte[] vendorCodeArr = SdkCommon.ConvertAsciiToByte(VendorCodeStr.Replace(" ", "")).ToArray();
+                byte[] vendorCodeArr = SdkCommon.ConvertAsciiToByte(VendorCodeStr.Replace(" ", ""));
                 // The value is reversed so it goes out low byte first, matching the reversal in
                 // AnalysisVendorCode.
                 Array.Reverse(vendorCodeArr);
@@ -394,7 +390,7 @@ namespace MeterReading.ToolingTools
                 Array.Reverse(dataId);
                 byte[] passwordArr = SdkCommon.strToHexByte(passwordStr.PadLeft(8, '0'));
                 byte[] operatorCodeArr = SdkCommon.strToHexByte(OperatorCodeStr.PadLeft(8, '0'));
-                byte[] chipVendorsCodeArr = SdkCommon.ConvertAsciiToByte(ChipVendorsCode.Replace(" ", "")).ToArray();
+                byte[] chipVendorsCodeArr = SdkCommon.ConvertAsciiToByte(ChipVendorsCode.Replace(" ", ""));
                 Array.Reverse(chipVendorsCodeArr);
                 byte[] dataIdAndAll = new byte[14];
                 Array.Copy(dataId, 0, dataIdAndAll, 0, dataId.Length);
@@ -439,7 +435,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x0E;
@@ -494,7 +490,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x12;
@@ -502,13 +498,13 @@ namespace MeterReading.ToolingTools
                 Array.Reverse(dataId);
                 byte[] passwordArr = SdkCommon.strToHexByte(passwordStr.PadLeft(8, '0'));
                 byte[] operatorCodeArr = SdkCommon.strToHexByte(OperatorCodeStr.PadLeft(8, '0'));
-                byte[] nodeAddressArrEnd = SdkCommon.strToHexByte(dataInfo.Replace(" ", "").PadLeft(12, '0'));
-                Array.Reverse(nodeAddressArrEnd);
+                byte[] macAddressArr = SdkCommon.strToHexByte(dataInfo.Replace(" ", "").PadLeft(12, '0'));
+                Array.Reverse(macAddressArr);
                 byte[] dataIdAndAll = new byte[18];
                 Array.Copy(dataId, 0, dataIdAndAll, 0, dataId.Length);
                 Array.Copy(passwordArr, 0, dataIdAndAll, dataId.Length, passwordArr.Length);
                 Array.Copy(operatorCodeArr, 0, dataIdAndAll, dataId.Length + passwordArr.Length, operatorCodeArr.Length);
-                Array.Copy(nodeAddressArrEnd, 0, dataIdAndAll, dataId.Length + passwordArr.Length + operatorCodeArr.Length, nodeAddressArrEnd.Length);
+                Array.Copy(macAddressArr, 0, dataIdAndAll, dataId.Length + passwordArr.Length + operatorCodeArr.Length, macAddressArr.Length);
                 frameFormat.Data = dataIdAndAll;
                 //组帧后写入
                 Framing(frameFormat, "设置模块出厂地址");
@@ -901,7 +897,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -925,7 +921,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x0D;
@@ -978,7 +974,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x0F;
@@ -1008,7 +1004,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1030,7 +1026,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x0D;
@@ -1039,26 +1035,26 @@ namespace MeterReading.ToolingTools
                 byte[] passwordArr = SdkCommon.strToHexByte(passwordStr.PadLeft(8, '0'));
                 byte[] operatorCodeArr = SdkCommon.strToHexByte(OperatorCodeStr.PadLeft(8, '0'));
                 // An unmatched label leaves 0, so 0x00 is sent as the form byte.
-                byte ProductFormArr = 0;
+                byte productFormCode = 0;
                 switch (ProductForm)
                 {
                     case "单相":
                         // The codes are 1, 2 and 4. AnalysisProductForm maps them back to the
                         // combo indexes 0, 1 and 2.
-                        ProductFormArr = 0x01;
+                        productFormCode = 0x01;
                         break;
                     case "三相":
-                        ProductFormArr = 0x02;
+                        productFormCode = 0x02;
                         break;
                     case "二采":
-                        ProductFormArr = 0x04;
+                        productFormCode = 0x04;
                         break;
                 }
                 byte[] dataIdAndAll = new byte[13];
                 Array.Copy(dataId, 0, dataIdAndAll, 0, dataId.Length);
                 Array.Copy(passwordArr, 0, dataIdAndAll, dataId.Length, passwordArr.Length);
                 Array.Copy(operatorCodeArr, 0, dataIdAndAll, dataId.Length + passwordArr.Length, operatorCodeArr.Length);
-                dataIdAndAll[12] = ProductFormArr;
+                dataIdAndAll[12] = productFormCode;
                 frameFormat.Data = dataIdAndAll;
                 //组帧后写入
                 Framing(frameFormat, "设置产品形态");
@@ -1074,7 +1070,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1095,7 +1091,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x0E;
@@ -1125,7 +1121,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1145,7 +1141,7 @@ namespace MeterReading.ToolingTools
         public void SearchBuildNo() {
             try {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1171,7 +1167,7 @@ namespace MeterReading.ToolingTools
                 // also not answered with a confirm frame.
                 form1.ActiveassetNo = false;
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1193,7 +1189,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x24;
@@ -1201,10 +1197,10 @@ namespace MeterReading.ToolingTools
                 Array.Reverse(dataId);
                 byte[] passwordArr = SdkCommon.strToHexByte(passwordStr.PadLeft(8, '0'));
                 byte[] operatorCodeArr = SdkCommon.strToHexByte(OperatorCodeStr.PadLeft(8, '0'));
-                string NetxStr = SdkCommon.AsciiToHEX(AssetNoStr);
+                string assetNoHex = SdkCommon.AsciiToHEX(AssetNoStr);
                 // The buffer must come back no longer than 24 bytes, or the copy into the 36-byte
                 // array throws.
-                byte[] AssetNoStrArr = SdkCommon.HexStringToBuffer(NetxStr, 16);
+                byte[] AssetNoStrArr = SdkCommon.HexStringToBuffer(assetNoHex, 16);
                 Array.Reverse(AssetNoStrArr);
                 byte[] dataIdAndAll = new byte[36];
                 Array.Copy(dataId, 0, dataIdAndAll, 0, dataId.Length);
@@ -1226,7 +1222,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1247,7 +1243,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x14;
                 frameFormat.DataLen = 0x24;
@@ -1278,7 +1274,7 @@ namespace MeterReading.ToolingTools
         public void SearchVoltage() {
             try {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1298,7 +1294,7 @@ namespace MeterReading.ToolingTools
         public void ReadEVENTStatus() {
             try {
                 FrameFormat frameFormat = new FrameFormat();
-                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
                 frameFormat.addr = nodeAddressArr;
                 frameFormat.ctr_Code = 0x11;
                 frameFormat.DataLen = 0x04;
@@ -1515,7 +1511,7 @@ namespace MeterReading.ToolingTools
                 frameFormat.Data = dataIdAndAll;
                 // Both frames are built before either is sent. A failure while building the second
                 // frame therefore sends nothing.
-                byte[] arr1= Framings(frameFormat);
+                byte[] frame1= Framings(frameFormat);
 
                 frameFormat.DataLen = 149;
                 byte[] dataId1 = new byte[] { 0x1A, 0xCC, 0xCC };
@@ -1526,9 +1522,9 @@ namespace MeterReading.ToolingTools
                 Array.Copy(ChipIdArr1, 0, dataIdAndAll1, dataId1.Length, ChipIdArr1.Length);
                 frameFormat.Data = dataIdAndAll1;
                 Array.Reverse(frameFormat.addr); // Framings已将地址原地翻转, 翻回后再组第二段
-                byte[] arr2 = Framings(frameFormat);
-                form1.SendData(arr1,"设置芯片ID第一段");
-                form1.SendData(arr2,"设置芯片ID第二段");
+                byte[] frame2 = Framings(frameFormat);
+                form1.SendData(frame1,"设置芯片ID第一段");
+                form1.SendData(frame2,"设置芯片ID第二段");
             }
             catch (Exception ex)
             {
@@ -1542,7 +1538,7 @@ namespace MeterReading.ToolingTools
             try
             {
                 int j = 0;
-                int j2 = 0;
+                int frameStart = 0;
                 int i;
                 byte cs = 0;
                 outBuf = new FrameFormat();
@@ -1566,8 +1562,8 @@ namespace MeterReading.ToolingTools
                         j++;
                     }
                 }
-                // j2 keeps the frame start so the checksum can begin at the first 0x68.
-                j2 = j;
+                // frameStart keeps the frame start so the checksum can begin at the first 0x68.
+                frameStart = j;
 
                 // The frame needs 0x68 at the start, 0x68 seven bytes later after the 6 address
                 // bytes, and 0x16 as its last byte.
@@ -1651,13 +1647,13 @@ namespace MeterReading.ToolingTools
                 }
 
                 // The checksum covers the frame from the first 0x68 to the end of its L data bytes.
-                for (i = j2; i < j2 + 10 + len; i++)
+                for (i = frameStart; i < frameStart + 10 + len; i++)
                 {
                     cs += inBuf[i];
                 }
                 // The checksum byte is stored for the caller; a mismatch gives false.
                 outBuf.CheckSum = inBuf[j];
-                if (cs != inBuf[j2 + 10 + len])
+                if (cs != inBuf[frameStart + 10 + len])
                 {
                     outBuf.CheckSum = inBuf[j];
                     return false;
@@ -1780,8 +1776,8 @@ namespace MeterReading.ToolingTools
                     // code 0x9F goes back to the address in txt_address.
                     case "04000705":
                         FrameFormat frameFormat = new FrameFormat();
-                        byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
-                        frameFormat.addr = SdkCommon.strToHexByte(form1.txt_address.Text.ToString().PadLeft(12, '0'));
+                        byte[] nodeAddressArr = SdkCommon.strToHexByte(form1.txt_address.Text.PadLeft(12, '0'));
+                        frameFormat.addr = nodeAddressArr;
                         frameFormat.ctr_Code = 0x9F;
                         frameFormat.DataLen = 0x00;
                         Framing(frameFormat, "");
@@ -1824,7 +1820,7 @@ namespace MeterReading.ToolingTools
                 {
                     // Each field arrives low byte first and is reversed before formatting.
                     Array.Reverse(tempData);
-                    classDTByDataId.Id_048200FF.VendorCode = SdkCommon.GetAsciiStringByBuffer(tempData).ToString();
+                    classDTByDataId.Id_048200FF.VendorCode = SdkCommon.GetAsciiStringByBuffer(tempData);
                 });
                 SdkCommon.Basic_analysis(ref b, ref tempData, 2, delegate
                 {
@@ -1840,7 +1836,7 @@ namespace MeterReading.ToolingTools
                 SdkCommon.Basic_analysis(ref b, ref tempData, 2, delegate
                 {
                     Array.Reverse(tempData);
-                    classDTByDataId.Id_048200FF.ChipManu = SdkCommon.GetAsciiStringByBuffer(tempData).ToString();
+                    classDTByDataId.Id_048200FF.ChipManu = SdkCommon.GetAsciiStringByBuffer(tempData);
                 });
                 SdkCommon.Basic_analysis(ref b, ref tempData, 3, delegate
                 {
@@ -1917,7 +1913,7 @@ namespace MeterReading.ToolingTools
                 string VendorCode = string.Empty;
                 SdkCommon.Basic_analysis(ref b, ref tempData, 2, delegate {
                     Array.Reverse(tempData);
-                    VendorCode = SdkCommon.GetAsciiStringByBuffer(tempData).ToString();
+                    VendorCode = SdkCommon.GetAsciiStringByBuffer(tempData);
                 });
                 form1.txt_VendorCode.Text = VendorCode;
             }
@@ -1979,7 +1975,7 @@ namespace MeterReading.ToolingTools
                 string ChipManu = string.Empty;
                 SdkCommon.Basic_analysis(ref b, ref tempData, 2, delegate {
                     Array.Reverse(tempData);
-                    ChipManu = SdkCommon.GetAsciiStringByBuffer(tempData).ToString();
+                    ChipManu = SdkCommon.GetAsciiStringByBuffer(tempData);
                 });
                 // The chip vendor code is written to txt_BootloaderNum, the same box the
                 // Bootloader version uses.
@@ -2473,7 +2469,6 @@ namespace MeterReading.ToolingTools
             {
                 byte[] b = info != null ? info.ToArray() : null;
                 byte[] tempData = null;
-                string ChipId=string.Empty;
                 SdkCommon.Basic_analysis(ref b, ref tempData, 24, delegate {
                     // The 24-byte dual-mode chip ID is shown in received order, without reversal,
                     // matching SetChipID, which also sends it unreversed.
@@ -2499,7 +2494,7 @@ namespace MeterReading.ToolingTools
                     Array.Reverse(tempData);
                     // The 12-byte module ID is shown with a space between bytes, so it can be
                     // edited and sent back through SetModuleID, which strips the spaces.
-                    form1.txt_ZWModuleID.Text = SdkCommon.ByteArrayToString(tempData, 16, " ").ToString();
+                    form1.txt_ZWModuleID.Text = SdkCommon.ByteArrayToString(tempData, 16, " ");
                 });
                 form1.NetFlag = false;
             }
@@ -2518,7 +2513,7 @@ namespace MeterReading.ToolingTools
                 byte[] tempData = null;
                 SdkCommon.Basic_analysis(ref b, ref tempData, 13, delegate {
                     Array.Reverse(tempData);
-                    form1.txt_ProductNum.Text = SdkCommon.ByteArrayToString(tempData, 16, " ").ToString();
+                    form1.txt_ProductNum.Text = SdkCommon.ByteArrayToString(tempData, 16, " ");
                 });
                 form1.NetFlag = false;
             }

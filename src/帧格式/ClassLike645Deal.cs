@@ -47,7 +47,7 @@ namespace MeterReading.帧格式
             String strUnit = string.Empty;//结构体中的单位 ItemUnit
 
 
-            int nTotalLength = 4;//数据项序列总长度个数
+            int diLength = 4;//数据项序列总长度个数
 
             //文件中 数据标识的字节的有顺序 
 
@@ -58,15 +58,15 @@ namespace MeterReading.帧格式
 
             // The identifier at the start of the data region is 4 bytes in the 2007 protocol and 2
             // bytes in the 1997 protocol.
-            nTotalLength = is6452007 ? 4 : 2;
+            diLength = is6452007 ? 4 : 2;
 
             if ((byteDataRegion != null) && (byteDataRegion.Length > 0))//判断输入的数据域的数据是否 有效
             {
-                byte[] byteDataDIArray = byteDataRegion.Take(nTotalLength).ToArray();//从数据域中截取出   数据项目的DI的值
+                byte[] byteDataDIArray = byteDataRegion.Take(diLength).ToArray();//从数据域中截取出   数据项目的DI的值
 
                 String strDataDI = string.Empty;
 
-                if (byteDataDIArray != null && byteDataDIArray.Length == nTotalLength)
+                if (byteDataDIArray != null && byteDataDIArray.Length == diLength)
                 {
                     // The identifier arrives low byte first. It is reversed so its hex text
                     // matches the "sjbs" attribute in the XML, for example the bytes 00 01 01 02
@@ -78,7 +78,7 @@ namespace MeterReading.帧格式
 
                 // Drops the identifier bytes and keeps only the value bytes. If the region held
                 // nothing but the identifier, the method returns false.
-                byteDataRegion = byteDataRegion.Skip(nTotalLength).ToArray();//从254645中截取出 数据域
+                byteDataRegion = byteDataRegion.Skip(diLength).ToArray();//从254645中截取出 数据域
 
                 if ((byteDataRegion == null) || (byteDataRegion.Length == 0))
                 {
@@ -135,21 +135,21 @@ namespace MeterReading.帧格式
                                     // don't make a full step are dropped.
                                     int nCount = byteDataRegion.Length / nStep;
 
-                                    for (int nStep_ = 0; nStep_ <nCount ; nStep_++)
+                                    for (int nIndex = 0; nIndex <nCount ; nIndex++)
                                     {
-                                        pos645 = nStep_ * nStep;
+                                        pos645 = nIndex * nStep;
 
                                         // With nCount as computed, every start offset lies
                                         // within the region.
                                         if (pos645 < byteDataRegion.Length)
                                         {
-                                            String strTemp_ = SdkCommon.GetBcdStringFromBuffer_New(byteDataRegion, pos645,
-                                                     Convert.ToInt32(nStep), string.Empty);//转化
+                                            String strTemp = SdkCommon.GetBcdStringFromBuffer_New(byteDataRegion, pos645,
+                                                     nStep, string.Empty);//转化
 
-                                            strCon = DealSingleDataStyle(strTemp_, strDataFormat, strDataDI, bHasSignDigit);
+                                            strCon = DealSingleDataStyle(strTemp, strDataFormat, strDataDI, bHasSignDigit);
 
-                                            strCon = nStep_ == 0 ? "总:" + strCon + strUnit + ";" :
-                                                "分" + (nStep_).ToString() + ":" + strCon + strUnit + ";";
+                                            strCon = nIndex == 0 ? "总:" + strCon + strUnit + ";" :
+                                                "分" + (nIndex).ToString() + ":" + strCon + strUnit + ";";
 
                                             strOutValue += strCon;
                                         }
@@ -162,7 +162,7 @@ namespace MeterReading.帧格式
                                     int nbuffpos = 0;
 
                                     strOutValue = SdkCommon.GetBcdStringFromBuffer(byteDataRegion,
-                                                ref nbuffpos, Convert.ToInt32(nStep), string.Empty);//转化
+                                                ref nbuffpos, nStep, string.Empty);//转化
 
                                     strCon = DealSingleDataStyle(strOutValue, strDataFormat, strDataDI, bHasSignDigit);
 
@@ -191,11 +191,11 @@ namespace MeterReading.帧格式
                                 // Both reads advance pos645 through the shared ref, so the time is
                                 // taken directly after the value bytes.
                                 String strOut = SdkCommon.GetBcdStringFromBuffer(byteDataRegion,
-                                            ref pos645, Convert.ToInt32(nDataGsLen), string.Empty);//转化
+                                            ref pos645, nDataGsLen, string.Empty);//转化
 
 
                                 String strTimeOut = SdkCommon.GetBcdStringFromBuffer(byteDataRegion,
-                                            ref pos645, Convert.ToInt32(nTimeGsLen), string.Empty);//转化
+                                            ref pos645, nTimeGsLen, string.Empty);//转化
 
 
 
@@ -297,7 +297,7 @@ namespace MeterReading.帧格式
                                         if (nPos < bytePureDataRegion.Length)
                                         {
                                             String strTemp = SdkCommon.GetBcdStringFromBuffer_New(bytePureDataRegion, nPos,
-                                                     Convert.ToInt32(nStep), string.Empty);//转化
+                                                     nStep, string.Empty);//转化
 
                                             strCon = DealSingleDataStyle(strTemp, strDataFormat, strReadDi, bHasSignDigit);
 
@@ -313,7 +313,7 @@ namespace MeterReading.帧格式
                                     int nBuffPos = 0;
 
                                     strOutValue = SdkCommon.GetBcdStringFromBuffer(bytePureDataRegion,
-                                                ref nBuffPos, Convert.ToInt32(nStep), string.Empty);//转化
+                                                ref nBuffPos, nStep, string.Empty);//转化
 
                                     strCon = DealSingleDataStyle(strOutValue, strDataFormat, strReadDi, bHasSignDigit);
 
@@ -338,10 +338,10 @@ namespace MeterReading.帧格式
                                 int nTimeLen = strFormatParts[1].Replace(".", string.Empty).Length / 2;//时钟宽度
 
                                 String strData = SdkCommon.GetBcdStringFromBuffer(bytePureDataRegion,
-                                            ref nPos, Convert.ToInt32(nDataLen), string.Empty);//转化
+                                            ref nPos, nDataLen, string.Empty);//转化
 
                                 String strTime = SdkCommon.GetBcdStringFromBuffer(bytePureDataRegion,
-                                            ref nPos, Convert.ToInt32(nTimeLen), string.Empty);//转化
+                                            ref nPos, nTimeLen, string.Empty);//转化
 
                                 strData = SdkCommon.GetFormatStr(strFormatParts[0], strData);
                                 strTime = SdkCommon.GetFormatStr(strFormatParts[1], strTime);
@@ -474,9 +474,7 @@ namespace MeterReading.帧格式
                         // Substring(1) followed by "-" + rebuilds the same string.
                         strOut_Upline = strOut_Upline.Insert(nIndex + 1, ".");
 
-                        String strRight = strOut_Upline.Substring(1);
-
-                        strOut_Upline = "-" + strRight;
+                        strOut_Upline = "-" + strOut_Upline.Substring(1);
                     }
                     else
                     {
@@ -600,7 +598,7 @@ namespace MeterReading.帧格式
 
                     tryGetObj_645.ReadOrSetFlag = Convert.ToInt32(eleFirstFn.Attribute("rw").Value);//操作类型,读、写、读后写...
 
-                    tryGetObj_645.HasSignDigit = eleFirstFn.Attribute("type").Value.ToString() == "1" ? true : false; //是否有符合标识
+                    tryGetObj_645.HasSignDigit = eleFirstFn.Attribute("type").Value == "1"; //是否有符合标识
 
                 }
                 else
@@ -641,7 +639,7 @@ namespace MeterReading.帧格式
 
             int nBeginIndex = 0;//起始下标
 
-            int nDateFieldLength = 0;//数据域字节长度
+            int nDataFieldLength = 0;//数据域字节长度
 
 
             bool bHasFoundBeginFlag = false;
@@ -704,7 +702,7 @@ namespace MeterReading.帧格式
                             return bIsExistedFrame = false;//这里不退出 会导致 下面的 出错误  下标 越界
                         }
                         // Index 9 holds the data length, at most 255 bytes.
-                        nDateFieldLength = arrayInput[9];//第三步 获得数据域字节长度
+                        nDataFieldLength = arrayInput[9];//第三步 获得数据域字节长度
 
                         bStepResult = true;
                     }
@@ -716,7 +714,7 @@ namespace MeterReading.帧格式
 
                         // Bounds check for the terminator read below: it sits at index 11 +
                         // length, so the array needs more than 11 + length bytes.
-                        if (arrayInput.Length > 11 + nDateFieldLength == false)//下标比长度大
+                        if (arrayInput.Length > 11 + nDataFieldLength == false)//下标比长度大
                         {
                             return false;
                         }
@@ -725,7 +723,7 @@ namespace MeterReading.帧格式
                         // is one byte, 9 is the data length, the data starts at 10, the checksum
                         // is at 10 + length and 0x16 is at 11 + length. With a length of 4 the
                         // frame is 16 bytes and 0x16 is at index 15.
-                        if (arrayInput[11 + nDateFieldLength] != 0x16)//帧 结束符号 有问题
+                        if (arrayInput[11 + nDataFieldLength] != 0x16)//帧 结束符号 有问题
                         {
                             return bIsExistedFrame = false;//这里不退出 会导致 下面的 出错误  下标 越界
                         }
@@ -739,10 +737,10 @@ namespace MeterReading.帧格式
                         bStepResult = false;
 
                         // 如果没有错误，计算检验和
-                        byte byte_SumReal = arrayInput[(nDateFieldLength + 10)];//实际的求和字节
+                        byte byte_SumReal = arrayInput[(nDataFieldLength + 10)];//实际的求和字节
                         byte byte_SumCalc = 0;//计算的求和字节
 
-                        bool bComputeResult = SumCheck(arrayInput, nDateFieldLength, ref byte_SumCalc);
+                        bool bComputeResult = SumCheck(arrayInput, nDataFieldLength, ref byte_SumCalc);
 
 
 
@@ -764,9 +762,9 @@ namespace MeterReading.帧格式
                             bIsExistedFrame = true;
                             // The whole frame is 12 bytes longer than the data region: 10 header
                             // bytes, the checksum and 0x16.
-                            arrayResultFrame = arrayInput.Take(nDateFieldLength + 12).ToArray();
+                            arrayResultFrame = arrayInput.Take(nDataFieldLength + 12).ToArray();
 
-                            nPos = nPos + (nDateFieldLength + 12);//数组的偏移    前面 数据前导字节 +数据域 + 数据域前面的 +  数据后的结束 16
+                            nPos = nPos + (nDataFieldLength + 12);//数组的偏移    前面 数据前导字节 +数据域 + 数据域前面的 +  数据后的结束 16
                         }
                         else
                         {
@@ -823,9 +821,9 @@ namespace MeterReading.帧格式
                     // 0x170, which keeps 0x70. The loop reads 10 + nInputLen bytes, so the caller
                     // must pass an array at least that long. Single_645_Recognize has already
                     // checked this.
-                    for (int Id = 0; Id < 10 + nInputLen; Id++)
+                    for (int i = 0; i < 10 + nInputLen; i++)
                     {
-                        byteTotalSum += byteInput[Id];
+                        byteTotalSum += byteInput[i];
                     }
                 }
 
@@ -874,42 +872,42 @@ namespace MeterReading.帧格式
             List<ThreePhaseMeterReadItemFFS> ThreePhaseMeterReadItemFF_ =
               new List<ThreePhaseMeterReadItemFFS>();
 
-            ThreePhaseMeterReadItemFFS Min_19971 = new ThreePhaseMeterReadItemFFS
+            ThreePhaseMeterReadItemFFS item061201FF = new ThreePhaseMeterReadItemFFS
             {
                 DataItem = "061201FF",
                 StrArrayDi = new string[] { "02010100", "02010200", "02010300" }
             };
 
-            ThreePhaseMeterReadItemFFS Min_19972 = new ThreePhaseMeterReadItemFFS
+            ThreePhaseMeterReadItemFFS item061202FF = new ThreePhaseMeterReadItemFFS
             {
                 DataItem = "061202FF",
                 StrArrayDi = new string[] { "02020100", "02020200", "02020300" }
             };
 
             //文件中 数据标识的字节的有顺序 
-            ThreePhaseMeterReadItemFFS Min_19973 = new ThreePhaseMeterReadItemFFS
+            ThreePhaseMeterReadItemFFS item061203FF = new ThreePhaseMeterReadItemFFS
             {
                 DataItem = "061203FF",
                 StrArrayDi = new string[] { "02030000", "02030100", "02030200", "02030300" }
             };
 
-            ThreePhaseMeterReadItemFFS Min_19974 = new ThreePhaseMeterReadItemFFS
+            ThreePhaseMeterReadItemFFS item061204FF = new ThreePhaseMeterReadItemFFS
             {
                 DataItem = "061204FF",
                 StrArrayDi = new string[] { "02040000", "02040100", "02040200", "02040300" }
             };
 
-            ThreePhaseMeterReadItemFFS Min_19975 = new ThreePhaseMeterReadItemFFS
+            ThreePhaseMeterReadItemFFS item061205FF = new ThreePhaseMeterReadItemFFS
             {
                 DataItem = "061205FF",
                 StrArrayDi = new string[] { "02060000", "02060100", "02060200", "02060300" }
             };
 
-            ThreePhaseMeterReadItemFF_.Add(Min_19971);
-            ThreePhaseMeterReadItemFF_.Add(Min_19972);
-            ThreePhaseMeterReadItemFF_.Add(Min_19973);
-            ThreePhaseMeterReadItemFF_.Add(Min_19974);
-            ThreePhaseMeterReadItemFF_.Add(Min_19975);
+            ThreePhaseMeterReadItemFF_.Add(item061201FF);
+            ThreePhaseMeterReadItemFF_.Add(item061202FF);
+            ThreePhaseMeterReadItemFF_.Add(item061203FF);
+            ThreePhaseMeterReadItemFF_.Add(item061204FF);
+            ThreePhaseMeterReadItemFF_.Add(item061205FF);
 
             ThreePhaseMeterReadItemFF = ThreePhaseMeterReadItemFF_;
 

@@ -79,9 +79,9 @@ namespace MeterReading
         /// <summary>
         /// The width grows 7 pixels per digit on top of 30: 9 rows gives 37, 100 rows gives 51.
         /// </summary>
-        static int GetIndicatorWidth(int p)
+        static int GetIndicatorWidth(int rowCount)
         {
-            return 7 * p.ToString().Length + 30;
+            return 7 * rowCount.ToString().Length + 30;
         }
 
         #endregion

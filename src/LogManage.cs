@@ -13,7 +13,7 @@ namespace MeterReading
         /// <summary>
         /// Size limit for rolling log files: 104857600 bytes, which is 100 MiB.
         /// </summary>
-        public static double NumPortMonitorLogMaxSize = 104857600;
+        public static double LogFileMaxSize = 104857600;
 
 
         /// <summary>
@@ -205,8 +205,7 @@ namespace MeterReading
                                 // Size is checked before this batch is written, so a file can
                                 // exceed the limit by up to one batch. For example, 104857599
                                 // bytes plus a 10 KB batch still goes to the same file.
-                                double num1 = info.Length / NumPortMonitorLogMaxSize;
-                                if (num1 < 1.0)
+                                if (info.Length / LogFileMaxSize < 1.0)
                                 {
                                     sw.Write(strTemp);
                                     sw.Flush();

@@ -31,7 +31,7 @@ namespace MeterReading
         {
             byte[] _temp = new byte[4];
             Oi.CopyTo(_temp, 0);
-            _temp[2] = (byte)(AttrIdAndStatus + (byte)(AttrType << 5));
+            _temp[2] = (byte)(AttrIdAndStatus + (AttrType << 5));
             _temp[3] = AttrIndex;
 
             return _temp;
@@ -50,7 +50,7 @@ namespace MeterReading
             }
 
             byte[] _tempData = null;
-            byte[] localData = (byte[])data?.ToArray();
+            byte[] localData = data?.ToArray();
             SdkCommon.Basic_analysis(ref localData, ref _tempData, 4, () =>
             {
                 DataItem = SdkCommon.ByteArrayToHexString(_tempData, string.Empty);
@@ -62,7 +62,7 @@ namespace MeterReading
                 AttrType = (byte)(_tempData[2] >> 5);
                 AttrIndex = _tempData[3];
             });
-            data = (byte[])localData?.ToArray();
+            data = localData?.ToArray();
             return true;
         }
     }

@@ -70,7 +70,7 @@ namespace MeterReading
 
                 //分割创建Sheet的机制
                 int TaskCount = dt.Rows.Count / 50000;  //记录大任务量定位次数
-                int TimeCount = dt.Rows.Count % 50000;  //记录剩余小任务量
+                int RemainderCount = dt.Rows.Count % 50000;  //记录剩余小任务量
                 int index = 0;  //数据集下标
 
                 for (int i = 0; i < TaskCount; i++)
@@ -132,7 +132,7 @@ namespace MeterReading
                 }
 
                 //当收尾部分内容不能达到大任务量时，独立创建完整的一个sheet写入文件
-                if(TimeCount > 0)
+                if(RemainderCount > 0)
                 {
                     ISheet taskSheet;
                     //将DataTable的TableName值写入Excel的sheet名
@@ -159,7 +159,7 @@ namespace MeterReading
                     // Restarts the counter so the remainder rows are written from row 1, just
                     // under the header, rather than continuing the full-sheet count.
                     index = 0;
-                    //填充表内容：在单个sheet写入TimeCount行数据
+                    //填充表内容：在单个sheet写入RemainderCount行数据
                     for (int k = TaskCount * 50000; k < dt.Rows.Count; k++)
                     {
                         IRow dataRow = taskSheet.CreateRow(index + 1);  //写入数据到新行
@@ -216,12 +216,11 @@ namespace MeterReading
                 if (string.IsNullOrEmpty(dt.TableName))
                     sheet = workbook.CreateSheet("Sheet1");
                 else
-                    sheet = workbook.CreateSheet((string)dt.TableName);
+                    sheet = workbook.CreateSheet(dt.TableName);
 
                 //添加表头
                 IRow headerRow = sheet.CreateRow(0);
-                ICell cell_Head = headerRow.CreateCell(0);
-                cell_Head.SetCellValue("抄读结果");
+                headerRow.CreateCell(0).SetCellValue("抄读结果");
                 // Width is in 1/256ths of a character, so this column is about 100 characters
                 // wide.
                 sheet.SetColumnWidth(0, 256 * 100);

@@ -19,7 +19,7 @@ namespace MeterReading
     public partial class XtraForm1
     {
         public TextBox txt_GwVendorCode = GwBox(50), txt_GwChipCode = GwBox(50), txt_GwVersionDate = GwBox(70), txt_GwVersion = GwBox(50),
-            txt_GwModuleID = GwBox(220), txt_GwWirelessBand = GwBox(120), txt_GwDualMode = GwBox(40), txt_GwCCOPower = GwBox(120), txt_GwSTAPower = GwBox(120);
+            txt_GwModuleID = GwBox(220), txt_GwModulation = GwBox(120), txt_GwDualMode = GwBox(40), txt_GwCCOPower = GwBox(120), txt_GwSTAPower = GwBox(120);
         /// <summary>
         /// 列表结果（拓扑、相位、节点信息等）的标题与表格
         /// </summary>
@@ -39,7 +39,7 @@ namespace MeterReading
         {
             FlowLayoutPanel info = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
             info.Controls.AddRange(new Control[] { NewLabel("厂商代码"), txt_GwVendorCode, NewLabel("芯片代码"), txt_GwChipCode, NewLabel("版本日期"), txt_GwVersionDate,
-                NewLabel("版本"), txt_GwVersion, NewLabel("模块ID"), txt_GwModuleID, NewLabel("调制方式"), txt_GwWirelessBand, NewLabel("双模工作模式"), txt_GwDualMode,
+                NewLabel("版本"), txt_GwVersion, NewLabel("模块ID"), txt_GwModuleID, NewLabel("调制方式"), txt_GwModulation, NewLabel("双模工作模式"), txt_GwDualMode,
                 NewLabel("CCO发射功率"), txt_GwCCOPower, NewLabel("STA发射功率"), txt_GwSTAPower });
             Panel results = new Panel();
             results.Controls.Add(gridGw = NewGrid(null));
@@ -184,7 +184,7 @@ namespace MeterReading
 
         public void ShowCCOModuleIDInfo(ProtocolDll.AFN03F12Up up) => GwText(txt_GwModuleID, "厂商:" + up.ManufactoryCode + " ID:" + up.Id);
 
-        public void ShowWirelessBand(ProtocolDll.AFN03F17Up up) => GwText(txt_GwWirelessBand, "调制方式:" + up.modulationManner + " 信道:" + up.channelNum);
+        public void ShowWirelessBand(ProtocolDll.AFN03F17Up up) => GwText(txt_GwModulation, "调制方式:" + up.modulationManner + " 信道:" + up.channelNum);
 
         public void ShowDualModeNetManner(byte manner) => GwText(txt_GwDualMode, manner.ToString());
 

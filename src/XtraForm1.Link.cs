@@ -184,14 +184,14 @@ namespace MeterReading
                     }
                     else if (ProtocolInUse == "376.2")
                     {
-                        foreach (byte[] frame in TakeFrames((ref byte[] all, ref List<byte[]> frames, ref int pos, ref string error) => Protocol376.Check376_2FrameOnMultiplePacket(ref all, ref frames, ref pos, ref error)))
+                        foreach (byte[] frame in TakeFrames(Protocol376.Check376_2FrameOnMultiplePacket))
                         {
                             Protocol376.Analysis376_2(frame, Protocol376);
                         }
                     }
                     else
                     {
-                        foreach (byte[] frame in TakeFrames((ref byte[] all, ref List<byte[]> frames, ref int pos, ref string error) => ProtocolCsg.CheckCsgFrameOnMultiplePacket(ref all, ref frames, ref pos, ref error)))
+                        foreach (byte[] frame in TakeFrames(ProtocolCsg.CheckCsgFrameOnMultiplePacket))
                         {
                             ParseCsgFrame(frame);
                         }

@@ -71,7 +71,7 @@ namespace MeterReading
             grids.Controls.Add(NewGrid(dataTable), 0, 0);
             grids.Controls.Add(NewGrid(resultTable), 1, 0);
             AddCommands(pageRead, grids,
-                ("清空档案", () => ClearArchive()),
+                ("清空档案", ClearArchive),
                 ("添加节点", () => AddNode(GwAddr().ToUpper(), Convert.ToInt32(txt_Value.Text.Trim() == "" ? "2" : txt_Value.Text.Trim()))),
                 ("清空结果", () => RunOnUi(() => resultTable.Rows.Clear())),
                 ("导出结果", () => ExportTable(resultTable, PurifiedExcelHelper.TableToExcel)));

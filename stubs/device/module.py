@@ -84,7 +84,7 @@ def gw_parse(f):
     i = 10 + ((12 + 6 * (r[0] >> 4 if not c & 0x80 else 0)) if r[0] & 0x04 else 0)
     afn, dt1, dt2 = f[i], f[i + 1], f[i + 2]
     fn = dt1.bit_length() + dt2 * 8 if dt1 else 0
-    return dict(c=c, r=r, addr=f[10:i], afn=afn, key='AFN%02XF%d' % (afn, fn), seq=r[5], data=f[i + 3:-2],
+    return dict(c=c, r=r, addr=f[10:i], key='AFN%02XF%d' % (afn, fn), seq=r[5], data=f[i + 3:-2],
                 prm=c & 0x40, dir=c & 0x80)
 
 
@@ -107,7 +107,7 @@ def gw_report(q, key, data): return gw_frame(0xC0 | q['c'] & 0x3F, [0, 0, 0, 0, 
 def csg_parse(f):
     c = f[3]
     i = 16 if c & 0x20 else 4
-    return dict(c=c, addr=f[4:i], afn=f[i], seq=f[i + 1], key=f[i + 2:i + 6][::-1].hex().upper(), data=f[i + 6:-2],
+    return dict(c=c, addr=f[4:i], seq=f[i + 1], key=f[i + 2:i + 6][::-1].hex().upper(), data=f[i + 6:-2],
                 prm=c & 0x40, dir=c & 0x80)
 
 

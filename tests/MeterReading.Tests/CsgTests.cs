@@ -358,7 +358,7 @@ namespace MeterReading.Tests
         [Fact]
         public void FileRequestCarriesItsSendTimeoutAndDecodedRepliesReportSuccess()
         {
-            XtraForm1 form = MainForm;
+            _ = MainForm;
             // E8020701 的发送超时随帧发出
             byte[] request = ProtocolSDK.PcsgE8020701Down.Create(new ClassDTByAFNDI.Struct_07_E8020701_Dn
             {

@@ -202,7 +202,7 @@ namespace MeterReading.Tests
         public void ReplySplitAcrossTwoReadsStillDecodes()
         {
             XtraForm1 form = Connected();
-            byte[] reply = Up3762(0x03, 1, "59 58 44 43 15 10 24 07 01");
+            byte[] reply = Up3762(AFN03H_CMD.AFN, AFN03H.F1, "59 58 44 43 15 10 24 07 01");
             form.OnReceived(reply.Take(7).ToArray());
             form.OnReceived(reply.Skip(7).ToArray());
             Assert.True(WaitFor(() => form.txt_GwVendorCode.Text == "XY" && form.txt_GwVersion.Text == "0107"), Output(form) + Ui(() => form.richTextBoxMsg.Text));
@@ -223,11 +223,11 @@ namespace MeterReading.Tests
             // 下行帧：R 中继级别1、通信模块标识1、速率96且单位标识1（字节4 D7），源、中继、目的地址，AFN00 F1
             byte[] frame = Frame3762(Dlt645Tests.Hex("43 14 00 00 60 80 01 010000000000 020000000000 030000000000 00 01 00 FF FF 00 00"));
             dll.Analysis376_2(frame, dll);
-            Assert.Equal((0, 1), (dll.AFNVal_Recv, dll.FnVal_Recv));
+            Assert.Equal((AFN00H_CMD.AFN, AFN00H.F1), (dll.AFNVal_Recv, dll.FnVal_Recv));
             Assert.Equal((1, 96), (dll.RInfoDownlineVal.SpeedUnitTag, dll.RInfoDownlineVal.Speed));
             Assert.Equal(new[] { "000000000002" }, dll.classAddrField.StrArrayRelayAddr);
 
-            byte[] built = dll.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, 0x00, 0x01, dll, 0, 0, 1, byRelayLevel: 1, bySpeedUnitTag: 1).ToArray();
+            byte[] built = dll.Protocol_FormatFrame376_2(Control3762Enum.PCSendActive, 0x03, null, null, AFN00H_CMD.AFN, AFN00H.F1, dll, 0, 0, 1, byRelayLevel: 1, bySpeedUnitTag: 1).ToArray();
             Assert.Equal((0x10, 0x80), (built[4] & 0xF0, built[8] & 0x80));
 
             byte[] stream = frame.Concat(new byte[] { 0x68, 0x10 }).ToArray();

@@ -96,7 +96,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议组帧异常: " + ex.Message);
 
             }
 
@@ -168,7 +168,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议解析时触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议解析时触发异常: " + ex.Message);
                 return null;
             }
 
@@ -197,7 +197,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置节点地址组帧触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置节点地址组帧触发异常: " + ex.Message);
             }
         }
         //读取版本信息
@@ -221,7 +221,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取版本信息组帧触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取版本信息组帧触发异常: " + ex.Message);
             }
         }
         //发送确认帧
@@ -239,7 +239,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议下发确认帧组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议下发确认帧组帧异常: " + ex.Message);
             }
         }
         //搜索厂商代码
@@ -261,7 +261,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询厂商代码组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询厂商代码组帧异常: " + ex.Message);
             }
         }
         //设置厂商代码 (self password operatorCode vendorCode)
@@ -300,7 +300,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置厂商代码组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置厂商代码组帧异常: " + ex.Message);
             }
         }
         //搜索Bootloader版本号
@@ -322,7 +322,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询Bootloader版本号组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询Bootloader版本号组帧异常: " + ex.Message);
             }
         }
         //设置Bootloader版本号 (self password operatorCode BootloaderVersionNum)
@@ -351,7 +351,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置Bootloader版本号组帧异常" + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置Bootloader版本号组帧异常" + ex.Message);
             }
         }
         //搜索芯片厂商代码
@@ -373,7 +373,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询芯片厂商代码组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询芯片厂商代码组帧异常: " + ex.Message);
             }
         }
         //设置芯片厂商代码 (self password operatorCode chipVendorsCode)
@@ -404,7 +404,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置芯片厂商代码组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置芯片厂商代码组帧异常: " + ex.Message);
             }
         }
         //搜索软件版本信息
@@ -426,7 +426,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询软件版本信息组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询软件版本信息组帧异常: " + ex.Message);
             }
         }
         //设置软件版本信息
@@ -459,7 +459,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置软件版本信息组帧触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置软件版本信息组帧触发异常: " + ex.Message);
             }
         }
         //读取MAC地址
@@ -481,7 +481,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取MAC地址组帧触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取MAC地址组帧触发异常: " + ex.Message);
             }
         }
         //设置MAC地址
@@ -512,7 +512,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置模块出厂地址组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置模块出厂地址组帧异常: " + ex.Message);
             }
         }
         //查询硬件版本信息(模块)
@@ -534,7 +534,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询硬件版本信息(模块)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询硬件版本信息(模块)组帧异常: " + ex.Message);
             }
         }
         //设置硬件版本信息(模块)
@@ -565,7 +565,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置硬件版本信息(模块)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置硬件版本信息(模块)组帧异常: " + ex.Message);
             }
         }
         //查询硬件发布日期(模块)
@@ -587,7 +587,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询硬件发布日期(模块)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询硬件发布日期(模块)组帧异常: " + ex.Message);
             }
         }
         //设置硬件发布日期(模块)
@@ -620,7 +620,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置硬件发布日期(模块)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置硬件发布日期(模块)组帧异常: " + ex.Message);
             }
         }
         //查询软件版本号(芯片)
@@ -642,7 +642,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取软件版本号(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取软件版本号(芯片)组帧异常: " + ex.Message);
             }
         }
         //设置软件版本号(芯片)
@@ -673,7 +673,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置软件版本号(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置软件版本号(芯片)组帧异常: " + ex.Message);
             }
         }
         //查询软件发布日期(芯片)
@@ -695,7 +695,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询软件发布日期(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询软件发布日期(芯片)组帧异常: " + ex.Message);
             }
         }
         //设置软件发布日期(芯片)
@@ -726,7 +726,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置软件发布日期(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置软件发布日期(芯片)组帧异常: " + ex.Message);
             }
         }
         //查询硬件版本号(芯片)
@@ -748,7 +748,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询硬件版本号(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询硬件版本号(芯片)组帧异常: " + ex.Message);
             }
         }
         //设置硬件版本号(芯片)
@@ -779,7 +779,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置硬件版本号(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置硬件版本号(芯片)组帧异常: " + ex.Message);
             }
         }
         //查询硬件发布日期(芯片)
@@ -801,7 +801,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询硬件发布日期(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询硬件发布日期(芯片)组帧异常: " + ex.Message);
             }
         }
         //设置硬件发布日期(芯片)
@@ -832,7 +832,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置硬件发布日期(芯片)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置硬件发布日期(芯片)组帧异常: " + ex.Message);
             }
         }
         //查询应用程序版本号
@@ -854,7 +854,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询应用程序版本号组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询应用程序版本号组帧异常: " + ex.Message);
             }
         }
         //设置应用程序版本号
@@ -887,7 +887,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置应用程序版本号组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置应用程序版本号组帧异常: " + ex.Message);
             }
         }
 
@@ -912,7 +912,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取STA频段异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取STA频段异常: " + ex.Message);
             }
         }
         //设置STA频段
@@ -943,7 +943,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置STA频段触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置STA频段触发异常: " + ex.Message);
             }
         }
         //查询固件发布日期(模块)
@@ -965,7 +965,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询固件发布日期(模块)组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询固件发布日期(模块)组帧异常: " + ex.Message);
             }
         }
         //设置固件发布日期(模块)
@@ -996,7 +996,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置固件发布日期(模块)异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置固件发布日期(模块)异常: " + ex.Message);
             }
         }
         //(查询)读取产品形态
@@ -1017,7 +1017,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询产品形态异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询产品形态异常: " + ex.Message);
             }
         }
         //设置产品形态
@@ -1062,7 +1062,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置产品形态异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置产品形态异常: " + ex.Message);
             }
         }
         //相位查询(外网)
@@ -1083,7 +1083,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议相位查询异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议相位查询异常: " + ex.Message);
             }
         }
         //设置测试指令
@@ -1113,7 +1113,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置测试指令异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置测试指令异常: " + ex.Message);
             }
         }
         //复位引脚(外网)
@@ -1134,7 +1134,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询复位引脚异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询复位引脚异常: " + ex.Message);
             }
         }
         //读取内部版本号(外网)
@@ -1154,7 +1154,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取内部版本号异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取内部版本号异常: " + ex.Message);
             }
         }
         //资产编号
@@ -1180,7 +1180,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询资产编号异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询资产编号异常: " + ex.Message);
             }
         }
         //设置资产编号
@@ -1214,7 +1214,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置资产编号异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置资产编号异常: " + ex.Message);
             }
         }
         //查询芯片ID
@@ -1235,7 +1235,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询芯片ID异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询芯片ID异常: " + ex.Message);
             }
         }
         //设置芯片ID
@@ -1267,7 +1267,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置芯片ID异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置芯片ID异常: " + ex.Message);
             }
         }
         //读取电压值(外网)
@@ -1287,7 +1287,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取电压值异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取电压值异常: " + ex.Message);
             }
         }
         //读取EVENT脚状态(外网)
@@ -1306,7 +1306,7 @@ namespace MeterReading.ToolingTools
             }
             catch (Exception ex) {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取EVENT脚状态异常: "+ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取EVENT脚状态异常: "+ex.Message);
             }
         }
         //双模版本信息
@@ -1332,7 +1332,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取双模版本信息异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取双模版本信息异常: " + ex.Message);
             }
         }
         //读取双模模块ID
@@ -1355,7 +1355,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取双模模块ID异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取双模模块ID异常: " + ex.Message);
             }
         }
         //设置双模模块ID
@@ -1384,7 +1384,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议设置双模模块ID异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议设置双模模块ID异常: " + ex.Message);
             }
         }
         //读取双模产品序列号
@@ -1407,7 +1407,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取双模产品序列号异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取双模产品序列号异常: " + ex.Message);
             }
         }
         //设置双模产品序列号
@@ -1436,7 +1436,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("设置双模产品序列号异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("设置双模产品序列号异常: " + ex.Message);
             }
         }
         //读取双模芯片ID
@@ -1459,7 +1459,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("读取双模芯片ID异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("读取双模芯片ID异常: " + ex.Message);
             }
         }
         //设置双模芯片Id
@@ -1487,7 +1487,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("设置双模芯片Id异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("设置双模芯片Id异常: " + ex.Message);
             }
         }
         //写双模芯片Id
@@ -1529,7 +1529,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("写双模芯片Id异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("写双模芯片Id异常: " + ex.Message);
             }
         }
         //解析后操作
@@ -1664,7 +1664,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议解析异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -1804,7 +1804,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议根据数据标识解析数据域异常：" + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议根据数据标识解析数据域异常：" + ex.Message);
             }
         }
         //读取版本信息
@@ -1899,7 +1899,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议解析版本数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议解析版本数据域异常: " + ex.Message);
             }
 
         }
@@ -1920,7 +1920,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取厂商代码解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取厂商代码解析数据域异常: " + ex.Message);
             }
 
         }
@@ -1941,7 +1941,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取软件版本信息解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取软件版本信息解析数据域异常: " + ex.Message);
             }
         }
 
@@ -1962,7 +1962,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取Bootloader版本号解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取Bootloader版本号解析数据域异常: " + ex.Message);
             }
         }
         //芯片厂商代码搜索
@@ -1984,7 +1984,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取芯片厂商代码解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取芯片厂商代码解析数据域异常: " + ex.Message);
             }
         }
         //查询固件发布日期(模块)
@@ -2004,7 +2004,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议查询固件发布日期(模块)解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议查询固件发布日期(模块)解析数据域异常: " + ex.Message);
             }
 
         }
@@ -2026,7 +2026,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取MAC地址解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取MAC地址解析数据域异常: " + ex.Message);
             }
 
         }
@@ -2047,7 +2047,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取硬件版本信息(模块)解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取硬件版本信息(模块)解析数据域异常: " + ex.Message);
             }
         }
         //查询硬件发布日期(模块)
@@ -2067,7 +2067,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取硬件发布日期(模块)解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取硬件发布日期(模块)解析数据域异常: " + ex.Message);
             }
         }
         //查询软件版本号(芯片)
@@ -2087,7 +2087,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取软件版本号(芯片)解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取软件版本号(芯片)解析数据域异常: " + ex.Message);
             }
         }
         //查询软件发布日期(芯片)
@@ -2107,7 +2107,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取软件版本号(芯片)解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取软件版本号(芯片)解析数据域异常: " + ex.Message);
             }
         }
         //查询硬件版本号(芯片)
@@ -2127,7 +2127,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取硬件版本号(芯片)解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取硬件版本号(芯片)解析数据域异常: " + ex.Message);
             }
         }
         //查询硬件发布日期(芯片)
@@ -2167,7 +2167,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取应用程序版本号解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取应用程序版本号解析数据域异常: " + ex.Message);
             }
         }
         //读取产品形态
@@ -2201,7 +2201,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取产品形态解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取产品形态解析数据域异常: " + ex.Message);
             }
         }
         //读取资产编号
@@ -2238,7 +2238,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex) 
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取资产编号解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取资产编号解析数据域异常: " + ex.Message);
             }
         }
         //读取相位
@@ -2258,7 +2258,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex) 
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议相位查询解析数据域异常: "+ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议相位查询解析数据域异常: "+ex.Message);
             }
         }
         //读取复位引脚
@@ -2278,7 +2278,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex) 
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议复位引脚回复报文解析数据域异常: "+ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议复位引脚回复报文解析数据域异常: "+ex.Message);
             }
         }
         //读取内部版本号
@@ -2302,7 +2302,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取内部版本号解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取内部版本号解析数据域异常: " + ex.Message);
             }
 
         }
@@ -2324,7 +2324,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取电压值解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取电压值解析数据域异常: " + ex.Message);
             }
 
         }
@@ -2347,7 +2347,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取脚状态解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取脚状态解析数据域异常: " + ex.Message);
             }
         }
         //读取功率
@@ -2366,7 +2366,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex) 
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取功率解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取功率解析数据域异常: " + ex.Message);
             }
         }
         //读取芯片ID
@@ -2388,7 +2388,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取芯片ID解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取芯片ID解析数据域异常: " + ex.Message);
             }
         }
         //读取STA频段
@@ -2407,7 +2407,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取STA频段解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取STA频段解析数据域异常: " + ex.Message);
             }
         }
         //双模读取版本信息
@@ -2459,7 +2459,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议双模版本信息解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议双模版本信息解析数据域异常: " + ex.Message);
             }
         }
         //双模读取芯片ID
@@ -2479,7 +2479,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取双模芯片ID解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取双模芯片ID解析数据域异常: " + ex.Message);
             }
 
         }
@@ -2501,7 +2501,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议双模读取模块ID解析数据域异常: "+ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议双模读取模块ID解析数据域异常: "+ex.Message);
             }
         }
         //双模读取产品序列号
@@ -2520,7 +2520,7 @@ namespace MeterReading.ToolingTools
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                form1.DoDisplayToRichBox("645协议读取双模产品序列号解析数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议读取双模产品序列号解析数据域异常: " + ex.Message);
             }
         }
 

@@ -49,7 +49,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议初始化下行单元异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议初始化下行单元异常: " + ex.Message);
                 return false;
             }
 
@@ -121,7 +121,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议组帧异常: " + ex.Message);
             }
             return listByte;
         }
@@ -661,7 +661,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议解析异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议解析异常: " + ex.Message);
             }
             return bParseRst;
         }
@@ -760,7 +760,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("识别南网协议帧合法性触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("识别南网协议帧合法性触发异常: " + ex.Message);
             }
             finally
             {
@@ -832,7 +832,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("校验多条南网协议报文的正确性✔并分帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("校验多条南网协议报文的正确性✔并分帧异常: " + ex.Message);
             }
             finally
             {
@@ -884,7 +884,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("判断合法的帧(中间函数)异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("判断合法的帧(中间函数)异常: " + ex.Message);
                 return false;
             }
         }
@@ -930,7 +930,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议解析用户数据域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议解析用户数据域异常: " + ex.Message);
             }
         }
 
@@ -976,7 +976,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议解析地址域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议解析地址域异常: " + ex.Message);
             }
         }
 
@@ -1013,7 +1013,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议解析控制域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议解析控制域异常: " + ex.Message);
             }
         }
 
@@ -1054,7 +1054,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议解析长度异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议解析长度异常: " + ex.Message);
             }
         }
 
@@ -2973,7 +2973,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("南网协议根据具体的数据标识解析触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("南网协议根据具体的数据标识解析触发异常: " + ex.Message);
                 bParseRst = false;
             }
             return bParseRst;
@@ -3032,7 +3032,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("获取设备类型异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("获取设备类型异常: " + ex.Message);
                 return "";
             }
         }
@@ -3086,7 +3086,7 @@ namespace MeterReading.帧格式
             catch (System.Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("解析相线标识异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("解析相线标识异常: " + ex.Message);
                 return "";
             }
         }

@@ -50,7 +50,7 @@ namespace MeterReading.帧格式
                 // Any parse error, such as a reply shorter than its fields, is logged and shown on
                 // screen, and the method then returns false instead of throwing.
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议解析否认帧异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议解析否认帧异常: " + ex.Message);
                 return false;
             }
         }
@@ -109,7 +109,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议解析确认帧异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议解析确认帧异常: " + ex.Message);
                 return false;
             }
         }
@@ -148,7 +148,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议解析转发通信协议数据帧异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议解析转发通信协议数据帧异常: " + ex.Message);
                 return false;
             }
         }
@@ -203,7 +203,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询厂商代码和版本信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询厂商代码和版本信息解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -229,7 +229,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询噪声值解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询噪声值解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -297,7 +297,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询从节点侦听信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询从节点侦听信息解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -325,7 +325,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询主节点地址解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询主节点地址解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -380,7 +380,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询主节点状态字和通信速率解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询主节点状态字和通信速率解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -405,7 +405,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询主节点干扰状态解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询主节点干扰状态解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -430,7 +430,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议读取从节点监控最大超时时间解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议读取从节点监控最大超时时间解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -459,7 +459,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询无线通信参数解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询无线通信参数解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -504,7 +504,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询通信延时相关广播通信时长解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询通信延时相关广播通信时长解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -756,7 +756,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询本地通信模块运行模式信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询本地通信模块运行模式信息解析异常: " + ex.Message);
                 return false;
             }
         }
@@ -790,7 +790,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询本地通信模块AFN索引解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询本地通信模块AFN索引解析异常: " + ex.Message);
                 return false;
             }
         }

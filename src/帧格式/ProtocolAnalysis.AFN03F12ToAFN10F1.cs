@@ -82,7 +82,7 @@ namespace MeterReading.帧格式
                 // Any failed read or conversion is logged, shown in the rich box, and returned as
                 // false, so a partly filled result may remain.
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议查询本地主节点通信模块ID号信息解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询本地主节点通信模块ID号信息解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -120,7 +120,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议查询宽带载波通信参数解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询宽带载波通信参数解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -165,7 +165,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议查询无线频段解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询无线频段解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -216,7 +216,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议查询无线频段解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询无线频段解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -254,7 +254,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议查询无线组网方式解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询无线组网方式解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -292,7 +292,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议查询场强门限解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询场强门限解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -365,7 +365,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议上报从节点信息解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议上报从节点信息解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -438,7 +438,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议上报抄读数据解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议上报抄读数据解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -489,7 +489,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议上报路由工况变动信息解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议上报路由工况变动信息解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -616,7 +616,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议上报从节点信息及设备类型解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议上报从节点信息及设备类型解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -865,7 +865,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议从节点事件上报解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议从节点事件上报解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 
@@ -920,7 +920,7 @@ namespace MeterReading.帧格式
             catch (Exception error)
             {
                 LogManage.WriteToErrorLogAsLog4Net(error);
-                prodll.form1.DoDisplayToRichBox("3762协议查询从节点数量解析异常: " + error.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询从节点数量解析异常: " + error.Message);
                 functionReturnValue = false;
             }
 

@@ -75,7 +75,7 @@ namespace MeterReading.帧格式
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
                 // On any exception the error is logged, shown in the rich text box, and the method
                 // returns false.
-                prodll.form1.DoDisplayToRichBox("3762协议查询从节点信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询从节点信息解析异常: " + ex.Message);
                 return bResult;
             }
             bResult = true;
@@ -130,7 +130,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议指定从节点的上一级中继路由信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议指定从节点的上一级中继路由信息解析异常: " + ex.Message);
                 return bResult;
             }
             bResult = true;
@@ -241,7 +241,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议获取路由运行状态解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议获取路由运行状态解析异常: " + ex.Message);
                 return bResult;
             }
             bResult = true;
@@ -302,7 +302,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询未抄读成功的从节点信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询未抄读成功的从节点信息解析异常: " + ex.Message);
                 return bResult;
             }
             bResult = true;
@@ -354,7 +354,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议主动注册的从节点信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议主动注册的从节点信息解析异常: " + ex.Message);
                 return bResult;
             }
             bResult = true;
@@ -451,7 +451,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询从节点ID号信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询从节点ID号信息解析异常: " + ex.Message);
                 return bResult;
             }
             bResult = true;
@@ -485,7 +485,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询HPLC网络规模解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询HPLC网络规模解析异常: " + ex.Message);
                 return bResult;
             }
 
@@ -562,7 +562,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询网络拓扑信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询网络拓扑信息解析异常: " + ex.Message);
                 return bResult;
 
             }
@@ -639,7 +639,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("查询双模网络拓扑信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("查询双模网络拓扑信息解析异常: " + ex.Message);
                 return bResult;
 
             }

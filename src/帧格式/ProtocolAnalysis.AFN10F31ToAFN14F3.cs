@@ -147,7 +147,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询相位信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询相位信息解析异常: " + ex.Message);
                 // Every failure is logged and shown in the rich box, and false is returned. No
                 // exception reaches the caller.
                 return false;
@@ -269,7 +269,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询ID信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询ID信息解析异常: " + ex.Message);
                 return false;
             }
 
@@ -310,7 +310,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询网络规模解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询网络规模解析异常: " + ex.Message);
                 return false;
             }
             return true;
@@ -440,7 +440,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询微功率无线从节点信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询微功率无线从节点信息解析异常: " + ex.Message);
                 return false;
             }
             return true;
@@ -578,7 +578,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询升级后模块版本信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询升级后模块版本信息解析异常: " + ex.Message);
                 return false;
             }
 
@@ -659,7 +659,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询多网络信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询多网络信息解析异常: " + ex.Message);
                 return false;
             }
 
@@ -816,7 +816,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询宽带载波芯片信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询宽带载波芯片信息解析异常: " + ex.Message);
                 return false;
             }
 
@@ -881,7 +881,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议查询监控从节点信息解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议查询监控从节点信息解析异常: " + ex.Message);
                 return false;
             }
 
@@ -940,7 +940,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议路由请求抄读内容解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议路由请求抄读内容解析异常: " + ex.Message);
                 return false;
             }
 
@@ -1010,7 +1010,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                prodll.form1.DoDisplayToRichBox("3762协议请求依通信延时修正通信数据解析异常: " + ex.Message.ToString());
+                prodll.form1.DoDisplayToRichBox("3762协议请求依通信延时修正通信数据解析异常: " + ex.Message);
                 return false;
             }
             return true;

@@ -53,7 +53,7 @@ namespace MeterReading.帧格式
             catch (Exception e)
             {
                 LogManage.WriteToErrorLogAsLog4Net(e, "");
-                prodll.form1.DoDisplayToRichBox("3762协议路由请求交采信息解析异常: " + (e.Message.ToString()));
+                prodll.form1.DoDisplayToRichBox("3762协议路由请求交采信息解析异常: " + e.Message);
                 lret = false;
             }
             return lret;
@@ -99,7 +99,7 @@ namespace MeterReading.帧格式
             catch (Exception e)
             {
                 LogManage.WriteToErrorLogAsLog4Net(e, "");
-                prodll.form1.DoDisplayToRichBox((e.Message.ToString()));
+                prodll.form1.DoDisplayToRichBox(e.Message);
                 lret = false;
             }
             return lret;
@@ -150,7 +150,7 @@ namespace MeterReading.帧格式
             catch (Exception exc)
             {
                 LogManage.WriteToErrorLogAsLog4Net(exc, "");
-                prodll.form1.DoDisplayToRichBox("3762协议上行并发抄表结构解析异常: " + (exc.Message.ToString()));
+                prodll.form1.DoDisplayToRichBox("3762协议上行并发抄表结构解析异常: " + exc.Message);
                 lret = false;
             }
             return lret;

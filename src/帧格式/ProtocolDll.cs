@@ -1447,7 +1447,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议组帧函数触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议组帧函数触发异常: " + ex.Message);
                 return null;
             }
         }
@@ -1491,7 +1491,7 @@ namespace MeterReading.帧格式
             catch(Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议配置信息域组帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议配置信息域组帧异常: " + ex.Message);
             }
         }
 
@@ -1690,7 +1690,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("645协议校验多条3762报文的正确性✔并分帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("645协议校验多条3762报文的正确性✔并分帧异常: " + ex.Message);
             }
 
             return iWholeFrameSum;
@@ -1815,7 +1815,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("识别3762帧异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("识别3762帧异常: " + ex.Message);
             }
             return bRecognizeSuccess;
         }
@@ -1849,7 +1849,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议计算校验和异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议计算校验和异常: " + ex.Message);
             }
 
             return bCheck;
@@ -1972,7 +1972,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析得到控制域时异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析得到控制域时异常: " + ex.Message);
                 return false;
             }
         }
@@ -2032,7 +2032,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析地址域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析地址域异常: " + ex.Message);
                 return false;
             }
         }
@@ -2095,7 +2095,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析下行地址域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析下行地址域异常: " + ex.Message);
                 return false;
             }
         }
@@ -2215,7 +2215,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析AFN功能码异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析AFN功能码异常: " + ex.Message);
                 return false;
             }
         }
@@ -2266,7 +2266,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析Fn触发异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析Fn触发异常: " + ex.Message);
                 return false;
             }
         }
@@ -2291,7 +2291,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议获取Fn异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议获取Fn异常: " + ex.Message);
             }
             return fn;
         }
@@ -2387,7 +2387,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析函数接口异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析函数接口异常: " + ex.Message);
             }
 
             if (IsAnalyze3762Frame)
@@ -2425,7 +2425,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析报文头部异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析报文头部异常: " + ex.Message);
                 return false;
             }
         }
@@ -2466,7 +2466,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析报文长度异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析报文长度异常: " + ex.Message);
                 return false;
             }
         }
@@ -2639,7 +2639,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析下行信息域异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析下行信息域异常: " + ex.Message);
                 return false;
             }
         }
@@ -2837,7 +2837,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex);
-                form1.DoDisplayToRichBox("3762协议解析上行信息域R异常: " + ex.Message.ToString());
+                form1.DoDisplayToRichBox("3762协议解析上行信息域R异常: " + ex.Message);
                 return false;
             }
         }

@@ -51,7 +51,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议组帧异常: " + ex.Message);
             }
             // The same list instance that was passed in is returned. It has been mutated, not
             // copied.
@@ -76,7 +76,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议控制域组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议控制域组帧异常: " + ex.Message);
                 // A placeholder byte keeps every later field at the offset it would have had.
                 frame.Add(0x00);
             }
@@ -106,7 +106,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议信息域组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议信息域组帧异常: " + ex.Message);
                 // The six filler bytes keep the R field the same width as a successful build. Only
                 // a failure that is thrown out of this try reaches here; a false result from
                 // SetRSection does not.
@@ -156,7 +156,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议地址域组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议地址域组帧异常: " + ex.Message);
                 // Twelve zeros hold the width of both addresses. If the exception happened part
                 // way through, the bytes already added are taken out first.
                 frame.RemoveRange(start, frame.Count - start);
@@ -190,7 +190,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议AFN组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议AFN组帧异常: " + ex.Message);
                 frame.Add(0x00);
             }
             return frame;
@@ -214,7 +214,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议FN组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议FN组帧异常: " + ex.Message);
                 // Two zero bytes keep the DT width when encoding fails.
                 frame.Add(0x00);
                 frame.Add(0x00);
@@ -501,7 +501,7 @@ namespace MeterReading.帧格式
                 // Exceptions raised inside a helper are caught there. This handler only sees
                 // failures in the dispatch itself, for example a null ProPara.
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议根据AFN和FN组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议根据AFN和FN组帧异常: " + ex.Message);
             }
 
             return frame;
@@ -629,7 +629,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置信息域部分内容异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置信息域部分内容异常: " + ex.Message);
             }
             finally
             {
@@ -660,7 +660,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议确认帧组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议确认帧组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -679,7 +679,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议否认帧组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议否认帧组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -716,7 +716,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议转发通信协议数据帧组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议转发通信协议数据帧组帧异常: " + ex.Message);
             }
 
 
@@ -743,7 +743,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议从节点侦听信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议从节点侦听信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -762,7 +762,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询主节点干扰状态组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询主节点干扰状态组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -792,7 +792,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询通信延时相关的广播时长组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询通信延时相关的广播时长组帧异常: " + ex.Message);
             }
 
 
@@ -813,7 +813,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询本地通信模块AFN索引组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询本地通信模块AFN索引组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -838,7 +838,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议读取CCO发射功率组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议读取CCO发射功率组帧异常: " + ex.Message);
             }
 
             return frame;
@@ -861,7 +861,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议发送测试组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议发送测试组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -899,7 +899,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议本地通信模块报文通信测试组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议本地通信模块报文通信测试组帧异常: " + ex.Message);
             }
 
 
@@ -932,7 +932,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置主节点地址组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置主节点地址组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -951,7 +951,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置允许/禁止从节点上报组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置允许/禁止从节点上报组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -992,7 +992,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议启动广播组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议启动广播组帧异常: " + ex.Message);
             }
             finally
             {
@@ -1015,7 +1015,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置从节点监控最大超时时间组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置从节点监控最大超时时间组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1035,7 +1035,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置无线通信参数组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置无线通信参数组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1054,7 +1054,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置允许/禁止台区识别组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置允许/禁止台区识别组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1073,7 +1073,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置宽带载波通信参数组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置宽带载波通信参数组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1095,7 +1095,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置无线频段组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置无线频段组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1120,7 +1120,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置MAC地址组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置MAC地址组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1142,7 +1142,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置场强门限组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置场强门限组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1168,7 +1168,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置中心时间组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置中心时间组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1194,7 +1194,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询从节点信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询从节点信息组帧异常: " + ex.Message);
                 // Three zeros keep the data field width when encoding fails.
                 frame.Add(0x00);
                 frame.Add(0x00);
@@ -1224,7 +1224,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议指定从节点的上一级中继路由信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议指定从节点的上一级中继路由信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1255,7 +1255,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询未抄读成功的从节点信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询未抄读成功的从节点信息组帧异常: " + ex.Message);
                 // Returns null on failure, but the caller ignores the result. Bytes appended
                 // before the exception stay in frame.
                 return null;
@@ -1285,7 +1285,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询主动注册的从节点信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询主动注册的从节点信息组帧异常: " + ex.Message);
                 return null;
             }
         }
@@ -1312,7 +1312,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询从节点ID号信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询从节点ID号信息组帧异常: " + ex.Message);
                 return null;
             }
         }
@@ -1336,7 +1336,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"查询双模网络拓扑信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"查询双模网络拓扑信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1358,7 +1358,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询网络拓扑信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询网络拓扑信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1386,7 +1386,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询相线信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询相线信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1415,7 +1415,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询ID信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询ID信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1438,7 +1438,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询微功率无线从节点信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询微功率无线从节点信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1459,7 +1459,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询HPLC载波模块节点信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询HPLC载波模块节点信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1484,7 +1484,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议查询宽带载波芯片信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议查询宽带载波芯片信息组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1517,7 +1517,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议添加从节点组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议添加从节点组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1554,7 +1554,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议删除从节点组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议删除从节点组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1591,7 +1591,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置从节点固定中继路径组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置从节点固定中继路径组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1631,7 +1631,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置工作模式组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置工作模式组帧异常: " + ex.Message);
             }
         }
 
@@ -1676,7 +1676,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议激活从节点主动注册组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议激活从节点主动注册组帧异常: " + ex.Message);
                 return null;
             }
         }
@@ -1703,7 +1703,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置网络规模组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置网络规模组帧异常: " + ex.Message);
                 return null;
             }
         }
@@ -1732,7 +1732,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置CCO发射功率组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置CCO发射功率组帧异常: " + ex.Message);
                 return null;
             }
         }
@@ -1770,7 +1770,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置资产编号组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置资产编号组帧异常: " + ex.Message);
                 return null;
             }
         }
@@ -1817,7 +1817,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议设置MAC地址组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议设置MAC地址组帧异常: " + ex.Message);
                 return null;
             }
         }
@@ -1857,7 +1857,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议监控从节点组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议监控从节点组帧异常: " + ex.Message);
             }
             return frame;
         }
@@ -1910,7 +1910,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议路由抄读组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议路由抄读组帧异常: " + ex.Message);
                 return null;
             }
             return frame;
@@ -1957,7 +1957,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议路由请求集中器时钟组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议路由请求集中器时钟组帧异常: " + ex.Message);
                 return null;
             }
             return frame;
@@ -1987,7 +1987,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议请求依通信延时修正通信数据组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议请求依通信延时修正通信数据组帧异常: " + ex.Message);
                 return null;
             }
             return frame;
@@ -2021,7 +2021,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议路由请求交采信息组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议路由请求交采信息组帧异常: " + ex.Message);
                 return null;
             }
             return frame;
@@ -2052,7 +2052,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议国网传输文件组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议国网传输文件组帧异常: " + ex.Message);
                 return null;
             }
             return frame;
@@ -2104,7 +2104,7 @@ namespace MeterReading.帧格式
             catch (Exception ex)
             {
                 LogManage.WriteToErrorLogAsLog4Net(ex, "");
-                pro376.form1.DoDisplayToRichBox(@"3762协议并发抄表组帧异常: " + ex.Message.ToString());
+                pro376.form1.DoDisplayToRichBox(@"3762协议并发抄表组帧异常: " + ex.Message);
                 return null;
             }
 

@@ -2133,8 +2133,8 @@ namespace MeterReading
 
                 var protocol3762 = new ProtocolDll
                 {
-                    StuAFN05F48Down =
-                        new ProtocolDll.AFN05F48Down
+                    StuAFNF5F48Down =
+                        new ProtocolDll.AFNF5F48Down
                         {
                             BandSendPower = BandSendPower
                         }
@@ -2149,7 +2149,7 @@ namespace MeterReading
         public class P3762_AFNF5F49_down : P3762_base
         {
             /// <summary>
-            /// Fills the same AFN05F48Down body as the F48 builder but sends Fn 0x31.
+            /// Fills the same AFNF5F48Down body as the F48 builder but sends Fn 0x31.
             /// </summary>
             public static P3762_AFNF5F49_down Create(List<byte> BandSendPower)
             {
@@ -2157,8 +2157,8 @@ namespace MeterReading
 
                 var protocol3762 = new ProtocolDll
                 {
-                    StuAFN05F48Down =
-                        new ProtocolDll.AFN05F48Down
+                    StuAFNF5F48Down =
+                        new ProtocolDll.AFNF5F48Down
                         {
                             BandSendPower = BandSendPower
                         }

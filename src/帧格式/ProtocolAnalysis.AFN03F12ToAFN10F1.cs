@@ -178,7 +178,7 @@ namespace MeterReading.帧格式
         /// <param name="byteUnitData"></param>
         /// <param name="prodll"></param>
         /// <returns></returns>
-        public bool Analysis_AFN3F48(byte[] byteUnitData, ProtocolDll prodll)
+        public bool Analysis_AFNF3F48(byte[] byteUnitData, ProtocolDll prodll)
         {
             bool functionReturnValue = false;
             try
@@ -188,7 +188,7 @@ namespace MeterReading.帧格式
                 byte[] tempData = null;
 
                 //内存初始化
-                prodll.StuAFN03F48Up = new ProtocolDll.AFN03F48Up();
+                prodll.StuAFNF3F48Up = new ProtocolDll.AFNF3F48Up();
 
                 //1byte表示 信道数量：0－7，8为逸出。
                 SdkCommon.Basic_analysis(ref byteUnitData2, ref tempData, 1, delegate ()
@@ -197,7 +197,7 @@ namespace MeterReading.帧格式
                 });
 
                 //2 byte x6 {表示 信号频段（2byte数据的高字节）和发射功率}
-                prodll.StuAFN03F48Up.BandSendPower = new List<byte>();
+                prodll.StuAFNF3F48Up.BandSendPower = new List<byte>();
                 // This always reads six 2-byte entries, so a reply with fewer than 12 bytes after
                 // the count ends in the catch.
                 for (int i = 0; i < 6; i++)
@@ -206,7 +206,7 @@ namespace MeterReading.帧格式
                     {
                         // Only the second byte of each pair is kept, so BandSendPower ends up with
                         // six entries.
-                        prodll.StuAFN03F48Up.BandSendPower.Add(tempData[1]);    //取2byte数据的高字节 即为发射功率
+                        prodll.StuAFNF3F48Up.BandSendPower.Add(tempData[1]);    //取2byte数据的高字节 即为发射功率
                     });
                 }
 

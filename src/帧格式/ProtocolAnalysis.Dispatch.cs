@@ -806,15 +806,15 @@ namespace MeterReading.帧格式
                         switch (fn)
                         {
                             case AFNF3H.F48:
-                                Analysis_AFN3F48(dataUnit, pro376);
-                                pro376.form1.ShowCCOSendPower(pro376.StuAFN03F48Up.BandSendPower);
+                                Analysis_AFNF3F48(dataUnit, pro376);
+                                pro376.form1.ShowCCOSendPower(pro376.StuAFNF3F48Up.BandSendPower);
                                 break;
                             // Fn 49 reuses the F48 decoder and its result structure. Only the
                             // display target differs: CCO send power for F48, STA send power for
                             // 49.
                             case 49:
-                                Analysis_AFN3F48(dataUnit, pro376);
-                                pro376.form1.ShowSTASendPower(pro376.StuAFN03F48Up.BandSendPower);
+                                Analysis_AFNF3F48(dataUnit, pro376);
+                                pro376.form1.ShowSTASendPower(pro376.StuAFNF3F48Up.BandSendPower);
                                 break;
                         }
                         break;

@@ -1301,20 +1301,20 @@ namespace MeterReading.帧格式
         #region 20230807
 
         #region AFN=03H,F48：本地通信模块最大允许发送功率（上行）
-        public class AFN03F48Up
+        public class AFNF3F48Up
         {
             public List<byte> BandSendPower;
         }
-        public AFN03F48Up StuAFN03F48Up = new AFN03F48Up();
+        public AFNF3F48Up StuAFNF3F48Up = new AFNF3F48Up();
         #endregion
 
         #region AFN=05H,F48：设置最大允许发送功率（下行）
-        public class AFN05F48Down
+        public class AFNF5F48Down
         {
             public List<byte> BandSendPower;
         }
         
-        public AFN05F48Down StuAFN05F48Down = new AFN05F48Down();
+        public AFNF5F48Down StuAFNF5F48Down = new AFNF5F48Down();
         #endregion
         #region AFN=05H,F52：设置资产编号（下行）
         public class AFNF5F52Down

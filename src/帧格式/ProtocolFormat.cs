@@ -324,9 +324,9 @@ namespace MeterReading.帧格式
                         switch (pro376.ProPara.Fn)
                         {
                             //限制CCO发射功率
-                            case AFNF3H.F48: Format_Data_Afn03F48(frame, pro376); break;
+                            case AFNF3H.F48: Format_Data_AfnF3F48(frame, pro376); break;
                             //读取CCO发射功率   
-                            case 49: Format_Data_Afn03F48(frame, pro376); break;
+                            case 49: Format_Data_AfnF3F48(frame, pro376); break;
 
                         }
                         break;
@@ -350,9 +350,9 @@ namespace MeterReading.帧格式
                         switch (pro376.ProPara.Fn)
                         {
                             //限制CCO发射功率       
-                            case 48: Format_Data_Afn05F48(frame, pro376); break;
+                            case 48: Format_Data_AfnF5F48(frame, pro376); break;
                             //设置CCO发射功率  
-                            case 49: Format_Data_Afn05F48(frame, pro376); break;
+                            case 49: Format_Data_AfnF5F48(frame, pro376); break;
 
                             case 50:
                                 break;
@@ -822,7 +822,7 @@ namespace MeterReading.帧格式
         /// 读取CCO发射功率
         /// </summary>
         /// <param name="frame"></param>
-        private List<byte> Format_Data_Afn03F48(List<byte> frame, ProtocolDll pro376)
+        private List<byte> Format_Data_AfnF3F48(List<byte> frame, ProtocolDll pro376)
         {
 
             try
@@ -1712,7 +1712,7 @@ namespace MeterReading.帧格式
         /// 设置CCO发射功率
         /// </summary>
         /// <param name="frame"></param>
-        private List<byte> Format_Data_Afn05F48(List<byte> frame, ProtocolDll pro376)
+        private List<byte> Format_Data_AfnF5F48(List<byte> frame, ProtocolDll pro376)
         {
 
             try
@@ -1724,7 +1724,7 @@ namespace MeterReading.帧格式
                 for (int i = 0; i < 6; i++)
                 {
                     frame.Add((byte)i); //频段
-                    frame.Add(pro376.StuAFN05F48Down.BandSendPower[i]); //功率
+                    frame.Add(pro376.StuAFNF5F48Down.BandSendPower[i]); //功率
                 }
 
                 return frame;
